@@ -1,0 +1,9 @@
+using OpenSource.UPnP;
+
+namespace UPnPStackBuilder
+{
+	/// <summary>
+	/// Callback that supplies the UPnP devices a component works with, on request.
+	/// </summary>
+	public delegate UPnPDevice[] GetDevicesHandler();
+}

@@ -1,0 +1,42 @@
+namespace Pridevex.ZCmdClass
+{
+    /// <summary>
+    /// Constants of the Controller Replication command class, used to transfer groups and scenes between controllers.
+    /// </summary>
+
+    public class cmdCtrlReplicationTransfer
+    {
+        /// <summary>
+        /// This is the command class version
+        /// </summary>
+        public const byte CTRL_REPLICATION_TRANSFER_VERSION = 1;
+
+        /// <summary>
+        /// The commands and limits of the Controller Replication
+        /// command class
+        /// </summary>
+        public enum cmds
+        {
+            /// <summary>
+            /// These values are the command bytes used by ZW_TransferSceneFrame (0x33) and
+            /// ZW_TransferGroupFrame (0x31).
+            /// </summary>
+            CTRL_REPLICATION_TRANSFER_SCENE = 0x33,
+            /// <summary>
+            /// This is a length limit stored in the enum, not a command, so do not send it as a
+            /// command byte.
+            /// </summary>
+            CTRL_REPLICATION_NAME_MAX_TXT_LEN = 12,
+            CTRL_REPLICATION_TRANSFER_GROUP_NAME = 0x32,
+            CTRL_REPLICATION_TRANSFER_SCENE_NAME = 0x34,
+            CTRL_REPLICATION_TRANSFER_GROUP = 0x31
+        }
+
+        public const cmds CTRL_REPLICATION_TRANSFER_SCENE = cmds.CTRL_REPLICATION_TRANSFER_SCENE;
+        public const cmds CTRL_REPLICATION_NAME_MAX_TXT_LEN = cmds.CTRL_REPLICATION_NAME_MAX_TXT_LEN;
+        public const cmds CTRL_REPLICATION_TRANSFER_GROUP_NAME = cmds.CTRL_REPLICATION_TRANSFER_GROUP_NAME;
+        public const cmds CTRL_REPLICATION_TRANSFER_SCENE_NAME = cmds.CTRL_REPLICATION_TRANSFER_SCENE_NAME;
+        public const cmds CTRL_REPLICATION_TRANSFER_GROUP = cmds.CTRL_REPLICATION_TRANSFER_GROUP;
+    }
+
+}
