@@ -434,6 +434,14 @@ namespace DLNABuilder
 		Win32, 
 		PocketPC, 
 		WinCE,
-		SymbianOS
+		SymbianOS,
+		Symbian,
+		WindowsMobile5,
+		WindowsMobile6,
+		GCC,
+		NMAKE,
+		VisualStudio7Native,
+		CodeWarrior,
+		Metrowerks
 	}
 }

@@ -239,8 +239,8 @@ namespace Pridevex.ZWave.Logging
 
 			mutexLog.WaitOne();
 
-			// Only loggers that subscribed a handler produce output; the subscribed handler is
-			// never invoked directly, because LogFileWrite is always queued in its place.
+			// Only loggers that subscribed a handler produce output; each handler is queued with
+			// the line and runs on the thread pool.
 			if(LogEvent != null)
 			{
 				StringBuilder logString	= new StringBuilder(32);
@@ -270,7 +270,7 @@ namespace Pridevex.ZWave.Logging
 					{
 						writeCompleted = false;
 						System.Threading.ThreadPool.QueueUserWorkItem(
-							new System.Threading.WaitCallback(LogFileWrite), w.str);
+							new System.Threading.WaitCallback(RunWrite), w);
 					}
 					else
 					{
@@ -357,6 +357,15 @@ namespace Pridevex.ZWave.Logging
             // An exception in the rotation or the write leaves the mutex held and writeCompleted
             // false, so later lines only queue and are never written.
             mutexFileLog.ReleaseMutex();
+		}
+
+		/// <summary>
+		/// Hands a queued line to its handler, then starts the next queued write
+		/// </summary>
+		/// <param name="element">The queued write element</param>
+		private void RunWrite(object element)
+		{
+			((writeElement) element).handler(((writeElement) element).str);
 
 			// Each completed write schedules the next queued line, which keeps the writes one at a
 			// time in arrival order.
@@ -364,7 +373,7 @@ namespace Pridevex.ZWave.Logging
 			{
 				writeElement w = (writeElement) writeQueue.Dequeue();
 				System.Threading.ThreadPool.QueueUserWorkItem(
-					new System.Threading.WaitCallback(LogFileWrite), w.str);
+					new System.Threading.WaitCallback(RunWrite), w);
 			}
 			else
 			{
