@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ZWave;
-using ZWave.CommandClasses;
 using Utils;
 
 namespace ZWaveZnifferUI

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Microsoft.Windows.Controls;
+using System.Windows.Controls;
 using ZWave.ZnifferApplication.Data;
 
 namespace ZWaveZnifferUI

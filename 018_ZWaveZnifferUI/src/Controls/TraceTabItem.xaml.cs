@@ -1,14 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using ZWaveZniffer.Models;
-using Microsoft.Windows.Controls;
-using DatagramView;
 using ZWave.ZnifferApplication.Data;
 using ZWave.Xml.Application;
 using ZWaveZniffer.ViewModels;
 using ZWaveZniffer.Colors;
-using ZWaveZnifferApplication;
-using ZWaveZniffer.DatagramViews;
 
 
 namespace ZWaveZnifferUI.Controls

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Data;
 using ZWave.Xml.Application;
 using System.Windows.Controls;
-using ZWaveZnifferApplication;
 using ZWave.ZnifferApplication.Data;
 using ZWaveZniffer.Colors;
 

@@ -36,8 +36,7 @@ namespace ZWaveZnifferUI.Converters
                 {
                     StringBuilder sb = new StringBuilder();
                     Boolean isFirst = true;
-                    // Builds 1-based bit positions, e.g. bytes {0x05, 0x01} give "1, 3, 9", but
-                    // the result is not what gets returned.
+                    // Builds 1-based bit positions, e.g. bytes {0x05, 0x01} give "1, 3, 9".
                     for (int i = 0; i < bytes.Length; i++)
                     {
                         byte b = bytes[i];
@@ -55,9 +54,7 @@ namespace ZWaveZnifferUI.Converters
                             }
                         }
                     }
-                    // The returned text is the hex dump of the bytes, for example {0x05, 0x01}
-                    // gives "05 01".
-                    return Tools.GetHex(bytes, " ", false);
+                    return sb.ToString();
                 }
                 catch (Exception ex)
                 {

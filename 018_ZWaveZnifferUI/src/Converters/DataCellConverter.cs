@@ -99,7 +99,7 @@ namespace ZWaveZnifferUI.Converters
                         val.Append("CRC_ERROR");
                     else if (item.HeaderType == (byte)HeaderStore.H_UNKNOWN)
                         val.Append("PARSE_ERROR");
-                    else if (item.HeaderType == (byte)HeaderStore.H_CRC_FALSE)
+                    else if (item.HeaderType == (byte)HeaderStore.H_WAKEUP)
                         val.Append("Wake UP beam");
 
                     retval = val.ToString();
