@@ -1,5 +1,5 @@
 // Stand-in for the sniffer library's XML definitions (ZWave.Xml.FrameHeader, ZWave.Xml.Application):
-// the frame headers and the command classes with their commands, shaped for XmlSerializer.
+// the frame headers and the command classes with their commands.
 using System.Collections.Generic;
 using Utils;
 
