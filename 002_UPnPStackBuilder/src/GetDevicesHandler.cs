@@ -1,4 +1,4 @@
-using OpenSource.UPnP;
+using Intel.UPNP;
 
 namespace UPnPStackBuilder
 {
