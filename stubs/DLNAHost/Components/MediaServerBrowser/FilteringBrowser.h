@@ -1,0 +1,1 @@
+/* Placeholder for a file of the MediaServerBrowser component the plug-ins copy into the generated project; the component sources are not in the repository. */
