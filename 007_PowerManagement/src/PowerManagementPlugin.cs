@@ -357,7 +357,7 @@ void {{{PREFIX}}}PM_Sample_Application_Setup(PM instance);
         }
         public override DirectoryInfo[] AdditionalLibrarySearchPath()
         {
-            DirectoryInfo[] retVal = new DirectoryInfo[2];
+            DirectoryInfo[] retVal = new DirectoryInfo[1];
             String postFix = @"PowerManagement\Pattern\lib\Release";
             // This ensures exactly one backslash between SavePath and the suffix. Both "C:\out"
             // and "C:\out\" give "C:\out\PowerManagement\Pattern\lib\Release".
