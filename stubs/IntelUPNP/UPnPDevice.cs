@@ -11,10 +11,8 @@ namespace Intel.UPNP
 	public class UPnPDevice
 	{
 		public string FriendlyName;
-		public string UniqueDeviceName;
 		public UPnPDevice[] EmbeddedDevices = new UPnPDevice[0];
 		public UPnPService[] Services = new UPnPService[0];
-		public UPnPDevice ParentDevice;
 		private string deviceType;
 
 		public string DeviceURN { get { return deviceType; } }
@@ -29,23 +27,21 @@ namespace Intel.UPNP
 			XmlElement root = Load(location).DocumentElement;
 			string urlBase = Text(root, "URLBase");
 			if (urlBase != null) location = new Uri(urlBase);
-			return new UPnPDevice(Child(root, "device"), location, null);
+			return new UPnPDevice(Child(root, "device"), location);
 		}
 
-		private UPnPDevice(XmlNode node, Uri baseUrl, UPnPDevice parent)
+		private UPnPDevice(XmlNode node, Uri baseUrl)
 		{
 			Intel.Utilities.InstanceTracker.Add(this);
-			ParentDevice = parent;
 			deviceType = Text(node, "deviceType");
 			FriendlyName = Text(node, "friendlyName");
-			UniqueDeviceName = Text(node, "UDN");
 			ArrayList list = new ArrayList();
 			foreach (XmlNode s in Children(Child(node, "serviceList"), "service"))
-				list.Add(new UPnPService(this, s, baseUrl));
+				list.Add(new UPnPService(s, baseUrl));
 			Services = (UPnPService[])list.ToArray(typeof(UPnPService));
 			list.Clear();
 			foreach (XmlNode d in Children(Child(node, "deviceList"), "device"))
-				list.Add(new UPnPDevice(d, baseUrl, this));
+				list.Add(new UPnPDevice(d, baseUrl));
 			EmbeddedDevices = (UPnPDevice[])list.ToArray(typeof(UPnPDevice));
 		}
 

@@ -20,7 +20,6 @@ namespace Intel.UPNP
 		/// <summary>Raised with the outcome of each Subscribe call.</summary>
 		public event UPnPEventSubscribeHandler OnSubscribe;
 
-		public readonly UPnPDevice ParentDevice;
 		/// <summary>The URLs as the device description writes them.</summary>
 		public readonly string ServiceID, SCPDURL, ControlURL, EventURL;
 		private readonly Uri controlUri, eventUri;
@@ -29,10 +28,9 @@ namespace Intel.UPNP
 		private readonly ArrayList variables = new ArrayList();
 		private string sid;
 
-		internal UPnPService(UPnPDevice parent, XmlNode node, Uri baseUrl)
+		internal UPnPService(XmlNode node, Uri baseUrl)
 		{
 			Intel.Utilities.InstanceTracker.Add(this);
-			ParentDevice = parent;
 			serviceType = UPnPDevice.Text(node, "serviceType");
 			ServiceID = UPnPDevice.Text(node, "serviceId");
 			SCPDURL = UPnPDevice.Text(node, "SCPDURL");

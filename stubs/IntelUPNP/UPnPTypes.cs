@@ -9,7 +9,7 @@ namespace Intel.UPNP
 	public class UPnPAction
 	{
 		public string Name;
-		public readonly UPnPService ParentService;
+		internal readonly UPnPService ParentService;
 		private readonly UPnPArgument[] arguments;
 
 		internal UPnPAction(UPnPService parent, XmlNode node)

@@ -47,7 +47,7 @@ namespace UPnPDeviceStandIn
 			Collect(UPnPDevice.FromDescriptionURL(descriptionFile));
 			foreach (UPnPService s in services)
 			{
-				files[new Uri(root, s.SCPDURL).AbsolutePath] = File.ReadAllText(new Uri(fileUri, s.SCPDURL).LocalPath);
+				files[new Uri(root, s.SCPDURL).AbsolutePath] = File.ReadAllText(new Uri(fileUri, s.SCPDURL.TrimStart('/')).LocalPath);
 				controls[new Uri(root, s.ControlURL).AbsolutePath] = s;
 				if (!string.IsNullOrEmpty(s.EventURL)) events[new Uri(root, s.EventURL).AbsolutePath] = s;
 			}
