@@ -33,6 +33,9 @@ namespace Tests.UPnP
                 string output = p.StandardOutput.ReadToEnd();
                 Assert.True(p.WaitForExit(60000));
                 Assert.Equal(0, p.ExitCode);
+                Assert.Contains("Plug-in: M-DMD - Mobile Digital Media Download Controller", output);
+                Assert.Contains("Plug-in: Power Management - ", output);
+                Assert.Contains("Plug-in: RUI Client - ", output);
                 Assert.Contains("Device: Fan (urn:schemas-upnp-org:device:Fan:1), prefix Fan", output);
             }
 
