@@ -68,7 +68,7 @@ namespace DeviceScriptor
 			get
 			{
 				Hashtable h = new Hashtable();
-				h["Type"] = typeof(CommandArithmeticOperation).FullName;
+				h["Type"] = typeof(CommandCompare).FullName;
 				h["Variable"] = Variable;
 				h["Operation"] = Operation;
 				h["Value"] = Value;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using UPnP;
+using Intel.UPNP;
 
 using Intel.DotNetScriptEngine;
 using Intel.DeviceScriptor;
