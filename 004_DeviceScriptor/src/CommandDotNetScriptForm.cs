@@ -617,8 +617,13 @@ namespace DeviceScriptor
 					int selectionStart = 0, selectionLength = 0;
 
 
+					// Each line end counts as it stands in the text: "\r\n" for 2, "\n" or "\r" for 1.
+					string text = this.CodeTextBox.Text;
 					for( index= 0; index < ErrorInfo.LineNumber-1; index ++)
-						i += (lines[index].Length + 2); //newline character counts for 2 length
+					{
+						i += lines[index].Length;
+						i += (i + 1 < text.Length && text[i] == '\r' && text[i + 1] == '\n') ? 2 : 1;
+					}
 
 					//patch for finding white space instances from start
 					if( ErrorInfo.StartColumn > 0 && ErrorInfo.EndColumn > ErrorInfo.StartColumn )

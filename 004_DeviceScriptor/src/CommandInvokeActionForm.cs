@@ -56,6 +56,8 @@ namespace DeviceScriptor
 			serviceButton.ImageIndex = ServiceIndex;
 			onErrorComboBox.SelectedIndex = 1;
 
+			// The action list of the service is filled first, so the name can select its entry.
+			UpdateActionList(false);
 			ActionName = cmd.ActionName;
 
 			Hashtable info = new Hashtable();
