@@ -83,6 +83,23 @@ namespace Tests.DeviceScriptor
 		}
 
 		[Fact]
+		public void SavedArgumentsRunAfterOpen()
+		{
+			string file = Path.GetTempFileName();
+			host.SetScriptVariable("level", "31");
+			host.SetScriptVariable("stored", "");
+			SetLevel("Jump", 2);
+			host.SaveScript(file);
+			using (MainForm opened = new MainForm())
+			{
+				opened.OpenScript(file);
+				File.Delete(file);
+				Assert.Equal("Passed", opened.RunScript());
+				Assert.Equal("31", opened.GetScriptVariable("stored"));
+			}
+		}
+
+		[Fact]
 		public void EmptyServiceSlotHaltsTheScript()
 		{
 			host.AddCommand(typeof(CommandInvokeAction)).Serialize = new Hashtable { { "ServiceIdentifier", 3 }, { "ErrorAction", 0 } };
