@@ -156,8 +156,8 @@ namespace DeviceScriptor
 			// 
 			this.inputComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.inputComboBox.Items.AddRange(new object[] {
-																"Check value",
-																"Store in variable"});
+																"Value",
+																"Variable"});
 			this.inputComboBox.Location = new System.Drawing.Point(188, 3);
 			this.inputComboBox.Name = "inputComboBox";
 			this.inputComboBox.Size = new System.Drawing.Size(80, 21);

@@ -104,7 +104,7 @@ namespace DeviceScriptor
 			file.MenuItems.Add("E&xit", new EventHandler(this.exitMenuItem_Click));
 			MenuItem script = this.mainMenu.MenuItems.Add("&Script");
 			script.MenuItems.Add(new MenuItem("&Run", new EventHandler(this.runMenuItem_Click), Shortcut.F5));
-			script.MenuItems.Add(new MenuItem("Remove &Command", new EventHandler(this.removeMenuItem_Click), Shortcut.Del));
+			script.MenuItems.Add("Remove &Command", new EventHandler(this.removeMenuItem_Click));
 			MenuItem help = this.mainMenu.MenuItems.Add("&Help");
 			help.MenuItems.Add("&About...", new EventHandler(this.aboutMenuItem_Click));
 			// devicePanel: the device description URL whose services fill the four slots
