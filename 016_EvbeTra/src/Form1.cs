@@ -62,14 +62,11 @@ namespace EvbeTra
             SystemLogSingleton.Instance.Setup(LogAddLineCallBack, ClearLocCallBack);
             SystemLogSingleton.Instance.DoAddLogLine(SystemLogSingleton.Category.Info, SystemLogSingleton.Action.FileNew, "---");
 
-            // appPath is the executable's directory without a trailing backslash. The options file
+            // appPath is the executable's directory without a trailing separator. The options file
             // is the executable's name in lower case with .ini, so C:\Tools\Editor.EXE gives
-            // C:\Tools and editor.ini. The path must contain a backslash and the name must contain
-            // .exe; otherwise LastIndexOf returns -1 and Substring throws.
-            Int32 i = ExecutablePath.LastIndexOf("\\");
-            appPath = ExecutablePath.Substring(0, i);
-            string s = ExecutablePath.Substring(i + 1).ToLower();
-            s = s.Substring(0, s.LastIndexOf(".exe")) + ".ini";
+            // C:\Tools and editor.ini.
+            appPath = Path.GetDirectoryName(ExecutablePath);
+            string s = Path.GetFileNameWithoutExtension(ExecutablePath).ToLower() + ".ini";
             options = new Options(appPath, s);
 
             findDlg = null;
@@ -428,9 +425,8 @@ namespace EvbeTra
                 result = XmlFileDocument.ReadXml(result, options.XMLSchemaFile, xmlFileName, ValidationCallBack,
                     ref basicDeviceList, ref genericDeviceList, ref commandClassList, ref message);
                 FillTree();
-                // The directory is kept with its trailing backslash, so C:\data\zw.xml gives
-                // C:\data\.
-                options.FileInitialDirectory = openFileDialog1.FileName.Substring(0, openFileDialog1.FileName.LastIndexOf("\\") + 1);
+                // The directory of the file, so C:\data\zw.xml gives C:\data.
+                options.FileInitialDirectory = Path.GetDirectoryName(openFileDialog1.FileName);
             }
         }
 
@@ -506,8 +502,7 @@ namespace EvbeTra
                 this.Text = string.Format(Properties.Resources.WindowCaption, Path.GetFileName(xmlFileName), " - ");
                 // newXml is now false, so this call writes straight to the chosen file.
                 saveToolStripMenuItem_Click(null, null);
-                options.FileInitialDirectory = saveFileDialog1.FileName.Substring(0,
-                    saveFileDialog1.FileName.LastIndexOf("\\") + 1);
+                options.FileInitialDirectory = Path.GetDirectoryName(saveFileDialog1.FileName);
             }
         }
 
@@ -1400,7 +1395,7 @@ namespace EvbeTra
             {
                 // Existence is checked before writing, so the log can say whether the file was
                 // overwritten or created.
-                bool fileExists = File.Exists(options.CSOutputFileLocation + @"\" + options.CSDefaultFileName);
+                bool fileExists = File.Exists(Path.Combine(options.CSOutputFileLocation, options.CSDefaultFileName));
                 StringBuilder xmlText = new StringBuilder();
                 // The document is written to memory in the same element order as Save and passed
                 // to the code generator as a string.
@@ -1422,7 +1417,7 @@ namespace EvbeTra
                 // Close flushes the writer; xmlText is complete only after this call.
                 xmlWriter.Close();
                 string sResult = ZWaveXMLCodeGen.GenerateCode(xmlText.ToString());
-                using (StreamWriter wr = new StreamWriter(options.CSOutputFileLocation + @"\" + options.CSDefaultFileName))
+                using (StreamWriter wr = new StreamWriter(Path.Combine(options.CSOutputFileLocation, options.CSDefaultFileName)))
                 {
                     wr.Write(sResult);
                 }
@@ -1440,9 +1435,9 @@ namespace EvbeTra
         {
             try
             {
-                bool fileExists = File.Exists(options.CHOutputFileLocation + @"\" + options.CHDefaultFileName);
+                bool fileExists = File.Exists(Path.Combine(options.CHOutputFileLocation, options.CHDefaultFileName));
                 CHGenerator chGen = new CHGenerator(options, this.basicDeviceList, this.genericDeviceList, this.commandClassList);
-                chGen.Generate(options.CHTemplateFile, options.CHOutputFileLocation + @"\" + options.CHDefaultFileName);
+                chGen.Generate(options.CHTemplateFile, Path.Combine(options.CHOutputFileLocation, options.CHDefaultFileName));
                 SystemLogSingleton.Instance.DoAddLogLine(SystemLogSingleton.Category.Info, 
                     SystemLogSingleton.Action.CHeaderCodeGeneration, string.Format(Properties.Resources.MainForm_GenerateCHInfo, 
                     options.CHDefaultFileName, fileExists ? Properties.Resources.MainForm_Overwritten : Properties.Resources.MainForm_Created));

@@ -99,6 +99,7 @@ namespace EvbeTra
             }
             options.CHOutputFileLocation = textBox_CHOutputFileLocation.Text;
             options.CHTemplateFile = textBox_CHTemplateFile.Text;
+            options.XMLSchemaFile = textBox_XMLSchema.Text;
             // The tab holding the failing box is selected before Focus, since a control on a
             // hidden tab page cannot take focus.
             if (msg.Length > 0)

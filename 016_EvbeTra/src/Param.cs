@@ -935,13 +935,13 @@ namespace EvbeTra
 		}
 
 		/// <summary>
-		/// Looks at the field Name, not FieldName, and returns true when nothing matches.
+		/// Looks at the field's FieldName and returns true when nothing matches.
 		/// </summary>
 		public bool IsShowHex()
 		{
 			foreach(ParamField field in fieldList)
 			{
-				if(field.Name == "valueattrib" || field.Name == "word" || field.Name == "dword" || field.Name == "bit_24")
+				if(field.FieldName == "valueattrib" || field.FieldName == "word" || field.FieldName == "dword" || field.FieldName == "bit_24")
 				{
 					return field.Showhex;
 				}
@@ -953,7 +953,7 @@ namespace EvbeTra
 		{
 			foreach(ParamField field in fieldList)
 			{
-				if(field.Name == "valueattrib" || field.Name == "word" || field.Name == "dword" || field.Name == "bit_24")
+				if(field.FieldName == "valueattrib" || field.FieldName == "word" || field.FieldName == "dword" || field.FieldName == "bit_24")
 				{
 					field.Showhex = value;
 					break;
@@ -962,13 +962,13 @@ namespace EvbeTra
 		}
 
 		/// <summary>
-		/// Also matches on Name and returns true when no arrayattrib field is found.
+		/// Also matches on FieldName and returns true when no arrayattrib field is found.
 		/// </summary>
 		public bool IsAscii()
 		{
 			foreach(ParamField field in fieldList)
 			{
-				if(field.Name == "arrayattrib")
+				if(field.FieldName == "arrayattrib")
 				{
 					return field.IsAscii;
 				}
@@ -981,7 +981,7 @@ namespace EvbeTra
 		{
 			foreach(ParamField field in fieldList)
 			{
-				if(field.Name == "arrayattrib")
+				if(field.FieldName == "arrayattrib")
 				{
 					field.IsAscii = value;
 					break;

@@ -32,7 +32,7 @@ namespace EvbeTra
 		}
 		
 		/// <summary>
-		/// Copies only the group's own attributes; the copy starts with an empty parameter list.
+		/// Copies the group's own attributes and its parameters, each re-parented to the copy.
 		/// </summary>
 		public VariantGroup(ZWClass parent, VariantGroup variantGroup)
 		{
@@ -47,6 +47,11 @@ namespace EvbeTra
 			optionalOffset = variantGroup.optionalOffset;
 
 			paramList = new List<ZWClass>();
+			foreach (ZWClass param in variantGroup.paramList)
+			{
+				if (param is Param)
+					paramList.Add(new Param(this, (Param)param));
+			}
 		}
 
 		public VariantGroup(ZWClass parent, XmlNode xmlNode)

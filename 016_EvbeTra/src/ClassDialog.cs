@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using EvbeTra.Properties;
+
+namespace EvbeTra
+{
+	/// <summary>
+	/// Adds or edits a basic, generic or specific device or a command class: help text (the name is
+	/// made from it), key, comment and, for a command class, its version. OK is refused while the
+	/// tree text (the key of the list) is taken by another entry of the same list.
+	/// </summary>
+	public class ClassDialog : Form
+	{
+		private ZWClass zw;
+		private bool edit;
+		private string orgTreeText;
+		private List<ZWClass> siblings = new List<ZWClass>();
+		private TextBox textBoxHelp = new TextBox();
+		private TextBox textBoxName = new TextBox();
+		private NumericUpDown numericKey = new NumericUpDown();
+		private NumericUpDown numericVersion = new NumericUpDown();
+		private TextBox textBoxComment = new TextBox();
+		private Label labelError = new Label();
+		private Button buttonOK = new Button();
+		private Button buttonCancel = new Button();
+
+		public ClassDialog(ref ZWClass zw, SortedList<string, BasicDevice> basicDeviceList, SortedList<string, GenericDevice> genericDeviceList, SortedList<string, CommandClass> commandClassList)
+		{
+			this.zw = zw;
+			edit = !string.IsNullOrEmpty(zw.Name);
+			orgTreeText = zw.GetTreeText();
+			string prefix = "";
+			switch (zw.TypeOfClass)
+			{
+				case ZWClass.ClassType.BasicDevice:
+					siblings.AddRange(basicDeviceList.Values);
+					prefix = "BASIC_TYPE_";
+					Text = edit ? Resources.DlgEditBasDev : Resources.DlgAddBasDev;
+					break;
+				case ZWClass.ClassType.GenericDevice:
+					siblings.AddRange(genericDeviceList.Values);
+					prefix = "GENERIC_TYPE_";
+					Text = edit ? Resources.DlgEditGenDev : Resources.DlgAddGenDev;
+					break;
+				case ZWClass.ClassType.SpecificDevice:
+					siblings.AddRange(((GenericDevice)zw.Parent).SpecificDeviceList.Values);
+					prefix = "SPECIFIC_TYPE_";
+					Text = edit ? Resources.DlgEditSpecDev : Resources.DlgAddSpecDev;
+					break;
+				case ZWClass.ClassType.CommandClass:
+					siblings.AddRange(commandClassList.Values);
+					prefix = "COMMAND_CLASS_";
+					Text = edit ? Resources.DlgEditCC : Resources.DlgAddCC;
+					break;
+			}
+			InitializeComponent(zw.TypeOfClass == ZWClass.ClassType.CommandClass);
+			DialogResult = DialogResult.Cancel;
+			if (!edit)
+				zw.Help = zw.HelpFromName(prefix) + " ";
+			numericKey.Value = Math.Min(zw.Key, 255);
+			if (zw is CommandClass)
+				numericVersion.Value = Math.Max(1, ((CommandClass)zw).Version);
+			textBoxComment.Text = zw.Comment;
+			textBoxHelp.Text = zw.Help;
+		}
+
+		private void InitializeComponent(bool showVersion)
+		{
+			AddRow("Name", textBoxHelp, 12);
+			textBoxName.ReadOnly = true;
+			textBoxName.BorderStyle = BorderStyle.None;
+			textBoxName.TabStop = false;
+			AddRow("", textBoxName, 38);
+			numericKey.Hexadecimal = true;
+			numericKey.Maximum = 255;
+			AddRow("Hexadecimal value:", numericKey, 62);
+			numericKey.Width = 60;
+			numericVersion.Minimum = 1;
+			numericVersion.Maximum = 255;
+			if (showVersion)
+			{
+				AddRow("Version:", numericVersion, 88);
+				numericVersion.Width = 60;
+			}
+			AddRow("Comment", textBoxComment, 114);
+			labelError.ForeColor = Color.Red;
+			labelError.SetBounds(138, 140, 300, 16);
+			buttonOK.Text = "Ok";
+			buttonOK.SetBounds(374, 160, 106, 23);
+			buttonOK.Click += new EventHandler(buttonOK_Click);
+			buttonCancel.Text = "Cancel";
+			buttonCancel.DialogResult = DialogResult.Cancel;
+			buttonCancel.SetBounds(486, 160, 106, 23);
+			Controls.AddRange(new Control[] { labelError, buttonOK, buttonCancel });
+			textBoxHelp.TextChanged += new EventHandler(Check);
+			textBoxHelp.Leave += delegate { textBoxHelp.Text = zw.Help; };
+			numericVersion.ValueChanged += new EventHandler(Check);
+			AcceptButton = buttonOK;
+			CancelButton = buttonCancel;
+			ClientSize = new Size(604, 195);
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			MaximizeBox = MinimizeBox = false;
+			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.CenterParent;
+		}
+
+		private void AddRow(string caption, Control control, int top)
+		{
+			Label label = new Label();
+			label.Text = caption;
+			label.SetBounds(12, top + 3, 120, 16);
+			control.SetBounds(138, top, 454, 20);
+			Controls.Add(label);
+			Controls.Add(control);
+		}
+
+		/// <summary>
+		/// Takes the name from the help text, then the help back from the name, and checks both
+		/// against the other entries.
+		/// </summary>
+		private void Check(object sender, EventArgs e)
+		{
+			textBoxName.Text = zw.Name = zw.NameFromHelp(textBoxHelp.Text);
+			zw.Help = zw.HelpFromName(zw.Name);
+			if (zw is CommandClass)
+				((CommandClass)zw).Version = (int)numericVersion.Value;
+			string error = "";
+			foreach (ZWClass other in siblings)
+			{
+				if (!(edit && other.GetTreeText() == orgTreeText) && other.GetTreeText() == zw.GetTreeText())
+					error = Resources.InvalidNameUsed;
+			}
+			labelError.Text = error;
+			buttonOK.Enabled = error.Length == 0 && zw.Name.Length > 0;
+		}
+
+		private void buttonOK_Click(object sender, EventArgs e)
+		{
+			zw.Key = (int)numericKey.Value;
+			zw.Comment = textBoxComment.Text;
+			zw.SetChanged();
+			DialogResult = DialogResult.OK;
+			Close();
+		}
+	}
+}
