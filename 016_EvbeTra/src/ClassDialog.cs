@@ -57,13 +57,13 @@ namespace EvbeTra
 			}
 			InitializeComponent(zw.TypeOfClass == ZWClass.ClassType.CommandClass);
 			DialogResult = DialogResult.Cancel;
-			if (!edit)
-				zw.Help = zw.HelpFromName(prefix) + " ";
+			string help = edit ? zw.Help : zw.HelpFromName(prefix) + " ";
 			numericKey.Value = Math.Min(zw.Key, 255);
 			if (zw is CommandClass)
 				numericVersion.Value = Math.Max(1, ((CommandClass)zw).Version);
 			textBoxComment.Text = zw.Comment;
-			textBoxHelp.Text = zw.Help;
+			// Setting the text fills in the name (Check), so it comes after the other fields.
+			textBoxHelp.Text = help;
 		}
 
 		private void InitializeComponent(bool showVersion)

@@ -75,6 +75,8 @@ namespace EvbeTra
 	    private void FillTree()
         {
             TreeNode node;
+            // Mono keeps a cleared node as the selection; nothing is selected in a new tree.
+            tree.SelectedNode = null;
             // A root shows as changed when its list-level flag is set or any entry reports
             // HasChanged. Its icon is the root base image plus the ImgChanged offset.
             bool changed = basicDeviceChanged;
@@ -419,6 +421,8 @@ namespace EvbeTra
                 SystemLogSingleton.Instance.DoAddLogLine(SystemLogSingleton.Category.Info, SystemLogSingleton.Action.FileOpen, xmlFileName);
                 this.Text = string.Format(Properties.Resources.WindowCaption, Path.GetFileName(xmlFileName), " - ");
                 tree.Nodes.Clear();
+                // Changes of the document that was closed are gone with it.
+                basicDeviceChanged = genericDeviceChanged = commandClassChanged = false;
                 string message = "";
                 // The tree was cleared above, and FillTree shows whatever ReadXml leaves in the
                 // lists. Schema validation messages reach the log through ValidationCallBack.

@@ -31,6 +31,7 @@ namespace EvbeTra
 				label.Text = combo == comboBasic ? "Basic device" : (combo == comboGeneric ? "Generic device" : "Specific device");
 				label.SetBounds(12, top + 3, 110, 16);
 				combo.DropDownStyle = ComboBoxStyle.DropDownList;
+				combo.FormattingEnabled = true;
 				combo.SetBounds(128, top, 380, 21);
 				combo.SelectedIndexChanged += new EventHandler(Selection_Changed);
 				Controls.Add(label);
@@ -46,6 +47,7 @@ namespace EvbeTra
 			comboSpecific.Format += new ListControlConvertEventHandler(FormatItem);
 			listClasses.SetBounds(12, top, 496, 220);
 			listClasses.CheckOnClick = true;
+			listClasses.FormattingEnabled = true;
 			listClasses.Format += new ListControlConvertEventHandler(FormatItem);
 			foreach (CommandClass cc in commandClassList.Values)
 				listClasses.Items.Add(cc);
