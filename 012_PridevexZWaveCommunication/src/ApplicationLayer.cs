@@ -6,7 +6,6 @@ namespace Pridevex.ZWave.Communication
     using System.Collections;
 	using System.Reflection;
 	using System.Text;
-    using ITransportLayer;
 
     public class ApplicationLayer : IApplicationLayer, ISessionLayerAsyncCallback, IDisposable
     {
@@ -925,9 +924,9 @@ namespace Pridevex.ZWave.Communication
             // Waits up to 60 seconds for responses whose first byte is one of the listed values.
             // LostAccepted is followed by a third packet that carries the final outcome.
             TXStatus stat = sessionLayer.RequestWithVariableResponses(DataFrame.CommandType.CmdZWaveRediscoveryNeeded, d, ref rData, new byte[]{1, 4}, true, 60000);
-            ZWaveRediscoveryNeededReturnValue result = (ZWaveRediscoveryNeededReturnValue)rData[1].GetPayload()[0];
             if (stat == TXStatus.CompleteOk)
             {
+                ZWaveRediscoveryNeededReturnValue result = (ZWaveRediscoveryNeededReturnValue)rData[1].GetPayload()[0];
                 if (result == ZWaveRediscoveryNeededReturnValue.LostAccepted)
                     return (ZWaveRediscoveryNeededReturnValue)rData[2].GetPayload()[0];
                 return result;
@@ -1555,7 +1554,7 @@ namespace Pridevex.ZWave.Communication
             d.AddPayload(destination);
             d.AddPayload((byte)txOptions);
             TXStatus stat = sessionLayer.RequestWithResponse(DataFrame.CommandType.CmdZWaveSendNodeInformation, d, out recData, true);
-            if (stat != TXStatus.CompleteOk)
+            if (stat == TXStatus.CompleteOk)
             {
                 return (TXStatus)recData.GetPayload()[0];
             }
@@ -1617,9 +1616,9 @@ namespace Pridevex.ZWave.Communication
             p.AddPayload(nodeId);
             // Waits for a callback whose first byte is one of the listed values. data[0] is the
             // immediate response, and data[1] is the callback.
-            sessionLayer.RequestWithVariableReturnsAndResponses(DataFrame.CommandType.CmdZWaveRemoveFailedNodeId, p, ref data, new byte[]{1, 2, 4, 5, 8, 16},true, TIMEOUT);
+            TXStatus stat = sessionLayer.RequestWithVariableReturnsAndResponses(DataFrame.CommandType.CmdZWaveRemoveFailedNodeId, p, ref data, new byte[]{1, 2, 4, 5, 8, 16},true, TIMEOUT);
 
-            if (data[0].GetPayload()[0] == (byte)TXStatus.CompleteOk)
+            if (stat != TXStatus.NoAcknowledge && data[0] != null && data[0].GetPayload()[0] == (byte)TXStatus.CompleteOk)
             {
                 //Remove node from nodeTable
 				try
@@ -1767,6 +1766,11 @@ namespace Pridevex.ZWave.Communication
         public bool ZWaveStoreHomeId(int homeId, byte nodeId)
         {
 			DataPacket d = new DataPacket();
+			d.AddPayload((byte)(homeId >> 24));
+			d.AddPayload((byte)(homeId >> 16));
+			d.AddPayload((byte)(homeId >> 8));
+			d.AddPayload((byte)homeId);
+			d.AddPayload(nodeId);
 			return sessionLayer.RequestWithNoResponse(DataFrame.CommandType.CmdStoreHomeId, d);
         }
 

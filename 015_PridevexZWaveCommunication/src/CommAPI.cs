@@ -47,6 +47,10 @@ namespace Pridevex.ZWave.Communication {
 		#endregion Kernel / Coredll API calls
 
 		internal static CommAPI getCommAPI() {
+			// Unix branch: kernel32 does not exist there (see UnixCommAPI).
+			if(isUnix) {
+				return new UnixCommAPI();
+			}
 			if(isFullFramework == false) {
 				return new CECommAPI();
 			} else {
@@ -64,6 +68,15 @@ namespace Pridevex.ZWave.Communication {
 				} else {
 					return true;
 				}
+			}
+		}
+
+		/// <summary>
+		/// Mono on Linux or Mac reports Unix (or MacOSX).
+		/// </summary>
+		internal static bool isUnix {
+			get {
+				return Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX;
 			}
 		}
 

@@ -156,7 +156,8 @@ namespace Pridevex.ZWave.Communication {
 
             stats = new TransportStatistics();
 
-			if (CommAPI.isFullFramework == true)
+			// The overlapped blocks are kernel32 memory; the Unix branch has no kernel32.
+			if (CommAPI.isFullFramework == true && CommAPI.isUnix == false)
             {
 				CommAPI.OVERLAPPED txOverlappedHelper = new CommAPI.OVERLAPPED();
 				txOverlapped = CommAPI.LocalAlloc(0x40, Marshal.SizeOf(txOverlappedHelper));
