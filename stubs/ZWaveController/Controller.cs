@@ -1,0 +1,522 @@
+// Stand-in for the Z-Wave controller hardware: the serial API side of a static controller
+// (node 1, generic 0x02, specific 0x01) with a small node table. It ACKs every good frame before
+// any reply, NAKs a bad checksum, ignores the host's ACK/NAK/CAN, and answers from its node table.
+// Nodes added or removed change the table; "pressing the button" of a new node happens by itself
+// shortly after add or remove mode starts.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Threading;
+
+namespace ZWaveController
+{
+    internal class Controller
+    {
+        private const byte SOF = 0x01, ACK = 0x06, NAK = 0x15, CAN = 0x18;
+        private const byte REQUEST = 0x00, RESPONSE = 0x01;
+        private const byte CONTROLLER_ID = 1;
+        private const int STEP_DELAY = 100; // ms between the callbacks of add, remove and test
+
+        private class NodeInfo
+        {
+            public byte Capability, Security, Reserved, Basic, Generic, Specific, Value;
+            public byte[] CmdClasses;
+
+            public NodeInfo(byte capability, byte basic, byte generic, byte specific, params byte[] cmdClasses)
+            {
+                Capability = capability;
+                Basic = basic;
+                Generic = generic;
+                Specific = specific;
+                CmdClasses = cmdClasses;
+            }
+
+            public byte[] ProtocolInfo()
+            {
+                return new byte[] { Capability, Security, Reserved, Basic, Generic, Specific };
+            }
+
+            public byte[] NodeInfoFrame(byte id)
+            {
+                List<byte> frame = new List<byte> { id, (byte)(3 + CmdClasses.Length), Basic, Generic, Specific };
+                frame.AddRange(CmdClasses);
+                return frame.ToArray();
+            }
+        }
+
+        private static readonly byte[] Supported =
+        {
+            0x02, 0x03, 0x05, 0x07, 0x12, 0x13, 0x15, 0x20, 0x21, 0x22, 0x23, 0x24, 0x41, 0x42, 0x48,
+            0x4A, 0x4B, 0x50, 0x56, 0x60, 0x62, 0x80, 0x95
+        };
+
+        private readonly Action<byte[]> send;
+        private readonly SortedDictionary<byte, NodeInfo> nodes = new SortedDictionary<byte, NodeInfo>();
+        private readonly byte[] homeId = { 0xC0, 0xFF, 0xEE, 0x01 };
+        private readonly byte[] memory = new byte[0x10000];
+        private volatile bool testRunning;
+
+        // Frame parser state
+        private int state;
+        private byte length, type, command, checksum;
+        private List<byte> payload = new List<byte>();
+
+        public Controller(Action<byte[]> send)
+        {
+            this.send = send;
+            SetDefault();
+            nodes[2] = new NodeInfo(0x80, 0x04, 0x10, 0x01, 0x20, 0x25);   // listening binary switch
+            nodes[3] = new NodeInfo(0x00, 0x04, 0x21, 0x01, 0x31, 0x84);   // sleeping multilevel sensor
+        }
+
+        private void SetDefault()
+        {
+            lock (nodes)
+            {
+                nodes.Clear();
+                nodes[CONTROLLER_ID] = new NodeInfo(0x80, 0x02, 0x02, 0x01);
+            }
+        }
+
+        /// <summary>
+        /// Feeds one byte from the line: SOF, LEN, TYPE, CMD, payload, CHK.
+        /// </summary>
+        public void Receive(byte b)
+        {
+            switch (state)
+            {
+                case 0:
+                    if (b == SOF)
+                    {
+                        state = 1;
+                    }
+                    // ACK, NAK, CAN and noise between frames are ignored.
+                    break;
+                case 1:
+                    length = b;
+                    state = (length < 3) ? 0 : 2;
+                    break;
+                case 2:
+                    type = b;
+                    state = 3;
+                    break;
+                case 3:
+                    command = b;
+                    payload.Clear();
+                    state = (length == 3) ? 5 : 4;
+                    break;
+                case 4:
+                    payload.Add(b);
+                    if (payload.Count == length - 3)
+                    {
+                        state = 5;
+                    }
+                    break;
+                case 5:
+                    state = 0;
+                    byte[] data = payload.ToArray();
+                    if (b != Checksum(length, type, command, data))
+                    {
+                        Log("bad checksum, NAK");
+                        send(new byte[] { NAK });
+                        break;
+                    }
+                    send(new byte[] { ACK });
+                    Log("<- " + Hex(command, data));
+                    if (type == REQUEST)
+                    {
+                        Handle(command, data);
+                    }
+                    break;
+            }
+        }
+
+        private static byte Checksum(byte length, byte type, byte command, byte[] data)
+        {
+            byte c = (byte)(0xFF ^ length ^ type ^ command);
+            foreach (byte d in data)
+            {
+                c ^= d;
+            }
+            return c;
+        }
+
+        private void SendFrame(byte frameType, byte cmd, params byte[] data)
+        {
+            byte[] frame = new byte[data.Length + 5];
+            frame[0] = SOF;
+            frame[1] = (byte)(data.Length + 3);
+            frame[2] = frameType;
+            frame[3] = cmd;
+            Array.Copy(data, 0, frame, 4, data.Length);
+            frame[frame.Length - 1] = Checksum(frame[1], frameType, cmd, data);
+            Log("-> " + Hex(cmd, data));
+            send(frame);
+        }
+
+        private void Respond(byte cmd, params byte[] data)
+        {
+            SendFrame(RESPONSE, cmd, data);
+        }
+
+        /// <summary>
+        /// A callback carries the request's callback id first; id 0 asks for none.
+        /// </summary>
+        private void Callback(byte cmd, byte funcId, params byte[] data)
+        {
+            if (funcId == 0)
+            {
+                return;
+            }
+            byte[] frame = new byte[data.Length + 1];
+            frame[0] = funcId;
+            Array.Copy(data, 0, frame, 1, data.Length);
+            SendFrame(REQUEST, cmd, frame);
+        }
+
+        private static byte Last(byte[] p, int minLength)
+        {
+            return p.Length >= minLength ? p[p.Length - 1] : (byte)0;
+        }
+
+        private NodeInfo Find(byte id)
+        {
+            lock (nodes)
+            {
+                NodeInfo node;
+                return nodes.TryGetValue(id, out node) ? node : null;
+            }
+        }
+
+        private byte[] NodeMask(byte except)
+        {
+            byte[] mask = new byte[29];
+            lock (nodes)
+            {
+                foreach (byte id in nodes.Keys)
+                {
+                    if (id != except)
+                    {
+                        mask[(id - 1) >> 3] |= (byte)(1 << ((id - 1) & 7));
+                    }
+                }
+            }
+            return mask;
+        }
+
+        private static void Later(ThreadStart steps)
+        {
+            Thread thread = new Thread(steps);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        private void Handle(byte cmd, byte[] p)
+        {
+            switch (cmd)
+            {
+                case 0x15: // GetVersion: "Z-Wave x.yy\0" and the library type (static controller)
+                    {
+                        List<byte> version = new List<byte>(Encoding.ASCII.GetBytes("Z-Wave 2.78\0"));
+                        version.Add(0x01);
+                        Respond(cmd, version.ToArray());
+                    }
+                    break;
+                case 0x02: // GetInitData: version, capabilities, node mask, chip type and revision
+                    {
+                        List<byte> init = new List<byte> { 0x05, 0x00, 29 };
+                        init.AddRange(NodeMask(0));
+                        init.Add(0x03);
+                        init.Add(0x01);
+                        Respond(cmd, init.ToArray());
+                    }
+                    break;
+                case 0x20: // MemoryGetId: home id, own node id
+                    Respond(cmd, homeId[0], homeId[1], homeId[2], homeId[3], CONTROLLER_ID);
+                    break;
+                case 0x41: // GetNodeProtocolInfo: zeros for an absent node
+                    {
+                        NodeInfo node = p.Length > 0 ? Find(p[0]) : null;
+                        Respond(cmd, node != null ? node.ProtocolInfo() : new byte[6]);
+                    }
+                    break;
+                case 0x05: // GetControllerCapabilities: the real primary
+                    Respond(cmd, 0x08);
+                    break;
+                case 0x07: // SerialApiGetCapabilities: versions, ids, then the supported-command mask
+                    {
+                        byte[] caps = new byte[8 + 32];
+                        caps[0] = 1;
+                        foreach (byte id in Supported)
+                        {
+                            caps[8 + ((id - 1) >> 3)] |= (byte)(1 << ((id - 1) & 7));
+                        }
+                        Respond(cmd, caps);
+                    }
+                    break;
+                case 0x56: // GetSucNodeId: no SUC
+                    Respond(cmd, 0x00);
+                    break;
+                case 0x03: // ApplNodeInformation: listening, generic, specific, length, classes
+                    if (p.Length >= 4)
+                    {
+                        NodeInfo self = Find(CONTROLLER_ID);
+                        self.Capability = (byte)(((p[0] & 0x01) != 0) ? 0x80 : 0x00);
+                        self.Generic = p[1];
+                        self.Specific = p[2];
+                        self.CmdClasses = new byte[Math.Min(p[3], p.Length - 4)];
+                        Array.Copy(p, 4, self.CmdClasses, 0, self.CmdClasses.Length);
+                    }
+                    break;
+                case 0x42: // SetDefault: only the controller stays
+                    SetDefault();
+                    Callback(cmd, Last(p, 1));
+                    break;
+                case 0x4A: // AddNodeToNetwork
+                    AddNode(p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0, Last(p, 2));
+                    break;
+                case 0x4B: // RemoveNodeFromNetwork
+                    RemoveNode(p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0, Last(p, 2));
+                    break;
+                case 0x50: // SetLearnMode: no other controller is there to include this one
+                    break;
+                case 0x13: // SendData: node, length, data, options, callback id
+                    if (p.Length >= 2 && p.Length >= p[1] + 3)
+                    {
+                        SendData(p[0], SubArray(p, 2, p[1]), p.Length >= p[1] + 4 ? p[p[1] + 3] : (byte)0);
+                    }
+                    break;
+                case 0x12: // SendNodeInformation: destination, options, callback id
+                    Callback(cmd, Last(p, 3), 0x00);
+                    break;
+                case 0x48: // RequestNodeNeighborUpdate: started, then done or failed
+                    {
+                        byte funcId = Last(p, 2);
+                        bool present = p.Length > 0 && Find(p[0]) != null;
+                        Callback(cmd, funcId, 0x21);
+                        Callback(cmd, funcId, present ? (byte)0x22 : (byte)0x23);
+                    }
+                    break;
+                case 0x80: // GetRoutingInfo: every other node is a neighbour of a present node
+                    Respond(cmd, p.Length > 0 && Find(p[0]) != null ? NodeMask(p[0]) : new byte[29]);
+                    break;
+                case 0x60: // RequestNodeInfo: accepted, then the node info as a controller update
+                    {
+                        NodeInfo node = p.Length > 0 ? Find(p[0]) : null;
+                        Respond(cmd, node != null ? (byte)1 : (byte)0);
+                        if (node != null)
+                        {
+                            List<byte> update = new List<byte> { 0x84 };
+                            update.AddRange(node.NodeInfoFrame(p[0]));
+                            SendFrame(REQUEST, 0x49, update.ToArray());
+                        }
+                    }
+                    break;
+                case 0x62: // IsFailedNode: no node has failed
+                    Respond(cmd, 0x00);
+                    break;
+                case 0x21: // MemoryGetByte: offset high, low
+                    if (p.Length >= 2)
+                    {
+                        Respond(cmd, memory[(p[0] << 8) | p[1]]);
+                    }
+                    break;
+                case 0x22: // MemoryPutByte: offset high, low, value
+                    if (p.Length >= 3)
+                    {
+                        memory[(p[0] << 8) | p[1]] = p[2];
+                        Respond(cmd, 0x01);
+                    }
+                    break;
+                case 0x23: // MemoryGetBuffer: offset high, low, length
+                    if (p.Length >= 3)
+                    {
+                        Respond(cmd, SubArray(memory, (p[0] << 8) | p[1], p[2]));
+                    }
+                    break;
+                case 0x24: // MemoryPutBuffer: offset high, low, length high, low, data, callback id
+                    if (p.Length >= 4)
+                    {
+                        int offset = (p[0] << 8) | p[1];
+                        int count = Math.Min((p[2] << 8) | p[3], p.Length - 4);
+                        count = Math.Min(count, memory.Length - offset);
+                        Array.Copy(p, 4, memory, offset, count);
+                        Respond(cmd, 0x01);
+                        Callback(cmd, p.Length > count + 4 ? p[p.Length - 1] : (byte)0);
+                    }
+                    break;
+                case 0x95: // SerialApiTest
+                    SerialApiTest(p);
+                    break;
+                default:
+                    // Not supported by this controller: ACKed, not answered.
+                    break;
+            }
+        }
+
+        private static byte[] SubArray(byte[] data, int offset, int count)
+        {
+            count = Math.Max(0, Math.Min(count, data.Length - offset));
+            byte[] result = new byte[count];
+            Array.Copy(data, offset, result, 0, count);
+            return result;
+        }
+
+        private void AddNode(byte mode, byte funcId)
+        {
+            const byte LearnReady = 1, NodeFound = 2, AddingSlave = 3, ProtocolDone = 5, Done = 6;
+            if (mode == 5 || mode == 6) // stop
+            {
+                Callback(0x4A, funcId, Done, 0, 0);
+                return;
+            }
+            Callback(0x4A, funcId, LearnReady, 0, 0);
+            Later(delegate()
+            {
+                Thread.Sleep(STEP_DELAY);
+                Callback(0x4A, funcId, NodeFound, 0, 0);
+                byte id = 2;
+                NodeInfo node = new NodeInfo(0x80, 0x04, 0x10, 0x01, 0x20, 0x25);
+                lock (nodes)
+                {
+                    while (nodes.ContainsKey(id))
+                    {
+                        id++;
+                    }
+                    nodes[id] = node;
+                }
+                List<byte> adding = new List<byte> { AddingSlave };
+                adding.AddRange(node.NodeInfoFrame(id));
+                Callback(0x4A, funcId, adding.ToArray());
+                Thread.Sleep(STEP_DELAY);
+                Callback(0x4A, funcId, ProtocolDone, id, 0);
+                Callback(0x4A, funcId, Done, id, 0);
+            });
+        }
+
+        private void RemoveNode(byte mode, byte funcId)
+        {
+            const byte LearnReady = 1, NodeFound = 2, RemovingSlave = 3, Done = 6, Failed = 7;
+            if (mode == 5 || mode == 6) // stop
+            {
+                Callback(0x4B, funcId, Done, 0, 0);
+                return;
+            }
+            Callback(0x4B, funcId, LearnReady, 0, 0);
+            Later(delegate()
+            {
+                Thread.Sleep(STEP_DELAY);
+                Callback(0x4B, funcId, NodeFound, 0, 0);
+                // The node that "presses its button" is the last slave of the table.
+                byte id = 0;
+                NodeInfo node = null;
+                lock (nodes)
+                {
+                    foreach (KeyValuePair<byte, NodeInfo> entry in nodes)
+                    {
+                        if (entry.Key != CONTROLLER_ID)
+                        {
+                            id = entry.Key;
+                            node = entry.Value;
+                        }
+                    }
+                    if (node != null)
+                    {
+                        nodes.Remove(id);
+                    }
+                }
+                if (node == null)
+                {
+                    Callback(0x4B, funcId, Failed, 0, 0);
+                    return;
+                }
+                List<byte> removing = new List<byte> { RemovingSlave };
+                removing.AddRange(node.NodeInfoFrame(id));
+                Callback(0x4B, funcId, removing.ToArray());
+                Thread.Sleep(STEP_DELAY);
+                Callback(0x4B, funcId, Done, id, 0);
+            });
+        }
+
+        /// <summary>
+        /// A frame reaches a present, listening node; a sleeping or absent node does not answer
+        /// (no acknowledge). Basic Set stores the value, Basic Get is answered with a Basic Report.
+        /// </summary>
+        private void SendData(byte nodeId, byte[] data, byte funcId)
+        {
+            NodeInfo node = Find(nodeId);
+            bool reached = node != null && nodeId != CONTROLLER_ID && (node.Capability & 0x80) != 0;
+            Respond(0x13, 0x01);
+            Callback(0x13, funcId, reached ? (byte)0x00 : (byte)0x01);
+            if (reached && data.Length >= 3 && data[0] == 0x20 && data[1] == 0x01)
+            {
+                node.Value = data[2];
+            }
+            if (reached && data.Length >= 2 && data[0] == 0x20 && data[1] == 0x02)
+            {
+                // ApplicationCommandHandler: rx status, source, length, Basic Report
+                SendFrame(REQUEST, 0x04, 0x00, nodeId, 3, 0x20, 0x03, node.Value);
+            }
+        }
+
+        /// <summary>
+        /// Command 0 stops a running test. Any other command sends test frames to the nodes of the
+        /// mask, count rounds (0xFFFF: until stopped), reporting state 2 with node and tx status
+        /// for each frame and state 1 at the end.
+        /// Request: command, delay (2), payload length, count (2), options, mask length, mask.
+        /// </summary>
+        private void SerialApiTest(byte[] p)
+        {
+            byte funcId = Last(p, 2);
+            Respond(0x95, 0x01);
+            if (p.Length < 9 || p[0] == 0)
+            {
+                testRunning = false;
+                return;
+            }
+            int delay = Math.Max(10, Math.Min(1000, (p[1] << 8) | p[2]));
+            int count = (p[4] << 8) | p[5];
+            byte[] mask = SubArray(p, 8, p[7]);
+            testRunning = true;
+            Later(delegate()
+            {
+                for (int round = 1; testRunning && (count == 0xFFFF || round <= count); round++)
+                {
+                    for (int i = 0; i < mask.Length * 8 && testRunning; i++)
+                    {
+                        if ((mask[i >> 3] & (1 << (i & 7))) == 0)
+                        {
+                            continue;
+                        }
+                        byte id = (byte)(i + 1);
+                        NodeInfo node = Find(id);
+                        byte status = (node != null && (node.Capability & 0x80) != 0) ? (byte)0x00 : (byte)0x01;
+                        Thread.Sleep(delay);
+                        Callback(0x95, funcId, 0x02, id, status, (byte)(round >> 8), (byte)round);
+                    }
+                }
+                if (testRunning)
+                {
+                    testRunning = false;
+                    Callback(0x95, funcId, 0x01, 0, 0, 0, 0);
+                }
+            });
+        }
+
+        private static string Hex(byte cmd, byte[] data)
+        {
+            StringBuilder text = new StringBuilder(cmd.ToString("X2"));
+            text.Append(':');
+            foreach (byte b in data)
+            {
+                text.Append(' ').Append(b.ToString("X2"));
+            }
+            return text.ToString();
+        }
+
+        private static void Log(string line)
+        {
+            Console.WriteLine(line);
+        }
+    }
+}
