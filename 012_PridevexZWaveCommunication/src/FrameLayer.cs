@@ -398,15 +398,17 @@ namespace Pridevex.ZWave.Communication
                         // callback throws, the exception leaves ParseRawData and ends the receive
                         // loop in ReceiveThread.
                         TransmitACK();
+                        // Receiving a valid frame also resends the top of the stack and counts it
+                        // as a retry, just as a NAK or a timeout would. This is done before the
+                        // frame is handed on, so that a request the callback's caller writes in
+                        // answer to it is not resent before its own ACK has had time to come.
+                        CheckRetransmission(true);
                         callbackHandler.FrameReceived(currentDataFrame);
 
                         lock (stats)
                         {
                             stats.receivedFrames++;
                         }
-                        // Receiving a valid frame also resends the top of the stack and counts it
-                        // as a retry, just as a NAK or a timeout would.
-                        CheckRetransmission(true);
                     }
                     else
                     {
