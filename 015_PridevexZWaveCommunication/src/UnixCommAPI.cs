@@ -33,7 +33,11 @@ namespace Pridevex.ZWave.Communication {
 		private object writeLock = new object();
 
 		internal override bool CreateFile(string port) {
-			string path = port.StartsWith(DEVICE_PREFIX) ? port.Substring(DEVICE_PREFIX.Length) : port;
+			// Callers may give the port with the Win32 device prefix already; ZWaveRS232 adds one more.
+			string path = port;
+			while(path.StartsWith(DEVICE_PREFIX)) {
+				path = path.Substring(DEVICE_PREFIX.Length);
+			}
 			try {
 				reader = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
 				writer = new FileStream(path, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
