@@ -47,7 +47,7 @@ namespace ZWaveController
         private static readonly byte[] Supported =
         {
             0x02, 0x03, 0x05, 0x07, 0x12, 0x13, 0x15, 0x20, 0x21, 0x22, 0x23, 0x24, 0x41, 0x42, 0x48,
-            0x4A, 0x4B, 0x50, 0x56, 0x60, 0x62, 0x80, 0x95
+            0x4A, 0x4B, 0x4C, 0x4D, 0x50, 0x52, 0x53, 0x54, 0x56, 0x60, 0x61, 0x62, 0x80, 0x95
         };
 
         private readonly Action<byte[]> send;
@@ -55,6 +55,7 @@ namespace ZWaveController
         private readonly byte[] homeId = { 0xC0, 0xFF, 0xEE, 0x01 };
         private readonly byte[] memory = new byte[0x10000];
         private volatile bool testRunning;
+        private byte suc;
 
         // Frame parser state
         private int state;
@@ -75,6 +76,7 @@ namespace ZWaveController
             {
                 nodes.Clear();
                 nodes[CONTROLLER_ID] = new NodeInfo(0x80, 0x02, 0x02, 0x01);
+                suc = 0;
             }
         }
 
@@ -224,7 +226,7 @@ namespace ZWaveController
                     break;
                 case 0x02: // GetInitData: version, capabilities, node mask, chip type and revision
                     {
-                        List<byte> init = new List<byte> { 0x05, 0x00, 29 };
+                        List<byte> init = new List<byte> { 0x05, (byte)(suc == CONTROLLER_ID ? 0x08 : 0x00), 29 };
                         init.AddRange(NodeMask(0));
                         init.Add(0x03);
                         init.Add(0x01);
@@ -240,8 +242,8 @@ namespace ZWaveController
                         Respond(cmd, node != null ? node.ProtocolInfo() : new byte[6]);
                     }
                     break;
-                case 0x05: // GetControllerCapabilities: the real primary
-                    Respond(cmd, 0x08);
+                case 0x05: // GetControllerCapabilities: the real primary, SUC when it is its own SUC
+                    Respond(cmd, (byte)(suc == CONTROLLER_ID ? 0x18 : 0x08));
                     break;
                 case 0x07: // SerialApiGetCapabilities: versions, ids, then the supported-command mask
                     {
@@ -254,8 +256,47 @@ namespace ZWaveController
                         Respond(cmd, caps);
                     }
                     break;
-                case 0x56: // GetSucNodeId: no SUC
-                    Respond(cmd, 0x00);
+                case 0x56: // GetSucNodeId: 0 when there is none
+                    Respond(cmd, suc);
+                    break;
+                case 0x52: // EnableSuc: enable, capabilities
+                    Respond(cmd, 0x01);
+                    break;
+                case 0x54: // SetSucNodeId: node, state, options, capabilities, callback id
+                    if (p.Length >= 4)
+                    {
+                        bool present = Find(p[0]) != null;
+                        if (present)
+                        {
+                            suc = p[1] != 0 ? p[0] : (byte)0;
+                        }
+                        Respond(cmd, 0x01);
+                        if (p[0] != CONTROLLER_ID)
+                        {
+                            Callback(cmd, Last(p, 5), present ? (byte)0x05 : (byte)0x06);
+                        }
+                    }
+                    break;
+                case 0x53: // RequestNetworkUpdate: done through the SUC, disabled without one
+                    Respond(cmd, 0x01);
+                    Callback(cmd, Last(p, 1), suc != 0 ? (byte)0x00 : (byte)0x03);
+                    break;
+                case 0x4C: // CreateNewPrimary and ControllerChange: no other controller comes,
+                case 0x4D: // so these only get ready and stop
+                    {
+                        byte mode = p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0;
+                        Callback(cmd, Last(p, 2), (mode == 5 || mode == 6) ? (byte)0x06 : (byte)0x01, 0, 0);
+                    }
+                    break;
+                case 0x61: // RemoveFailedNodeId: no node has failed, so none is removed
+                    {
+                        bool present = p.Length > 0 && Find(p[0]) != null;
+                        Respond(cmd, present ? (byte)0x00 : (byte)0x08);
+                        if (present)
+                        {
+                            Callback(cmd, Last(p, 2), 0x00);
+                        }
+                    }
                     break;
                 case 0x03: // ApplNodeInformation: listening, generic, specific, length, classes
                     if (p.Length >= 4)
@@ -308,7 +349,12 @@ namespace ZWaveController
                         {
                             List<byte> update = new List<byte> { 0x84 };
                             update.AddRange(node.NodeInfoFrame(p[0]));
-                            SendFrame(REQUEST, 0x49, update.ToArray());
+                            // The node answers over the air a little later.
+                            Later(delegate()
+                            {
+                                Thread.Sleep(STEP_DELAY);
+                                SendFrame(REQUEST, 0x49, update.ToArray());
+                            });
                         }
                     }
                     break;
