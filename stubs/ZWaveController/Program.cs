@@ -4,8 +4,9 @@
 //
 //   mono bin/ZWaveController.exe /tmp/zwave     (then open "port=/tmp/zwave;baudrate=115200")
 //
-// It prints "ready <path>" once the link exists and stops at the end of its standard input
-// (or Ctrl+C), removing the link.
+// It prints "ready <path>" once the link exists. Started with a pipe as its input (as the tests
+// start it), it stops when that pipe ends and removes the link; otherwise it runs until Ctrl+C or
+// kill, and the next start replaces the link left behind.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -30,6 +31,7 @@ namespace ZWaveController
         [DllImport("libc", SetLastError = true)] private static extern IntPtr read(int fd, byte[] buffer, IntPtr count);
         [DllImport("libc", SetLastError = true)] private static extern IntPtr write(int fd, byte[] buffer, IntPtr count);
         [DllImport("libc", SetLastError = true)] private static extern int symlink(string target, string linkPath);
+        [DllImport("libc", SetLastError = true)] private static extern IntPtr readlink(string path, byte[] buffer, IntPtr size);
 
         private static int master;
         private static object writeLock = new object();
@@ -69,7 +71,6 @@ namespace ZWaveController
                 Console.Error.WriteLine("cannot link " + link + ": errno " + Marshal.GetLastWin32Error());
                 return 1;
             }
-            Console.CancelKeyPress += delegate { File.Delete(link); };
 
             Controller controller = new Controller(Send);
             Thread reader = new Thread(delegate()
@@ -93,11 +94,22 @@ namespace ZWaveController
             reader.Start();
 
             Console.WriteLine("ready " + link + " (" + slave + ")");
+            if (!InputIsPipe())
+            {
+                Thread.Sleep(Timeout.Infinite);
+            }
             while (Console.In.ReadLine() != null)
             {
             }
             File.Delete(link);
             return 0;
+        }
+
+        private static bool InputIsPipe()
+        {
+            byte[] target = new byte[64];
+            int n = (int)readlink("/proc/self/fd/0", target, new IntPtr(target.Length));
+            return n > 0 && System.Text.Encoding.ASCII.GetString(target, 0, n).StartsWith("pipe:");
         }
 
         private static void Send(byte[] data)
