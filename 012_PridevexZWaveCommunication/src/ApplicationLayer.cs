@@ -1616,9 +1616,10 @@ namespace Pridevex.ZWave.Communication
             p.AddPayload(nodeId);
             // Waits for a callback whose first byte is one of the listed values. data[0] is the
             // immediate response, and data[1] is the callback.
-            TXStatus stat = sessionLayer.RequestWithVariableReturnsAndResponses(DataFrame.CommandType.CmdZWaveRemoveFailedNodeId, p, ref data, new byte[]{1, 2, 4, 5, 8, 16},true, TIMEOUT);
+            sessionLayer.RequestWithVariableReturnsAndResponses(DataFrame.CommandType.CmdZWaveRemoveFailedNodeId, p, ref data, new byte[]{1, 2, 4, 5, 8, 16},true, TIMEOUT);
 
-            if (stat != TXStatus.NoAcknowledge && data[0] != null && data[0].GetPayload()[0] == (byte)TXStatus.CompleteOk)
+            // data[0] is null when the request failed or no response came in time.
+            if (data[0] != null && data[0].GetPayload()[0] == (byte)TXStatus.CompleteOk)
             {
                 //Remove node from nodeTable
 				try

@@ -26,7 +26,7 @@ namespace Pridevex.ZWave.Communication {
 
 		/// <summary>
 		/// Imported from kernel32, so only the desktop path calls it; ZWaveRS232 allocates
-		/// overlapped blocks only when isFullFramework is true.
+		/// overlapped blocks only when isFullFramework is true and isUnix is false.
 		/// </summary>
 		[DllImport("kernel32", SetLastError = true)]
 		internal static extern IntPtr LocalAlloc(int uFlags, int uBytes);
