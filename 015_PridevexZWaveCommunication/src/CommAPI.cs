@@ -26,7 +26,7 @@ namespace Pridevex.ZWave.Communication {
 
 		/// <summary>
 		/// Imported from kernel32, so only the desktop path calls it; ZWaveRS232 allocates
-		/// overlapped blocks only when isFullFramework is true.
+		/// overlapped blocks only when isFullFramework is true and isUnix is false.
 		/// </summary>
 		[DllImport("kernel32", SetLastError = true)]
 		internal static extern IntPtr LocalAlloc(int uFlags, int uBytes);
@@ -47,6 +47,10 @@ namespace Pridevex.ZWave.Communication {
 		#endregion Kernel / Coredll API calls
 
 		internal static CommAPI getCommAPI() {
+			// Unix branch: kernel32 does not exist there (see UnixCommAPI).
+			if(isUnix) {
+				return new UnixCommAPI();
+			}
 			if(isFullFramework == false) {
 				return new CECommAPI();
 			} else {
@@ -64,6 +68,15 @@ namespace Pridevex.ZWave.Communication {
 				} else {
 					return true;
 				}
+			}
+		}
+
+		/// <summary>
+		/// Mono on Linux or Mac reports Unix (or MacOSX).
+		/// </summary>
+		internal static bool isUnix {
+			get {
+				return Environment.OSVersion.Platform == PlatformID.Unix || Environment.OSVersion.Platform == PlatformID.MacOSX;
 			}
 		}
 
