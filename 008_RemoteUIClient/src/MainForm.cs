@@ -1651,7 +1651,7 @@ namespace RemoteUIClient
 
 		protected override void WndProc(ref System.Windows.Forms.Message m)
 		{
-			if(m.Msg==0x031D)
+			if(m.Msg==0x0319)
 			{
 				// WM_APPCOMMAND
 				int key = ((int)m.LParam>>16)&0xff;

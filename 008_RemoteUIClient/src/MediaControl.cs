@@ -116,6 +116,10 @@ namespace RemoteUIClient
 			this.playStateImageList.ColorDepth = System.Windows.Forms.ColorDepth.Depth24Bit;
 			this.playStateImageList.ImageSize = new System.Drawing.Size(145, 133);
 			this.playStateImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("playStateImageList.ImageStream")));
+			// The image stream is not in the repo (and Mono cannot make one): blank images stand in for the seven play-state images.
+			if (this.playStateImageList.Images.Count == 0)
+				for (int i = 0; i < 7; i++)
+					this.playStateImageList.Images.Add(new System.Drawing.Bitmap(145, 133));
 			this.playStateImageList.TransparentColor = System.Drawing.Color.Transparent;
 			// 
 			// MediaControl
