@@ -18,6 +18,8 @@ namespace RemoteUIClient
 			Text = "UI Listing";
 			FormBorderStyle = FormBorderStyle.SizableToolWindow;
 			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.Manual;
+			Location = new Point(600, 240);
 			ClientSize = new Size(420, 180);
 			list.Dock = DockStyle.Fill;
 			list.View = View.Details;

@@ -18,6 +18,8 @@ namespace RemoteUIClient
 			Text = "Connection Stack";
 			FormBorderStyle = FormBorderStyle.SizableToolWindow;
 			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.Manual;
+			Location = new Point(640, 40);
 			ClientSize = new Size(360, 160);
 			list.Dock = DockStyle.Fill;
 			Controls.Add(list);

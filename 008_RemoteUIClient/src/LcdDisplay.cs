@@ -17,6 +17,8 @@ namespace RemoteUIClient
 			Text = "LCD Display";
 			FormBorderStyle = FormBorderStyle.FixedToolWindow;
 			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.Manual;
+			Location = new Point(40, 520);
 			ClientSize = new Size(320, 48);
 			text.Dock = DockStyle.Fill;
 			text.BackColor = Color.Black;

@@ -34,16 +34,20 @@ namespace RemoteUIClient
 			channelListForm = new ChannelListForm(this);
 			remoteControlForm = new RemoteControlForm(this);
 
-			clientArea = windowedArea = this.ClientSize;
-			if (fullscreen)
-				SetFullScreen(true);
+			clientArea = this.ClientSize;
+			this.fullscreen = fullscreen;
 		}
 
 		/// <summary>Opens the session with the remote UI server named by the RemoteUIServer setting (host:port).</summary>
 		public void Start()
 		{
+			// Full screen from the command line is taken on at the first start, once the form is laid out.
+			if (fullscreen && !this.fullScreenMenuItem.Checked)
+				SetFullScreen(true);
 			string[] server = (ConfigurationManager.AppSettings["RemoteUIServer"] ?? "127.0.0.1:4400").Split(':');
 			remotedSurface = new RemoteUIService(this, server[0], int.Parse(server[1]), imageEncoding);
+			// A rebuilt surface keeps the draw mode the menu shows.
+			remotedSurface.DisplayUpdateDebugMode = this.updateDebugModeMenuItem.Checked;
 			this.remotedSurface.OnSurfaceAllocate += new RemoteUIService.SurfaceAllocationHandler(this.OnSurfaceAllocateSink);
 			this.remotedSurface.OnCustomCommand += new RemoteUIService.CustomCommandHandler(this.CustomCommandSink);
 			this.remotedSurface.OnStateChanged += new EventHandler(this.StateChangedSink);
@@ -102,7 +106,7 @@ namespace RemoteUIClient
 		{
 			if (fullscreen)
 				SetFullScreen(false);
-			clientArea = windowedArea = new Size(width, height);
+			clientArea = new Size(width, height);
 			SetClientSizeCore(width, height);
 			Restart();
 		}
@@ -113,6 +117,7 @@ namespace RemoteUIClient
 			this.fullScreenMenuItem.Checked = on;
 			if (on)
 			{
+				windowedArea = this.ClientSize;
 				// The menu comes back with F12.
 				this.Menu = null;
 				this.FormBorderStyle = FormBorderStyle.None;

@@ -16,6 +16,8 @@ namespace RemoteUIClient
 			Text = "Remote Control";
 			FormBorderStyle = FormBorderStyle.FixedToolWindow;
 			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.Manual;
+			Location = new Point(860, 440);
 			KeyPreview = true;
 			ClientSize = new Size(3 * 48 + 8, 5 * 40 + 8);
 			// Digits and # and * go as their characters, OK as Enter, Back as the browser-back command.

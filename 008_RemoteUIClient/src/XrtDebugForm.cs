@@ -28,6 +28,8 @@ namespace RemoteUIClient
 		{
 			Text = "XRT Debug";
 			ClientSize = new Size(520, 300);
+			StartPosition = FormStartPosition.Manual;
+			Location = new Point(340, 460);
 			log.Multiline = true;
 			log.ReadOnly = true;
 			log.ScrollBars = ScrollBars.Vertical;
