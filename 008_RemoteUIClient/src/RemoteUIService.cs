@@ -192,11 +192,12 @@ namespace Intel.UPNP.RUI
 				{
 					TcpClient c = new TcpClient();
 					c.Connect(host, port);
+					NetworkStream s = c.GetStream();
 					lock (sendLock)
 					{
 						if (stopping.WaitOne(0)) { c.Close(); return; }
 						client = c;
-						stream = c.GetStream();
+						stream = s;
 					}
 					EventLogger.Log("RUI connected to " + host + ":" + port);
 					Send(Message.Hello, imageEncoding, FrameBuffer.Width, FrameBuffer.Height);
@@ -204,7 +205,7 @@ namespace Intel.UPNP.RUI
 					while (true)
 					{
 						BinaryReader r;
-						Message code = ReadMessage(stream, out r);
+						Message code = ReadMessage(s, out r);
 						EventLogger.Log("RUI received " + code);
 						Dispatch(code, r);
 					}

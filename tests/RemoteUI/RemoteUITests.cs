@@ -34,14 +34,19 @@ namespace Tests.RemoteUI
         [Fact]
         public void ChannelsConnectFramesInputAndDisconnect()
         {
-            using (var server = new RemoteUIServerStandIn(0))
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             using (var surface = new Form { ClientSize = new Size(320, 240) })
             {
                 IntPtr handle = surface.Handle;
-                var service = new RemoteUIService(surface, "127.0.0.1", server.Port, 2);
-                int channelEvents = 0, states = 0;
-                service.OnChannelsChanged += delegate { channelEvents++; };
+                // The client starts before the server and keeps trying until the server is there.
+                var service = new RemoteUIService(surface, "127.0.0.1", port, 2);
+                int states = 0;
                 service.OnStateChanged += delegate { states++; };
+                Thread.Sleep(300);
+                var server = new RemoteUIServerStandIn(port);
                 try
                 {
                     Assert.True(WaitFor(() => service.GetChannelList().Count == 2 && states > 0));
@@ -70,6 +75,7 @@ namespace Tests.RemoteUI
                 finally
                 {
                     service.Dispose();
+                    server.Dispose();
                 }
             }
         }
