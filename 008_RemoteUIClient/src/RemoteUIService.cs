@@ -222,7 +222,10 @@ namespace Intel.UPNP.RUI
 				if (wasUp)
 					Post(delegate
 					{
+						// With the server gone, neither its UIs nor its connections are there.
+						channels = new ArrayList();
 						connections = new ArrayList();
+						if (OnChannelsChanged != null) OnChannelsChanged(this, EventArgs.Empty);
 						if (OnStateChanged != null) OnStateChanged(this, EventArgs.Empty);
 					});
 				stopping.WaitOne(1000);
