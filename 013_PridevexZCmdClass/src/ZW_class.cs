@@ -8,6 +8,15 @@ namespace Pridevex.ZCmdClass
     public static class ZW_class
     {
         /// <summary>
+        /// Positions in a command built here: the command class first, then the command.
+        /// </summary>
+        public enum CmdDataIndex
+        {
+            CmdClass = 0,
+            Cmd = 1
+        }
+
+        /// <summary>
         /// Copies the given command bytes into a new command buffer.
         /// </summary>
         /// <param name="values"></param>

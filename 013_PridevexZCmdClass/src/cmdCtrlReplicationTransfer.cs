@@ -32,6 +32,18 @@ namespace Pridevex.ZCmdClass
             CTRL_REPLICATION_TRANSFER_GROUP = 0x31
         }
 
+        /// <summary>
+        /// Positions in the command data of ZW_TransferGroupFrame (class, command, sequence number,
+        /// group id, node id) and ZW_TransferSceneFrame (class, command, sequence number, scene id,
+        /// node id, level). In the group and scene name frames the name starts at serialAPIReplNodeId.
+        /// </summary>
+        public enum FrameIndex
+        {
+            serialAPIReplGrpId = 3,
+            serialAPIReplNodeId = 4,
+            serialAPIReplSceneNodeId = 5
+        }
+
         public const cmds CTRL_REPLICATION_TRANSFER_SCENE = cmds.CTRL_REPLICATION_TRANSFER_SCENE;
         public const cmds CTRL_REPLICATION_NAME_MAX_TXT_LEN = cmds.CTRL_REPLICATION_NAME_MAX_TXT_LEN;
         public const cmds CTRL_REPLICATION_TRANSFER_GROUP_NAME = cmds.CTRL_REPLICATION_TRANSFER_GROUP_NAME;

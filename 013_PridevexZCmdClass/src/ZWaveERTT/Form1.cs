@@ -998,7 +998,7 @@ namespace ZWaveERTT
                 ver = applicationLayer.LibraryVersion;
                 // Only controller libraries are accepted. Any other module, or any exception,
                 // closes the port so the next candidate can be tried.
-                if (lib == Library.ZWaveController || lib == Library.ZWaveEnterpriseController)
+                if (lib == Library.ControllerLib || lib == Library.ControllerStaticLib)
                     return true;
                 else
                 {
@@ -1236,9 +1236,9 @@ namespace ZWaveERTT
         private void buttonAddNode_Click(object sender, EventArgs e)
         {
             EnableButtons(false, true);
-            NodeStatus NodeStatus = applicationLayer.ZWaveAddNodeToNetwork(Mode.Start);
+            NodeStatus NodeStatus = applicationLayer.ZWaveAddNodeToNetwork(Mode.NodeAny);
 
-            if (NodeStatus == NodeStatus.Started)
+            if (NodeStatus == NodeStatus.LearnReady)
             {
                 ThreadSafe_labelStatusFieldText = "Press button on Node to include";
             }
@@ -1258,9 +1258,9 @@ namespace ZWaveERTT
             }
             if (e.Node != null)
             {
-                // AddingDone on an event from something other than AddNodeToNetwork means the
+                // Done on an event from something other than AddNodeToNetwork means the
                 // learn-mode path finished, so learn mode is ended.
-                if ((e.Command!= DataFrame.CommandType.AddNodeToNetwork) && (e.NodeStatus == NodeStatus.AddingDone))
+                if ((e.Command!= DataFrame.CommandType.CmdZWaveAddNodeToNetwork) && (e.NodeStatus == NodeStatus.Done))
                     applicationLayer.ZWaveStopLearnMode();
 
                 if (e.Node.SupportedCmdClasses != null)
@@ -1291,7 +1291,7 @@ namespace ZWaveERTT
             LoadData("Done");
             // After AddNodeToNetwork the buttons stay locked (Abort stays available), because more
             // events follow until Abort ends the process.
-            if (e.Command!= DataFrame.CommandType.AddNodeToNetwork)
+            if (e.Command!= DataFrame.CommandType.CmdZWaveAddNodeToNetwork)
                 EnableButtons(true, false);
         }
 
@@ -1299,8 +1299,8 @@ namespace ZWaveERTT
         {
             EnableButtons(false, true);
 
-            NodeStatus NodeStatus = applicationLayer.ZWaveRemoveNodeFromNetwork(Mode.Start);
-            if (NodeStatus == NodeStatus.Started)
+            NodeStatus NodeStatus = applicationLayer.ZWaveRemoveNodeFromNetwork(Mode.NodeAny);
+            if (NodeStatus == NodeStatus.LearnReady)
             {
                 ThreadSafe_labelStatusFieldText = "Press button on Node to reset";
             }
@@ -1337,7 +1337,7 @@ namespace ZWaveERTT
                 return;
             }
 
-            if (e.Command != DataFrame.CommandType.AddNodeToNetwork)
+            if (e.Command != DataFrame.CommandType.CmdZWaveAddNodeToNetwork)
                 applicationLayer.ZWaveStopLearnMode();
 
             if (e.Node != null)
@@ -1355,7 +1355,7 @@ namespace ZWaveERTT
                 ThreadSafe_labelStatusFieldText = content.ToString();
                 node = null;
             }
-            if (e.Command != DataFrame.CommandType.AddNodeToNetwork)
+            if (e.Command != DataFrame.CommandType.CmdZWaveAddNodeToNetwork)
                 EnableButtons(true, false);
         }
 
@@ -1443,7 +1443,7 @@ namespace ZWaveERTT
             bool retVal = false;
             TXStatus isNotOK = applicationLayer.ZWaveMemoryGetId(out homeId, out controllerNode);
 
-            if (isNotOK == TXStatus.Success)
+            if (isNotOK == TXStatus.CompleteOk)
             {
                 if (controllerNode != 0)
                 {
@@ -1576,17 +1576,16 @@ namespace ZWaveERTT
                                     ThreadSafe_labelStatusFieldText = "ACH - TRANSFER_GROUP (" + strCastType + ") Group " + groupId + " Node " + nodeId;
                                     break;
                                 case cmdCtrlReplicationTransfer.cmds.CTRL_REPLICATION_TRANSFER_GROUP_NAME:
-                                    // The name starts at the offset given by the node-ID byte and
-                                    // runs to the end of the command data. An offset past the end
-                                    // throws, which is reported by the catch below.
-                                    groupName = System.Text.Encoding.ASCII.GetString(cmd_data, nodeId, cmd_data.Length - nodeId);
+                                    // The name starts where the node ID stands in a group frame
+                                    // and runs to the end of the command data.
+                                    groupName = System.Text.Encoding.ASCII.GetString(cmd_data, (int)cmdCtrlReplicationTransfer.FrameIndex.serialAPIReplNodeId, cmd_data.Length - (int)cmdCtrlReplicationTransfer.FrameIndex.serialAPIReplNodeId);
                                     ThreadSafe_labelStatusFieldText = "ACH - TRANSFER_GROUP_NAME (" + strCastType + ") Group " + groupId + " '" + groupName + "'";
                                     break;
                                 case cmdCtrlReplicationTransfer.cmds.CTRL_REPLICATION_TRANSFER_SCENE:
                                     ThreadSafe_labelStatusFieldText = "ACH - TRANSFER_SCENE (" + strCastType + ") Scene " + groupId + " Node " + nodeId + " Level " + sceneId;
                                     break;
                                 case cmdCtrlReplicationTransfer.cmds.CTRL_REPLICATION_TRANSFER_SCENE_NAME:
-                                    sceneName = System.Text.Encoding.ASCII.GetString(cmd_data, nodeId, cmd_data.Length - nodeId);
+                                    sceneName = System.Text.Encoding.ASCII.GetString(cmd_data, (int)cmdCtrlReplicationTransfer.FrameIndex.serialAPIReplNodeId, cmd_data.Length - (int)cmdCtrlReplicationTransfer.FrameIndex.serialAPIReplNodeId);
                                     ThreadSafe_labelStatusFieldText = "ACH - TRANSFER_SCENE_NAME (" + strCastType + ") Scene " + groupId + " '" + sceneName + "'";
                                     break;
                                 default:
@@ -1730,7 +1729,7 @@ namespace ZWaveERTT
             {
                 packetsSend++;
                 LabelPSendUpdate(packetsSend.ToString(System.Globalization.CultureInfo.CurrentCulture));
-                if (e.Status == (byte)TXStatus.Success)
+                if (e.Status == (byte)TXStatus.CompleteOk)
                 {
                     packetSendSuccess++;
                     LabelPRecvUpdate(packetSendSuccess.ToString(System.Globalization.CultureInfo.CurrentCulture));
@@ -1785,13 +1784,13 @@ namespace ZWaveERTT
 
             // Ack is always set. Routing is then either AutoRoute or NoRetransmit, never both, and
             // LowPower is added on request. StartNewFile rebuilds the same combination.
-            this.txOption = TXOption.Ack;
+            this.txOption = TXOption.TransmitOptionAcknowledge;
             if (retransmission)
-                this.txOption |= TXOption.AutoRoute;
+                this.txOption |= TXOption.TransmitOptionAutoRoute;
             else
-                this.txOption |= TXOption.NoRetransmit;
+                this.txOption |= TXOption.TransmitOptionNoRetransmit;
             if (cBoxLowPower.Checked)
-                this.txOption |= TXOption.LowPower;
+                this.txOption |= TXOption.TransmitOptionLowPower;
 
             // Rolls any existing log.txt aside and creates the Logging instance before FillHeader
             // writes to it.
@@ -1987,13 +1986,13 @@ namespace ZWaveERTT
         /// </summary>
         private void StartNewFile()
         {
-            this.txOption = TXOption.Ack;
+            this.txOption = TXOption.TransmitOptionAcknowledge;
             if (retransmission)
-                this.txOption |= TXOption.AutoRoute;
+                this.txOption |= TXOption.TransmitOptionAutoRoute;
             else
-                this.txOption |= TXOption.NoRetransmit;
+                this.txOption |= TXOption.TransmitOptionNoRetransmit;
             if (cBoxLowPower.Checked)
-                this.txOption |= TXOption.LowPower;
+                this.txOption |= TXOption.TransmitOptionLowPower;
 
             if (cBoxLogToFile.Checked)
                 debugLog.Write(st.ToString());
@@ -2040,7 +2039,7 @@ namespace ZWaveERTT
                     if (lvi.Text == nodeID.ToString("000", System.Globalization.CultureInfo.CurrentCulture))
                     {
                         l.SubItems[2].Text = ((byte)res).ToString(System.Globalization.CultureInfo.CurrentCulture);
-                        // Any result other than 0x00 (Success) counts as an error, both in the
+                        // Any result other than 0x00 (CompleteOk) counts as an error, both in the
                         // row's Errors column and in the pass total logged to file.
                         if (res != (TXStatus)0x00)
                         {
@@ -2119,7 +2118,7 @@ namespace ZWaveERTT
 
                 foreach (byte nodeID in nodeList)
                 {
-                    TXStatus res = TXStatus.Fail;
+                    TXStatus res = TXStatus.CompleteFail;
                     // Synchronous send. The worker thread blocks here until the result comes back
                     // or the timeout passes.
                     res = applicationLayer.ZWaveSendData(nodeID, bCmdFrame, txOption, 20000);
@@ -2127,12 +2126,12 @@ namespace ZWaveERTT
                     packetsSend++;
                     LabelPSendUpdate(packetsSend.ToString(System.Globalization.CultureInfo.CurrentCulture));
 
-                    if (res == TXStatus.Success)
+                    if (res == TXStatus.CompleteOk)
                     {
                         packetSendSuccess++;
                         LabelPRecvUpdate(packetSendSuccess.ToString(System.Globalization.CultureInfo.CurrentCulture));
                     }
-                    else if (res == TXStatus.NoTxLock)
+                    else if (res == TXStatus.NoAcknowledge)
                     {
                         packetUARTErrors++;
                         LabelPUARTUpdate(packetUARTErrors.ToString(System.Globalization.CultureInfo.CurrentCulture));
