@@ -1568,7 +1568,6 @@ namespace ZWaveERTT
                         case cmdClass.COMMAND_CLASS_CONTROLLER_REPLICATION:
                             groupId = e.GetPacket.GetPayload()[(int)FramePayload.Index.CmdData + (int)cmdCtrlReplicationTransfer.FrameIndex.serialAPIReplGrpId];
                             nodeId = e.GetPacket.GetPayload()[(int)FramePayload.Index.CmdData + (int)cmdCtrlReplicationTransfer.FrameIndex.serialAPIReplNodeId];
-                            sceneId = e.GetPacket.GetPayload()[(int)FramePayload.Index.CmdData + (int)cmdCtrlReplicationTransfer.FrameIndex.serialAPIReplSceneNodeId];
 
                             switch ((cmdCtrlReplicationTransfer.cmds)cmd)
                             {
@@ -1582,6 +1581,8 @@ namespace ZWaveERTT
                                     ThreadSafe_labelStatusFieldText = "ACH - TRANSFER_GROUP_NAME (" + strCastType + ") Group " + groupId + " '" + groupName + "'";
                                     break;
                                 case cmdCtrlReplicationTransfer.cmds.CTRL_REPLICATION_TRANSFER_SCENE:
+                                    // Only a scene frame carries the level; a group frame ends at the node ID.
+                                    sceneId = e.GetPacket.GetPayload()[(int)FramePayload.Index.CmdData + (int)cmdCtrlReplicationTransfer.FrameIndex.serialAPIReplSceneNodeId];
                                     ThreadSafe_labelStatusFieldText = "ACH - TRANSFER_SCENE (" + strCastType + ") Scene " + groupId + " Node " + nodeId + " Level " + sceneId;
                                     break;
                                 case cmdCtrlReplicationTransfer.cmds.CTRL_REPLICATION_TRANSFER_SCENE_NAME:
