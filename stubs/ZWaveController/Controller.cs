@@ -2,7 +2,8 @@
 // (node 1, generic 0x02, specific 0x01) with a small node table. It ACKs every good frame before
 // any reply, NAKs a bad checksum, ignores the host's ACK/NAK/CAN, and answers from its node table.
 // Nodes added or removed change the table; "pressing the button" of a new node happens by itself
-// shortly after add or remove mode starts.
+// shortly after add or remove mode starts. In learn mode a primary controller (node 0x0A) includes
+// this one and replicates its groups and scenes, made from the slaves of the table.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -15,6 +16,7 @@ namespace ZWaveController
         private const byte SOF = 0x01, ACK = 0x06, NAK = 0x15, CAN = 0x18;
         private const byte REQUEST = 0x00, RESPONSE = 0x01;
         private const byte CONTROLLER_ID = 1;
+        private const byte PRIMARY_ID = 0x0A; // the controller that includes this one in learn mode
         private const int STEP_DELAY = 100; // ms between the callbacks of add, remove and test
 
         private class NodeInfo
@@ -46,7 +48,7 @@ namespace ZWaveController
 
         private static readonly byte[] Supported =
         {
-            0x02, 0x03, 0x05, 0x07, 0x12, 0x13, 0x15, 0x20, 0x21, 0x22, 0x23, 0x24, 0x41, 0x42, 0x48,
+            0x02, 0x03, 0x05, 0x07, 0x12, 0x13, 0x15, 0x20, 0x21, 0x22, 0x23, 0x24, 0x41, 0x42, 0x44, 0x48,
             0x4A, 0x4B, 0x4C, 0x4D, 0x50, 0x52, 0x53, 0x54, 0x56, 0x60, 0x61, 0x62, 0x80, 0x95
         };
 
@@ -55,6 +57,8 @@ namespace ZWaveController
         private readonly byte[] homeId = { 0xC0, 0xFF, 0xEE, 0x01 };
         private readonly byte[] memory = new byte[0x10000];
         private volatile bool testRunning;
+        private readonly Queue<byte[]> replication = new Queue<byte[]>();
+        private bool learning;
         private byte suc;
 
         // Frame parser state
@@ -319,7 +323,11 @@ namespace ZWaveController
                 case 0x4B: // RemoveNodeFromNetwork
                     RemoveNode(p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0, Last(p, 2));
                     break;
-                case 0x50: // SetLearnMode: no other controller is there to include this one
+                case 0x50: // SetLearnMode: mode
+                    LearnMode(p.Length > 0 && p[0] != 0);
+                    break;
+                case 0x44: // ReplicationCommandComplete: the next replication frame, or done
+                    NextReplication();
                     break;
                 case 0x13: // SendData: node, length, data, options, callback id
                     if (p.Length >= 2 && p.Length >= p[1] + 3)
@@ -411,8 +419,9 @@ namespace ZWaveController
         private void AddNode(byte mode, byte funcId)
         {
             const byte LearnReady = 1, NodeFound = 2, AddingSlave = 3, ProtocolDone = 5, Done = 6;
-            if (mode == 5 || mode == 6) // stop
+            if (mode == 5 || mode == 6) // stop, also of learn mode
             {
+                LearnMode(false);
                 Callback(0x4A, funcId, Done, 0, 0);
                 return;
             }
@@ -482,6 +491,81 @@ namespace ZWaveController
                 Thread.Sleep(STEP_DELAY);
                 Callback(0x4B, funcId, Done, id, 0);
             });
+        }
+
+        /// <summary>
+        /// Learn mode: the primary sends group 1 and scene 1 (every slave, at its value) with their
+        /// names, one frame per ReplicationCommandComplete, then learn mode is done. SetLearnMode
+        /// carries no callback id, so its callbacks carry 0: id, status, node, length.
+        /// </summary>
+        private void LearnMode(bool enable)
+        {
+            lock (replication)
+            {
+                replication.Clear();
+                learning = enable;
+                if (!enable)
+                {
+                    return;
+                }
+                byte seq = 0;
+                List<byte> slaves = new List<byte>();
+                lock (nodes)
+                {
+                    slaves.AddRange(nodes.Keys);
+                }
+                slaves.Remove(CONTROLLER_ID);
+                foreach (byte id in slaves)
+                {
+                    replication.Enqueue(new byte[] { 0x21, 0x31, seq++, 1, id });
+                }
+                replication.Enqueue(Join(new byte[] { 0x21, 0x32, seq++, 1 }, Encoding.ASCII.GetBytes("Group 1")));
+                foreach (byte id in slaves)
+                {
+                    replication.Enqueue(new byte[] { 0x21, 0x33, seq++, 1, id, Find(id).Value });
+                }
+                replication.Enqueue(Join(new byte[] { 0x21, 0x34, seq++, 1 }, Encoding.ASCII.GetBytes("Scene 1")));
+            }
+            SendFrame(REQUEST, 0x50, 0x00, 0x01, 0x00, 0x00);
+            Later(delegate()
+            {
+                Thread.Sleep(STEP_DELAY);
+                NextReplication();
+            });
+        }
+
+        private void NextReplication()
+        {
+            byte[] command = null;
+            lock (replication)
+            {
+                if (!learning)
+                {
+                    return;
+                }
+                if (replication.Count > 0)
+                {
+                    command = replication.Dequeue();
+                }
+                learning = command != null;
+            }
+            if (command != null)
+            {
+                // ApplicationCommandHandler: rx status, source, length, command
+                SendFrame(REQUEST, 0x04, Join(new byte[] { 0x00, PRIMARY_ID, (byte)command.Length }, command));
+            }
+            else
+            {
+                SendFrame(REQUEST, 0x50, 0x00, 0x06, CONTROLLER_ID, 0x00);
+            }
+        }
+
+        private static byte[] Join(byte[] head, byte[] tail)
+        {
+            byte[] result = new byte[head.Length + tail.Length];
+            head.CopyTo(result, 0);
+            tail.CopyTo(result, head.Length);
+            return result;
         }
 
         /// <summary>

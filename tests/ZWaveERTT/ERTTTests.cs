@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Pridevex.ZWave.Communication;
 using Tests.ZWaveStack;
 using Xunit;
 using ZWaveERTT;
@@ -108,24 +107,15 @@ namespace Tests.ZWaveERTT
         [Fact]
         public void LearnModeShowsTheReplicationFramesUntilDone()
         {
+            var shown = new System.Collections.Generic.List<string>();
+            Get<Label>("labelStatusField").TextChanged += (s, e) => shown.Add(Status);
             Get<Button>("buttonReplReceive").PerformClick();
-            Assert.Equal("Replication receive started", Status);
-            Assert.True(Get<Button>("buttonAbort").Enabled);
-
-            // What an including controller sends (the stand-in has none): replication frames as
-            // ApplicationCommandHandler payloads (rx status, source, length, command data), then
-            // the learn mode callback's update.
-            MethodInfo command = typeof(Form1).GetMethod("ApplicationCommandEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            byte[] group = { 0x00, 0x01, 5, 0x21, 0x31, 0x07, 3, 2 };
-            command.Invoke(form, new object[] { null, new ApplicationCommandEventArgs(new DataPacket(group)) });
-            Assert.Equal("ACH - TRANSFER_GROUP (singlecast) Group 3 Node 2", Status);
-            byte[] name = { 0x04, 0x01, 8, 0x21, 0x32, 0x08, 3, (byte)'H', (byte)'a', (byte)'l', (byte)'l' };
-            command.Invoke(form, new object[] { null, new ApplicationCommandEventArgs(new DataPacket(name)) });
-            Assert.Equal("ACH - TRANSFER_GROUP_NAME (broadcast) Group 3 'Hall'", Status);
-
-            MethodInfo update = typeof(Form1).GetMethod("UpdateEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-            update.Invoke(form, new object[] { null, new UpdateEventArgs(6, 1) });
-            Assert.Equal("Learn mode Done", Status);
+            WaitFor(() => Status == "Learn mode Done", "the end of learn mode");
+            // The including controller sends group 1 and scene 1 (nodes 2 and 3) and their names.
+            Assert.Contains("ACH - TRANSFER_GROUP (singlecast) Group 1 Node 3", shown);
+            Assert.Contains("ACH - TRANSFER_GROUP_NAME (singlecast) Group 1 'Group 1'", shown);
+            Assert.Contains("ACH - TRANSFER_SCENE (singlecast) Scene 1 Node 2 Level 0", shown);
+            Assert.Contains("ACH - TRANSFER_SCENE_NAME (singlecast) Scene 1 'Scene 1'", shown);
             Assert.True(Get<Button>("buttonAddNode").Enabled);
         }
     }
