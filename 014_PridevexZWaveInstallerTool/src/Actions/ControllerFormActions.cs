@@ -8,7 +8,6 @@ namespace Pridevex.ZWave.InstallerTool.Actions
     using Pridevex.ZWave.Devices;
     using Pridevex.ZWave.Enums;
     using Pridevex.ZWave.Events;
-    using Pridevex.ZWave.CommandClasses;
     using Pridevex.ZWave.ZWaveHAL;
     using Pridevex.ZWave.ZWaveHAL.Actions;
     using Pridevex.ZWave.InstallerTool.Classes;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Pridevex.ZWave.InstallerTool.Classes;
 using Pridevex.ZWave.InstallerTool.Controllers;
 using Pridevex.ZWave.InstallerTool.Models;
-using Pridevex.ZWave.Commands;
 
 namespace Pridevex.ZWave.InstallerTool.Actions {
   public class RoutingTableFormActions : BaseAction {

@@ -1,5 +1,4 @@
 using Pridevex.Framework;
-using Pridevex.Framework.UI.Forms;
 using Pridevex.ZWave;
 using Pridevex.ZWave.Devices;
 using Pridevex.ZWave.Enums;

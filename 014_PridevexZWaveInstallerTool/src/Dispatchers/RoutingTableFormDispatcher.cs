@@ -1,4 +1,3 @@
-using Pridevex.ZWave.InstallerTool.Action.Installer;
 using Pridevex.ZWave.InstallerTool.Classes;
 using Pridevex.ZWave.InstallerTool.Interfaces;
 using Pridevex.ZWave.InstallerTool.Models;

@@ -256,7 +256,7 @@ namespace Pridevex.ZWave.InstallerTool.Models
 
         private CurrencyManager mDevicesCurrencyManager = null;
 
-        private DataSourceStates mState = DataSourceStates.StateIsSynchronized;
+        private DataSourceStates mState = DataSourceStates.None;
 
         private BindingContext mContext = null;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Pridevex.ZWave.Xml.Application;
 
 namespace Pridevex.ZWave.InstallerTool.Controls.Drawing
 {
