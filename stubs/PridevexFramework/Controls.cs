@@ -205,6 +205,8 @@ namespace Pridevex.Framework.UI.Views
                 btnReach, btnNodeInfo, btnBasicToggle, btnNWInclusion, btnIsFailed, btnRemoveFailed, btnReplaceFailed,
                 btnNOP, txtNOPId, btnWUISet, txtWUIValue });
             mainStrip.Dock = DockStyle.Top;
+            // The views sit in narrow panes: the buttons wrap instead of overflowing.
+            mainStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
 
             nodesGridView = new DataGridView();
             nodesGridView.Name = "nodesGridView";
@@ -267,6 +269,7 @@ namespace Pridevex.Framework.UI.Views
             mainStrip = new ToolStrip(vcResetToolStripButton, vcStartLearnModeToolStripButton,
                 vcRequestUpdateToolStripButton, vcCreateNewPrimaryToolStripButton, vcShiftToolStripButton);
             mainStrip.Dock = DockStyle.Top;
+            mainStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
 
             vcControllerInfoTreeView = new TreeView();
             vcControllerInfoTreeView.Name = "vcControllerInfoTreeView";
@@ -282,11 +285,12 @@ namespace Pridevex.Framework.UI.Views
             vcNetworkRoleGroupBox.Height = 96;
             vcNetworkRoleGroupBox.Controls.AddRange(new Control[] { vcSucRadioButton, vcSisRadioButton, vcNoneRadioButton, vcCmdAssign });
 
-            vcBtnLoadCClassesFromDeviceMemory = Button("Load command classes from device memory", 4, 4, 260);
-            vcBtnSaveCClassesToDeviceMemory = Button("Save command classes to device memory", 4, 32, 260);
-            Panel memoryPanel = new Panel();
+            vcBtnLoadCClassesFromDeviceMemory = Button("Load", 8, 20, 75);
+            vcBtnSaveCClassesToDeviceMemory = Button("Save", 90, 20, 75);
+            GroupBox memoryPanel = new GroupBox();
+            memoryPanel.Text = "Command classes in device memory";
             memoryPanel.Dock = DockStyle.Bottom;
-            memoryPanel.Height = 62;
+            memoryPanel.Height = 56;
             memoryPanel.Controls.Add(vcBtnLoadCClassesFromDeviceMemory);
             memoryPanel.Controls.Add(vcBtnSaveCClassesToDeviceMemory);
 
@@ -316,6 +320,7 @@ namespace Pridevex.Framework.UI.Views
             button.Text = text;
             button.Location = new Point(x, y);
             button.Width = width;
+            button.AutoSize = true;
             return button;
         }
     }
