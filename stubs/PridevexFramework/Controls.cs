@@ -205,8 +205,6 @@ namespace Pridevex.Framework.UI.Views
                 btnReach, btnNodeInfo, btnBasicToggle, btnNWInclusion, btnIsFailed, btnRemoveFailed, btnReplaceFailed,
                 btnNOP, txtNOPId, btnWUISet, txtWUIValue });
             mainStrip.Dock = DockStyle.Top;
-            // The views sit in narrow panes: the buttons wrap instead of overflowing.
-            mainStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
 
             nodesGridView = new DataGridView();
             nodesGridView.Name = "nodesGridView";
@@ -266,10 +264,10 @@ namespace Pridevex.Framework.UI.Views
             vcRequestUpdateToolStripButton = new ToolStripButton("Request Update");
             vcCreateNewPrimaryToolStripButton = new ToolStripButton("Create New Primary");
             vcShiftToolStripButton = new ToolStripButton("Shift");
-            mainStrip = new ToolStrip(vcResetToolStripButton, vcStartLearnModeToolStripButton,
-                vcRequestUpdateToolStripButton, vcCreateNewPrimaryToolStripButton, vcShiftToolStripButton);
+            mainStrip = new ToolStrip();
+            mainStrip.Items.AddRange(new ToolStripItem[] { vcResetToolStripButton, vcStartLearnModeToolStripButton,
+                vcRequestUpdateToolStripButton, vcCreateNewPrimaryToolStripButton, vcShiftToolStripButton });
             mainStrip.Dock = DockStyle.Top;
-            mainStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
 
             vcControllerInfoTreeView = new TreeView();
             vcControllerInfoTreeView.Name = "vcControllerInfoTreeView";
