@@ -1,0 +1,266 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Pridevex.Framework;
+using Pridevex.ZWave.Devices;
+using Pridevex.ZWave.Events;
+using Pridevex.ZWave.InstallerTool.Controllers;
+using Pridevex.ZWave.InstallerTool.Models;
+using Pridevex.ZWave.InstallerTool.UI;
+using Xunit;
+
+namespace Tests.InstallerTool
+{
+    /// <summary>
+    /// The InstallerTool's jobs, run through its own handlers in the running program against the
+    /// controller stand-in (node 1 static controller, node 2 listening binary switch, node 3
+    /// sleeping multilevel sensor).
+    /// </summary>
+    public class InstallerToolTests : IClassFixture<InstallerToolProgram>
+    {
+        private readonly InstallerToolProgram program;
+
+        public InstallerToolTests(InstallerToolProgram program)
+        {
+            this.program = program;
+        }
+
+        private ControllerManager Manager
+        {
+            get { return program.Manager; }
+        }
+
+        private IDeviceInfo Device(byte id)
+        {
+            return Manager.DocumentModel.Devices.FirstOrDefault(d => d.Id == id);
+        }
+
+        /// <summary>Selects the node's row, as a click in the node list does.</summary>
+        private void Select(byte id)
+        {
+            program.Run(() =>
+            {
+                Manager.NodeForm.Show();
+                DataGridView grid = Manager.NodeForm.vcNodesListView;
+                grid.ClearSelection();
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    if (((IDeviceInfo)row.DataBoundItem).Id == id)
+                    {
+                        row.Selected = true;
+                        Manager.DocumentModel.DevicesCurrencyManager.Position = row.Index;
+                    }
+                }
+            });
+        }
+
+        private bool Logged(string text)
+        {
+            return Manager.LogManager.Messages.Any(m => m.Contains(text));
+        }
+
+        /// <summary>
+        /// The default layout shows the views; the view menu hides and shows them; closing the main
+        /// window saves their layout (the controller, closed with it, is set up again after).
+        /// </summary>
+        [Fact]
+        public void Views_ShowAndHideFromTheMenu_AndClosingSavesTheirLayout()
+        {
+            program.Run(() =>
+            {
+                Assert.False(Manager.ControllerForm.IsHidden);
+                Assert.False(Manager.RoutingTableForm.IsHidden);
+                Assert.True(Manager.MainForm.LogToolStripMenuItem.Checked);
+                Manager.Actions.MainFormActions.OnLogToolStripMenuItemClick(null, EventArgs.Empty);
+                Assert.True(Manager.LogForm.IsHidden);
+                Assert.False(Manager.MainForm.LogToolStripMenuItem.Checked);
+                Manager.Actions.MainFormActions.OnFormClosing(null, new FormClosingEventArgs(CloseReason.UserClosing, false));
+                Manager.Actions.MainFormActions.OnLogToolStripMenuItemClick(null, EventArgs.Empty);
+                Assert.False(Manager.LogForm.IsHidden);
+                Manager.Actions.CommonActions.SetUpController();
+            });
+            string layout = (string)InstallerToolProgram.Settings["UserLayout"];
+            Assert.Contains("PersistString=\"Pridevex.ZWave.InstallerTool.UI.LogForm\" AutoHidePortion=\"0.25\" IsHidden=\"True\"", layout);
+            Assert.Contains("PersistString=\"Pridevex.ZWave.InstallerTool.UI.NodeForm\" AutoHidePortion=\"0.25\" IsHidden=\"False\"", layout);
+            Assert.NotNull(program.Run(() => Manager.DocumentModel.Controller));
+        }
+
+        [Fact]
+        public void SetUp_ReadsTheControllerAndItsNodesIntoTheViews()
+        {
+            program.Run(() =>
+            {
+                Assert.Equal(0xC0FFEE01u, Manager.DocumentModel.Controller.HomeId);
+                Assert.Equal("Static Controller", Device(1).Type);
+                Assert.Equal("Binary Switch", Device(2).Type);
+                Assert.Equal("Multilevel Sensor", Device(3).Type);
+                Assert.Equal("Id: 0x01", Manager.ControllerForm.vcControllerInfoTreeView.Nodes[0].Text);
+                Assert.Equal(Manager.DocumentModel.Devices.Count, Manager.DocumentModel.TopologyMapItemCollection.Count);
+            });
+        }
+
+        [Fact]
+        public void AddNode_ThenRemoveNode_ChangeTheNodeListAndTopology()
+        {
+            int count = program.Run(() => Manager.DocumentModel.Devices.Count);
+            program.Run(() => Manager.Actions.NodeFormActions.OnAddNodeClick(null, EventArgs.Empty));
+            IDeviceInfo added = program.Run(() => Manager.DocumentModel.Devices.FirstOrDefault(d => d.Id > 3));
+            Assert.NotNull(added);
+            Assert.Equal("Binary Switch", added.Type);
+            Assert.Equal(count + 1, program.Run(() => Manager.DocumentModel.TopologyMapItemCollection.Count));
+
+            program.Run(() => Manager.Actions.NodeFormActions.OnRemoveNodeClick(null, EventArgs.Empty));
+            Assert.Equal(count, program.Run(() => Manager.DocumentModel.Devices.Count));
+            Assert.Null(program.Run(() => Device(added.Id)));
+        }
+
+        [Fact]
+        public void OnOffAllAndReach_SendToTheNodes()
+        {
+            Select(2);
+            program.Run(() => Manager.Actions.NodeFormActions.OnSetOnClick(null, EventArgs.Empty));
+            Assert.True(Logged("Basic Set to Node 2: CompleteOk"));
+            program.Run(() => Manager.Actions.NodeFormActions.OnSetAllOffClick(null, EventArgs.Empty));
+            Assert.True(Logged("Switch All to Node 2: CompleteOk"));
+            Assert.True(Logged("Switch All to Node 3: CompleteNoAcknowledge"));
+            int failures = Manager.LogManager.Messages.Count(m => m.Contains("Failure"));
+            program.Run(() => Manager.Actions.NodeFormActions.OnReachNodeClick(null, EventArgs.Empty));
+            Assert.Equal(failures, Manager.LogManager.Messages.Count(m => m.Contains("Failure")));
+        }
+
+        [Fact]
+        public void NodeInfo_GoesOutAtOnceToAListeningNode_AndWaitsForASleepingNodeToWakeUp()
+        {
+            Select(2);
+            program.Run(() => Manager.Actions.NodeFormActions.OnNodeInfoClick(null, EventArgs.Empty));
+            Assert.Equal(new byte[] { 0x20, 0x25 }, Device(2).SupportedCommandClasses);
+
+            Select(3);
+            program.Run(() => Manager.Actions.NodeFormActions.OnNodeInfoClick(null, EventArgs.Empty));
+            Assert.True(Logged("added to command queue for Node 3"));
+            Assert.Null(Device(3).SupportedCommandClasses);
+
+            // The node's wake up notification runs what was queued for it.
+            program.Run(() => Manager.Actions.CommonActions.ControllerApplicationCommandHandlerEvent(
+                new DeviceAppCommandHandlerEventArgs(3, new byte[] { 0x84, 0x07 })));
+            Assert.Equal(new byte[] { 0x31, 0x84 }, Device(3).SupportedCommandClasses);
+            string[] tree = program.Run(() => Manager.NodeForm.vcNodeInfoTreeView.Nodes.Cast<TreeNode>()
+                .First(n => n.Text == "Id: 3; Multilevel Sensor").Nodes.Cast<TreeNode>()
+                .SelectMany(n => new[] { n.Text }.Concat(n.Nodes.Cast<TreeNode>().Select(c => c.Text))).ToArray());
+            Assert.Contains("COMMAND_CLASS_WAKE_UP", tree);
+            Assert.Contains("Generic Device Class: Multilevel Sensor", tree);
+        }
+
+        [Fact]
+        public void Topology_RediscoveryCellSelectionAndLinkQuality()
+        {
+            Select(2);
+            program.Run(() => Manager.Actions.RoutingTableFormActions.OnDoRediscoveryClick(null, EventArgs.Empty));
+            Assert.True(Logged("Neighbor update done successfully"));
+
+            // A click on the cell of row 2, column 3 of the map (each cell 51 pixels, 45 of margin).
+            program.Run(() =>
+            {
+                Manager.RoutingTableForm.Show();
+                var canvas = Manager.RoutingTableForm.TopologyMap.Canvas;
+                canvas.Refresh();
+                int row = canvas.VerticalNodes().FindIndex(n => n.Tag.Device.Id == 2);
+                int column = canvas.VerticalNodes().FindIndex(n => n.Tag.Device.Id == 3);
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(canvas, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 45 + column * 51 + 20, 45 + row * 51 + 20, 0) });
+            });
+            Assert.Equal(2, program.Run(() => Manager.RoutingTableForm.TopologyMap.SelectedElement.VerticalNode.Tag.Device.Id));
+            Assert.Equal(3, program.Run(() => Manager.RoutingTableForm.TopologyMap.SelectedElement.HorizontalNode.Tag.Device.Id));
+
+            program.Run(() => Manager.Actions.RoutingTableFormActions.OnCheckLinkQuality(null, EventArgs.Empty));
+            program.Run(() => Manager.Actions.CommonActions.ControllerApplicationCommandHandlerEvent(
+                new DeviceAppCommandHandlerEventArgs(2, new byte[] { 0x73, 0x06, 3, 0x01, 0x00, 0x0A })));
+            Assert.True(Logged("Check link quality finished successfully"));
+        }
+
+        [Fact]
+        public void NodeTypeColours_FollowTheGenericTypeAndTheirSetting()
+        {
+            var xml = Manager.XmlDataManager;
+            var colors = new NodeTypeColors();
+            Assert.Equal(colors.SwitchBinaryNodeColor, new TopologyMapItem(new DeviceInfo(9) { Generic = 0x10 }, null, xml).GetColorByDeviceType());
+            Assert.Equal(colors.UnknownNodeColor, new TopologyMapItem(new DeviceInfo(9) { Generic = 0x77 }, null, xml).GetColorByDeviceType());
+
+            Color before = colors.SwitchBinaryNodeColor;
+            try
+            {
+                program.Run(() =>
+                {
+                    colors.SwitchBinaryNodeColor = Color.Yellow;
+                    Manager.Actions.RoutingTableFormActions.OnNodeTypeColorsPropertyValueChanged(
+                        new PropertyGrid { SelectedObject = colors }, null);
+                });
+                Color shown = program.Run(() => Manager.DocumentModel.TopologyMapItemCollection
+                    .First(i => i.Device.Id == 2).GetColorByDeviceType());
+                Assert.Equal(Color.Yellow.ToArgb(), shown.ToArgb());
+            }
+            finally
+            {
+                program.Run(() =>
+                {
+                    colors.SwitchBinaryNodeColor = before;
+                    colors.Save();
+                });
+            }
+        }
+
+        [Fact]
+        public void CommandClasses_AreSavedToAndLoadedFromDeviceMemory()
+        {
+            CommandClassesStore store = Manager.DocumentModel.Controller.CommandClassesStore;
+            store.Store(2, 0x20);
+            program.Run(() => Manager.Actions.ControllerFormActions.OnSaveCClassesToDeviceMemory(null, EventArgs.Empty));
+            store.Store(9, 0x25);
+            program.Run(() => Manager.Actions.ControllerFormActions.OnLoadCClassesFromDeviceMemory(null, EventArgs.Empty));
+            Assert.Null(store.CmdClasses(9));
+            Assert.Contains((byte)0x20, store.CmdClasses(2));
+            Assert.Equal(store.CmdClasses(2), Device(2).SupportedCommandClasses);
+        }
+
+        [Fact]
+        public void Settings_ListsTheInterfaceInUse()
+        {
+            string[] ports = program.Run(() =>
+            {
+                using (var settings = new SettingsForm())
+                {
+                    Manager.Actions.CommonActions.OnSettingsLoadInterfaces(settings, EventArgs.Empty);
+                    Assert.Equal(program.Port, settings.SelectedDeviceId);
+                    Assert.Same(Manager.DocumentModel.Controller, settings.SelectedDevice);
+                    return settings.InterfacesListBox.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                }
+            });
+            Assert.Contains(ports, p => p.Contains(program.Port) && p.EndsWith("ControllerStaticLib"));
+        }
+
+        [Fact]
+        public void DoAction_CallsHandlersWithEmptyArgs_AndGivesTheResultTypesDefaultOnFailure()
+        {
+            object sender = null;
+            program.Run(() => Manager.DoAction(new EventHandler((s, e) => sender = s), null, "test", false, 0));
+            Assert.Same(Manager, sender);
+            object result = program.Run(() => Manager.DoAction(new FunctionCaller<byte, IController>(c => { throw new InvalidOperationException("fails"); }),
+                new object[] { null }, "test", false, 0));
+            Assert.Equal((byte)0, result);
+            Assert.True(Logged("Failure: fails"));
+        }
+    }
+
+    internal static class CanvasExtensions
+    {
+        internal static System.Collections.Generic.List<Pridevex.ZWave.InstallerTool.Controls.Drawing.TopologyMapNode> VerticalNodes(
+            this Pridevex.ZWave.InstallerTool.Controls.Drawing.TopologyMapCanvas canvas)
+        {
+            return (System.Collections.Generic.List<Pridevex.ZWave.InstallerTool.Controls.Drawing.TopologyMapNode>)typeof(
+                Pridevex.ZWave.InstallerTool.Controls.Drawing.TopologyMapCanvas).GetProperty("VerticalNodes",
+                BindingFlags.Instance | BindingFlags.NonPublic).GetValue(canvas, null);
+        }
+    }
+}
