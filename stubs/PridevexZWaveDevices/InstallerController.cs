@@ -33,6 +33,7 @@ namespace Pridevex.ZWave.Devices
         private ConnectionStatuses mConnectionStatus = ConnectionStatuses.Closed;
         private VersionInfo mVersion = new VersionInfo(Libraries.NoLib, string.Empty);
         private List<IDeviceInfo> mIncludedNodes = new List<IDeviceInfo>();
+        private readonly Dictionary<byte, DeviceInfo> mDevices = new Dictionary<byte, DeviceInfo>();
 
         public event DeviceAppCommandHandlerEventHandler ApplicationCommandHandlerEvent;
         public event ControllerUpdatedEventHandler ControllerUpdated;
@@ -360,9 +361,21 @@ namespace Pridevex.ZWave.Devices
             }
         }
 
+        /// <summary>
+        /// The record of the node, the same one each time the node is read, so that what the tool
+        /// keeps in it (its type text) stays.
+        /// </summary>
         private IDeviceInfo ToDevice(Node node)
         {
-            DeviceInfo device = new DeviceInfo(node.Id);
+            DeviceInfo device;
+            lock (mDevices)
+            {
+                if (!mDevices.TryGetValue(node.Id, out device))
+                {
+                    device = new DeviceInfo(node.Id);
+                    mDevices.Add(node.Id, device);
+                }
+            }
             device.Capability = node.Capability;
             device.Security = node.Security;
             device.Reserved = node.Reserved;
@@ -370,7 +383,7 @@ namespace Pridevex.ZWave.Devices
             device.Generic = node.Generic;
             device.Specific = node.Specific;
             device.IsVirtual = node.IsVirtual;
-            device.SupportedCommandClasses = node.SupportedCmdClasses ?? mCommandClassesStore.CmdClasses(node.Id);
+            device.SupportedCommandClasses = node.SupportedCmdClasses ?? device.SupportedCommandClasses ?? mCommandClassesStore.CmdClasses(node.Id);
             return device;
         }
 
