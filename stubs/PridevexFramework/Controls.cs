@@ -132,6 +132,15 @@ namespace Pridevex.Framework.UI.Controls
             TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
         {
             DataGridViewBitImageColumn column = OwningColumn as DataGridViewBitImageColumn;
+            // Mono leaves the value of a row added after binding at its default: it is read from
+            // the bound item.
+            object item = rowIndex >= 0 && DataGridView != null ? DataGridView.Rows[rowIndex].DataBoundItem : null;
+            if (item != null && column != null && !string.IsNullOrEmpty(column.DataPropertyName))
+            {
+                PropertyDescriptor property = TypeDescriptor.GetProperties(item)[column.DataPropertyName];
+                if (property != null)
+                    value = property.GetValue(item);
+            }
             if (value is bool && (bool)value && column != null && column.Images != null &&
                 column.TrueImageIndex < column.Images.Images.Count)
                 return column.Images.Images[column.TrueImageIndex];

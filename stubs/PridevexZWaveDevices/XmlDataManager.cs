@@ -11,50 +11,43 @@ using Pridevex.ZWave.XMLCodeGeneratorLibrary.Model;
 
 namespace Pridevex.ZWave.Application
 {
-    public class CommandClass
+    /// <summary>A defined item: its key, its name and its text (the help of the definitions).</summary>
+    public class DefinitionItem
     {
-        internal CommandClass(ZwCmdClass definition)
+        internal DefinitionItem(string key, string name, string help)
+        {
+            KeyId = Converter.GetByte(key);
+            Name = name;
+            Text = help;
+        }
+
+        public byte KeyId { get; private set; }
+        public string Name { get; private set; }
+        public string Text { get; private set; }
+    }
+
+    public class CommandClass : DefinitionItem
+    {
+        internal CommandClass(ZwCmdClass definition) : base(definition.key, definition.name, definition.help)
         {
             Definition = definition;
-            KeyId = Converter.GetByte(definition.key);
-            Name = definition.name;
-            Text = definition.help;
         }
 
         internal ZwCmdClass Definition { get; private set; }
-        public byte KeyId { get; private set; }
-        public string Name { get; private set; }
-        public string Text { get; private set; }
     }
 
-    public class Command
+    public class Command : DefinitionItem
     {
-        internal Command(ZwCommand definition)
+        internal Command(ZwCommand definition) : base(definition.key, definition.name, definition.help)
         {
-            Definition = definition;
-            KeyId = Converter.GetByte(definition.key);
-            Name = definition.name;
-            Text = definition.help;
         }
-
-        internal ZwCommand Definition { get; private set; }
-        public byte KeyId { get; private set; }
-        public string Name { get; private set; }
-        public string Text { get; private set; }
     }
 
-    public class GenericDevice
+    public class GenericDevice : DefinitionItem
     {
-        internal GenericDevice(ZwDevClass definition)
+        internal GenericDevice(ZwDevClass definition) : base(definition.key, definition.name, definition.help)
         {
-            KeyId = Converter.GetByte(definition.key);
-            Name = definition.name;
-            Text = definition.help;
         }
-
-        public byte KeyId { get; private set; }
-        public string Name { get; private set; }
-        public string Text { get; private set; }
     }
 
     /// <summary>A parameter's definition: its name as text, and the variant group it is in.</summary>
