@@ -224,6 +224,41 @@ namespace Tests.InstallerTool
             Assert.Equal(store.CmdClasses(2), Device(2).SupportedCommandClasses);
         }
 
+        /// <summary>
+        /// On a second controller, chosen as the interface to use: SUC role enabled and assigned,
+        /// network update through it, reset to default.
+        /// </summary>
+        [Fact]
+        public void ControllerRoleNetworkUpdateAndReset_OnAnotherInterface()
+        {
+            using (var other = new Tests.ZWaveStack.ControllerStandIn())
+            {
+                InstallerToolProgram.Settings["LastUsedDevice"] = other.Port;
+                try
+                {
+                    program.Run(() => Manager.Actions.CommonActions.SetUpController());
+                    Assert.Equal(other.Port, Manager.DocumentModel.Controller.SerialPort);
+                    program.Run(() =>
+                    {
+                        Manager.ControllerForm.vcSucRadioButton.Checked = true;
+                        Manager.Actions.ControllerFormActions.OnSUCNetworkRoleOptionClick(null, EventArgs.Empty);
+                        Manager.Actions.ControllerFormActions.OnAssignNetworkRoleOptionClick(null, EventArgs.Empty);
+                    });
+                    Assert.True(Logged("Assign role 0 True: done"));
+                    Assert.Equal(1, Manager.DocumentModel.Controller.SucNodeId);
+                    program.Run(() => Manager.Actions.ControllerFormActions.OnRequestNetworkUpdateClick(null, EventArgs.Empty));
+                    Assert.True(Logged("Request network update: CompleteOk"));
+                    program.Run(() => Manager.Actions.ControllerFormActions.OnResetControllerClick(null, EventArgs.Empty));
+                    Assert.Equal(1, program.Run(() => Manager.DocumentModel.Devices.Count));
+                }
+                finally
+                {
+                    InstallerToolProgram.Settings["LastUsedDevice"] = program.Port;
+                    program.Run(() => Manager.Actions.CommonActions.SetUpController());
+                }
+            }
+        }
+
         [Fact]
         public void Settings_ListsTheInterfaceInUse()
         {
