@@ -11,7 +11,8 @@ namespace Tests.InstallerTool
     /// The InstallerTool started the way its user starts it (ControllerManager.Start with the port)
     /// on its own user interface thread, against the controller stand-in. Tests run the program's
     /// handlers on that thread through Run; message boxes are closed as they come up. One program
-    /// runs in the test process: Mono marshals to the first user interface thread only.
+    /// runs in the test process: under Mono the list changes of a second program, marshalled to
+    /// its user interface thread, were seen to hang.
     /// </summary>
     public sealed class InstallerToolProgram : IDisposable
     {
