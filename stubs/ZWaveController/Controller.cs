@@ -60,15 +60,17 @@ namespace ZWaveController
         private readonly Queue<byte[]> replication = new Queue<byte[]>();
         private bool learning;
         private byte suc;
+        private readonly byte library; // serial API library type: 1 static controller, 5 installer
 
         // Frame parser state
         private int state;
         private byte length, type, command, checksum;
         private List<byte> payload = new List<byte>();
 
-        public Controller(Action<byte[]> send)
+        public Controller(Action<byte[]> send, bool installer)
         {
             this.send = send;
+            library = installer ? (byte)0x05 : (byte)0x01;
             SetDefault();
             nodes[2] = new NodeInfo(0x80, 0x04, 0x10, 0x01, 0x20, 0x25);   // listening binary switch
             nodes[3] = new NodeInfo(0x00, 0x04, 0x21, 0x01, 0x31, 0x84);   // sleeping multilevel sensor
@@ -221,10 +223,10 @@ namespace ZWaveController
         {
             switch (cmd)
             {
-                case 0x15: // GetVersion: "Z-Wave x.yy\0" and the library type (static controller)
+                case 0x15: // GetVersion: "Z-Wave x.yy\0" and the library type
                     {
                         List<byte> version = new List<byte>(Encoding.ASCII.GetBytes("Z-Wave 2.78\0"));
-                        version.Add(0x01);
+                        version.Add(library);
                         Respond(cmd, version.ToArray());
                     }
                     break;

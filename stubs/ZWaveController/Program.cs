@@ -3,6 +3,7 @@
 // line, and answers the serial API frames the application sends (see Controller.cs).
 //
 //   mono bin/ZWaveController.exe /tmp/zwave     (then open "port=/tmp/zwave;baudrate=115200")
+//   mono bin/ZWaveController.exe /tmp/zwave installer     (a module with the installer library)
 //
 // It prints "ready <path>" once the link exists. Started with a pipe as its input (as the tests
 // start it), it stops when that pipe ends and removes the link; otherwise it runs until Ctrl+C or
@@ -38,9 +39,9 @@ namespace ZWaveController
 
         private static int Main(string[] args)
         {
-            if (args.Length != 1)
+            if (args.Length < 1 || args.Length > 2 || (args.Length == 2 && args[1] != "installer"))
             {
-                Console.Error.WriteLine("usage: ZWaveController.exe <link path, lower case>");
+                Console.Error.WriteLine("usage: ZWaveController.exe <link path, lower case> [installer]");
                 return 2;
             }
             string link = args[0];
@@ -72,7 +73,7 @@ namespace ZWaveController
                 return 1;
             }
 
-            Controller controller = new Controller(Send);
+            Controller controller = new Controller(Send, args.Length == 2);
             Thread reader = new Thread(delegate()
             {
                 byte[] buffer = new byte[256];

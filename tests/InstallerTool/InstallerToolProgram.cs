@@ -16,7 +16,7 @@ namespace Tests.InstallerTool
     /// </summary>
     public sealed class InstallerToolProgram : IDisposable
     {
-        private readonly ControllerStandIn standIn = new ControllerStandIn();
+        private readonly ControllerStandIn standIn = new ControllerStandIn("installer");
         private readonly Thread uiThread;
 
         public ControllerManager Manager { get; private set; }

@@ -231,7 +231,7 @@ namespace Tests.InstallerTool
         [Fact]
         public void ControllerRoleNetworkUpdateAndReset_OnAnotherInterface()
         {
-            using (var other = new Tests.ZWaveStack.ControllerStandIn())
+            using (var other = new Tests.ZWaveStack.ControllerStandIn("installer"))
             {
                 InstallerToolProgram.Settings["LastUsedDevice"] = other.Port;
                 try
@@ -272,7 +272,7 @@ namespace Tests.InstallerTool
                     return settings.InterfacesListBox.Items.Cast<object>().Select(i => i.ToString()).ToArray();
                 }
             });
-            Assert.Contains(ports, p => p.Contains(program.Port) && p.EndsWith("ControllerStaticLib"));
+            Assert.Contains(ports, p => p.Contains(program.Port) && p.EndsWith("InstallerLib"));
         }
 
         [Fact]

@@ -20,13 +20,14 @@ namespace Tests.ZWaveStack
             get { return "port=" + Port + ";baudrate=115200"; }
         }
 
-        public ControllerStandIn()
+        /// <param name="library">"installer" for a module with the installer library, else a static controller</param>
+        public ControllerStandIn(string library = "")
         {
             Port = Path.Combine(Path.GetTempPath(), "zwave-" + Guid.NewGuid().ToString("N"));
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZWaveController.exe");
             var ready = new ManualResetEvent(false);
             process = new Process();
-            process.StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\" " + Port)
+            process.StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " " + library)
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,

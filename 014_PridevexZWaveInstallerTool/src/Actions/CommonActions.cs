@@ -53,10 +53,12 @@ namespace Pridevex.ZWave.InstallerTool.Actions
                 ControllerManager.ShowMessage(Resources.MsgNoControllerDevice, true);
                 return;
             }
-            // Other libraries than the installer's one work too, without its extras: told in the log.
             if (!IsControllerLibrary(controller.Version.Library))
             {
-                ControllerManager.LogManager.LogOperationFailure(string.Format("{0} ({1})", Resources.MsgNoControllerLibrary, controller.Version.Library));
+                ControllerManager.DocumentModel.Devices.Clear();
+                ControllerManager.DocumentModel.SetUpController(null);
+                ControllerManager.ShowMessage(Resources.MsgNoControllerLibrary, true);
+                return;
             }
 
             ControllerManager.DocumentModel.Devices.Clear();
