@@ -391,6 +391,9 @@ namespace Pridevex.ZWave.Devices
         {
             // [rxStatus, source, length, command class, command, parameters...]
             byte[] payload = e.GetPacket.GetPayload();
+            // Controller replication frames (learn mode) are acknowledged so the sender goes on.
+            if (payload.Length >= 4 && payload[3] == 0x21)
+                mLayer.ZWaveReplicationReceiveComplete();
             if (payload.Length < 4 || ApplicationCommandHandlerEvent == null)
                 return;
             byte[] command = new byte[Math.Min(payload[2], payload.Length - 3)];

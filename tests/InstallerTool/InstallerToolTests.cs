@@ -224,6 +224,16 @@ namespace Tests.InstallerTool
             Assert.Equal(store.CmdClasses(2), Device(2).SupportedCommandClasses);
         }
 
+        /// <summary>Learn mode: the including controller's replication frames, then done.</summary>
+        [Fact]
+        public void LearnMode_TakesTheReplicationAndEnds()
+        {
+            var started = DateTime.Now;
+            program.Run(() => Manager.Actions.ControllerFormActions.OnStartLearnModeClick(null, EventArgs.Empty));
+            Assert.False(Logged("Learn mode not received"));
+            Assert.True(DateTime.Now - started < TimeSpan.FromSeconds(30));
+        }
+
         /// <summary>
         /// On a second controller, chosen as the interface to use: SUC role enabled and assigned,
         /// network update through it, reset to default.
