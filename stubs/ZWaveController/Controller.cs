@@ -60,6 +60,7 @@ namespace ZWaveController
         private readonly Queue<byte[]> replication = new Queue<byte[]>();
         private bool learning;
         private byte suc;
+        private bool primary; // a controller change hands the primary role to the added controller
         private readonly byte library; // serial API library type: 1 static controller, 5 installer
 
         // Frame parser state
@@ -83,6 +84,7 @@ namespace ZWaveController
                 nodes.Clear();
                 nodes[CONTROLLER_ID] = new NodeInfo(0x80, 0x02, 0x02, 0x01);
                 suc = 0;
+                primary = true;
             }
         }
 
@@ -248,8 +250,8 @@ namespace ZWaveController
                         Respond(cmd, node != null ? node.ProtocolInfo() : new byte[6]);
                     }
                     break;
-                case 0x05: // GetControllerCapabilities: the real primary, SUC when it is its own SUC
-                    Respond(cmd, (byte)(suc == CONTROLLER_ID ? 0x18 : 0x08));
+                case 0x05: // GetControllerCapabilities: real primary or secondary, SUC when it is its own SUC
+                    Respond(cmd, (byte)((primary ? 0x08 : 0x01) | (suc == CONTROLLER_ID ? 0x10 : 0x00)));
                     break;
                 case 0x07: // SerialApiGetCapabilities: versions, ids, then the supported-command mask
                     {
@@ -287,12 +289,10 @@ namespace ZWaveController
                     Respond(cmd, 0x01);
                     Callback(cmd, Last(p, 1), suc != 0 ? (byte)0x00 : (byte)0x03);
                     break;
-                case 0x4C: // CreateNewPrimary and ControllerChange: no other controller comes,
-                case 0x4D: // so these only get ready and stop
-                    {
-                        byte mode = p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0;
-                        Callback(cmd, Last(p, 2), (mode == 5 || mode == 6) ? (byte)0x06 : (byte)0x01, 0, 0);
-                    }
+                case 0x4C: // CreateNewPrimary and ControllerChange: another controller is found
+                case 0x4D: // and added, as by AddNodeToNetwork
+                case 0x4A: // AddNodeToNetwork
+                    AddNode(cmd, p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0, Last(p, 2));
                     break;
                 case 0x61: // RemoveFailedNodeId: no node has failed, so none is removed
                     {
@@ -318,9 +318,6 @@ namespace ZWaveController
                 case 0x42: // SetDefault: only the controller stays
                     SetDefault();
                     Callback(cmd, Last(p, 1));
-                    break;
-                case 0x4A: // AddNodeToNetwork
-                    AddNode(p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0, Last(p, 2));
                     break;
                 case 0x4B: // RemoveNodeFromNetwork
                     RemoveNode(p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0, Last(p, 2));
@@ -418,22 +415,26 @@ namespace ZWaveController
             return result;
         }
 
-        private void AddNode(byte mode, byte funcId)
+        /// <summary>
+        /// AddNodeToNetwork adds a binary switch; CreateNewPrimary (0x4C) and ControllerChange
+        /// (0x4D) add a static controller.
+        /// </summary>
+        private void AddNode(byte cmd, byte mode, byte funcId)
         {
-            const byte LearnReady = 1, NodeFound = 2, AddingSlave = 3, ProtocolDone = 5, Done = 6;
+            const byte LearnReady = 1, NodeFound = 2, AddingSlave = 3, AddingController = 4, ProtocolDone = 5, Done = 6;
             if (mode == 5 || mode == 6) // stop, also of learn mode
             {
                 LearnMode(false);
-                Callback(0x4A, funcId, Done, 0, 0);
+                Callback(cmd, funcId, Done, 0, 0);
                 return;
             }
-            Callback(0x4A, funcId, LearnReady, 0, 0);
+            Callback(cmd, funcId, LearnReady, 0, 0);
             Later(delegate()
             {
                 Thread.Sleep(STEP_DELAY);
-                Callback(0x4A, funcId, NodeFound, 0, 0);
+                Callback(cmd, funcId, NodeFound, 0, 0);
                 byte id = 2;
-                NodeInfo node = new NodeInfo(0x80, 0x04, 0x10, 0x01, 0x20, 0x25);
+                NodeInfo node = (cmd == 0x4A) ? new NodeInfo(0x80, 0x04, 0x10, 0x01, 0x20, 0x25) : new NodeInfo(0x80, 0x02, 0x02, 0x01);
                 lock (nodes)
                 {
                     while (nodes.ContainsKey(id))
@@ -442,12 +443,13 @@ namespace ZWaveController
                     }
                     nodes[id] = node;
                 }
-                List<byte> adding = new List<byte> { AddingSlave };
+                List<byte> adding = new List<byte> { (cmd == 0x4A) ? AddingSlave : AddingController };
                 adding.AddRange(node.NodeInfoFrame(id));
-                Callback(0x4A, funcId, adding.ToArray());
+                Callback(cmd, funcId, adding.ToArray());
                 Thread.Sleep(STEP_DELAY);
-                Callback(0x4A, funcId, ProtocolDone, id, 0);
-                Callback(0x4A, funcId, Done, id, 0);
+                Callback(cmd, funcId, ProtocolDone, id, 0);
+                primary &= cmd != 0x4D;
+                Callback(cmd, funcId, Done, id, 0);
             });
         }
 

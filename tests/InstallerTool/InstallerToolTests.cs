@@ -236,10 +236,11 @@ namespace Tests.InstallerTool
 
         /// <summary>
         /// On a second controller, chosen as the interface to use: SUC role enabled and assigned,
-        /// network update through it, reset to default.
+        /// network update through it, a new primary and a controller shift (each adds a controller),
+        /// reset to default.
         /// </summary>
         [Fact]
-        public void ControllerRoleNetworkUpdateAndReset_OnAnotherInterface()
+        public void ControllerRoleNetworkUpdateNewPrimaryShiftAndReset_OnAnotherInterface()
         {
             using (var other = new Tests.ZWaveStack.ControllerStandIn("installer"))
             {
@@ -258,6 +259,11 @@ namespace Tests.InstallerTool
                     Assert.Equal(1, Manager.DocumentModel.Controller.SucNodeId);
                     program.Run(() => Manager.Actions.ControllerFormActions.OnRequestNetworkUpdateClick(null, EventArgs.Empty));
                     Assert.True(Logged("Request network update: CompleteOk"));
+                    program.Run(() => Manager.Actions.ControllerFormActions.OnCreateNewPrimaryClick(null, EventArgs.Empty));
+                    Assert.True(Logged("Create new primary: Done"));
+                    program.Run(() => Manager.Actions.ControllerFormActions.OnShiftControllerClick(null, EventArgs.Empty));
+                    Assert.True(Logged("Shift controller: Done"));
+                    Assert.Equal(2, program.Run(() => Manager.DocumentModel.Devices.Count(d => d.Id > 3)));
                     program.Run(() => Manager.Actions.ControllerFormActions.OnResetControllerClick(null, EventArgs.Empty));
                     Assert.Equal(1, program.Run(() => Manager.DocumentModel.Devices.Count));
                 }
