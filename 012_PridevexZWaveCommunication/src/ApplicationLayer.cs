@@ -1041,14 +1041,17 @@ namespace Pridevex.ZWave.Communication
             DataPacket recData;
             DataPacket d = new DataPacket();
             d.AddPayload(nodeId);
+            // The answer arrives later as a controller update, possibly before the response has
+            // been handled, so the wait starts before the request. The timer ends the wait after
+            // 180 seconds with a null node if no answer comes.
+            _requestNodeInfo = true;
+            TimerCallback callback = new TimerCallback(waitForNodeInfocallbackHandler);
+            waitForNodeInfoTimer = new Timer(callback, this, TIMEOUT, Timeout.Infinite);
             TXStatus stat = sessionLayer.RequestWithResponse(DataFrame.CommandType.CmdZWaveRequestNodeInfo, d, out recData, false);
-            if (stat == TXStatus.CompleteOk)
+            if (stat != TXStatus.CompleteOk)
             {
-                // The answer arrives later as a controller update. The timer ends the wait after
-                // 180 seconds with a null node if no answer comes.
-                _requestNodeInfo = true;
-                TimerCallback callback = new TimerCallback(waitForNodeInfocallbackHandler);
-                waitForNodeInfoTimer = new Timer(callback, this, TIMEOUT, Timeout.Infinite);
+                waitForNodeInfoTimer.Dispose();
+                _requestNodeInfo = false;
             }
             return stat;
         }

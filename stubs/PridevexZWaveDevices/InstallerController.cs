@@ -18,7 +18,6 @@ namespace Pridevex.ZWave.Devices
         private const byte GetRoutingInfoCommand = 0x80;
         private static readonly TimeSpan OperationTimeout = TimeSpan.FromSeconds(60);
         private static readonly TimeSpan NodeInfoTimeout = TimeSpan.FromSeconds(5);
-        private const int NodeInfoAttempts = 3;
 
         private readonly ZWaveManager mManager;
         private readonly CommandClassesStore mCommandClassesStore = new CommandClassesStore();
@@ -192,22 +191,15 @@ namespace Pridevex.ZWave.Devices
                 (int)mManager.SessionLayer.RequestTimeout.TotalMilliseconds);
         }
 
-        /// <summary>
-        /// The application layer takes the node information only once it has seen the request's
-        /// response, and drops it when it comes quicker: the request is then made again.
-        /// </summary>
         public IDeviceInfo RequestNodeInfo(byte nodeId)
         {
             lock (mOperationLock)
             {
-                for (int attempt = 0; attempt < NodeInfoAttempts; attempt++)
-                {
-                    StartOperation(DataFrame.CommandType.CmdZWaveRequestNodeInfo);
-                    if (mLayer.ZWaveRequestNodeInfo(nodeId) != TXStatus.CompleteOk)
-                        return null;
-                    if (mOperationDone.WaitOne(NodeInfoTimeout))
-                        return mOperationNode == null ? null : ToDevice(mOperationNode);
-                }
+                StartOperation(DataFrame.CommandType.CmdZWaveRequestNodeInfo);
+                if (mLayer.ZWaveRequestNodeInfo(nodeId) != TXStatus.CompleteOk)
+                    return null;
+                if (mOperationDone.WaitOne(NodeInfoTimeout))
+                    return mOperationNode == null ? null : ToDevice(mOperationNode);
                 return null;
             }
         }
