@@ -52,6 +52,15 @@ namespace RemoteUIClient
 			return channels.Count == 0 ? new RemoteChannelInfo(null, null) : (RemoteChannelInfo)channels[selected];
 		}
 
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			// Shown again while the main window itself holds the keys (see MainForm_MouseMove), the
+			// selector takes them, so the first Up or Down moves the selection.
+			if (Visible && parent.ContainsFocus && !Focused)
+				Focus();
+		}
+
 		protected override bool IsInputKey(Keys keyData)
 		{
 			return true;

@@ -64,6 +64,11 @@ namespace RemoteUIClient
 
 		private void MainForm_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
+			// Mono leaves the focus on the channel selector when it is hidden and cannot give it
+			// back after a dialog (Save Image, debug information) closes: the keys went nowhere.
+			// The window takes them again once the mouse moves over it.
+			if (this.ActiveControl != null && !this.ActiveControl.Visible && !this.ContainsFocus)
+				this.Focus();
 			// A move event without movement (as after a repaint) changes nothing.
 			if (cursorPosition.X == e.X && cursorPosition.Y == e.Y)
 				return;
