@@ -1212,6 +1212,9 @@ namespace RemoteUIClient
 				// remote surface area the same when not in full screen.
 				if(!fullscreen)
 					SetClientSizeCore(clientArea.Width,clientArea.Height);
+				else
+					// Mono can shrink the borderless window when its menu goes: it keeps the screen.
+					this.Bounds = Screen.PrimaryScreen.Bounds;
 			}
 
 			if(e.KeyCode==Keys.F11)
