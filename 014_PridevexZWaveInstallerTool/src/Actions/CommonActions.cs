@@ -48,6 +48,7 @@ namespace Pridevex.ZWave.InstallerTool.Actions
 
             if (!isSetUp)
             {
+                controller.Close();
                 ControllerManager.DocumentModel.Devices.Clear();
                 ControllerManager.DocumentModel.SetUpController(null);
                 ControllerManager.ShowMessage(Resources.MsgNoControllerDevice, true);
@@ -55,6 +56,8 @@ namespace Pridevex.ZWave.InstallerTool.Actions
             }
             if (!IsControllerLibrary(controller.Version.Library))
             {
+                // The rejected controller's port is closed, or its reader keeps the program alive.
+                controller.Close();
                 ControllerManager.DocumentModel.Devices.Clear();
                 ControllerManager.DocumentModel.SetUpController(null);
                 ControllerManager.ShowMessage(Resources.MsgNoControllerLibrary, true);
