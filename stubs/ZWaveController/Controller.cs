@@ -2,8 +2,9 @@
 // (node 1, generic 0x02, specific 0x01) with a small node table. It ACKs every good frame before
 // any reply, NAKs a bad checksum, ignores the host's ACK/NAK/CAN, and answers from its node table.
 // Nodes added or removed change the table; "pressing the button" of a new node happens by itself
-// shortly after add or remove mode starts. In learn mode a primary controller (node 0x0A) includes
-// this one and replicates its groups and scenes, made from the slaves of the table.
+// shortly after add or remove mode starts. Sleeping nodes wake up once a minute; a listening node
+// answers Basic Get and the power level test. In learn mode a primary controller (node 0x0A)
+// includes this one and replicates its groups and scenes, made from the slaves of the table.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -18,6 +19,7 @@ namespace ZWaveController
         private const byte CONTROLLER_ID = 1;
         private const byte PRIMARY_ID = 0x0A; // the controller that includes this one in learn mode
         private const int STEP_DELAY = 100; // ms between the callbacks of add, remove and test
+        private const int WAKE_UP_INTERVAL = 60000; // ms between the wake-ups of a sleeping node
 
         private class NodeInfo
         {
@@ -75,6 +77,33 @@ namespace ZWaveController
             SetDefault();
             nodes[2] = new NodeInfo(0x80, 0x04, 0x10, 0x01, 0x20, 0x25);   // listening binary switch
             nodes[3] = new NodeInfo(0x00, 0x04, 0x21, 0x01, 0x31, 0x84);   // sleeping multilevel sensor
+            Later(WakeUps);
+        }
+
+        /// <summary>
+        /// Every sleeping node sends a Wake Up Notification once a minute.
+        /// </summary>
+        private void WakeUps()
+        {
+            while (true)
+            {
+                Thread.Sleep(WAKE_UP_INTERVAL);
+                List<byte> sleeping = new List<byte>();
+                lock (nodes)
+                {
+                    foreach (KeyValuePair<byte, NodeInfo> entry in nodes)
+                    {
+                        if (entry.Key != CONTROLLER_ID && (entry.Value.Capability & 0x80) == 0)
+                        {
+                            sleeping.Add(entry.Key);
+                        }
+                    }
+                }
+                foreach (byte id in sleeping)
+                {
+                    SendFrame(REQUEST, 0x04, 0x00, id, 2, 0x84, 0x07);
+                }
+            }
         }
 
         private void SetDefault()
@@ -590,6 +619,19 @@ namespace ZWaveController
             {
                 // ApplicationCommandHandler: rx status, source, length, Basic Report
                 SendFrame(REQUEST, 0x04, 0x00, nodeId, 3, 0x20, 0x03, node.Value);
+            }
+            if (reached && data.Length >= 6 && data[0] == 0x73 && data[1] == 0x04)
+            {
+                // Powerlevel Test Node Set (test node, power level, frame count): the node sends
+                // the test frames and reports test node, status (1 success) and frames acknowledged.
+                NodeInfo test = Find(data[2]);
+                bool ok = test != null && (test.Capability & 0x80) != 0;
+                Later(delegate()
+                {
+                    Thread.Sleep(STEP_DELAY);
+                    SendFrame(REQUEST, 0x04, 0x00, nodeId, 6, 0x73, 0x06, data[2], (byte)(ok ? 1 : 0),
+                        ok ? data[4] : (byte)0, ok ? data[5] : (byte)0);
+                });
             }
         }
 

@@ -174,7 +174,9 @@ namespace Tests.InstallerTool
             Assert.Equal(2, program.Run(() => Manager.RoutingTableForm.TopologyMap.SelectedElement.VerticalNode.Tag.Device.Id));
             Assert.Equal(3, program.Run(() => Manager.RoutingTableForm.TopologyMap.SelectedElement.HorizontalNode.Tag.Device.Id));
 
+            // Node 2 tests its link to node 3, which sleeps: its report says the test failed.
             program.Run(() => Manager.Actions.RoutingTableFormActions.OnCheckLinkQuality(null, EventArgs.Empty));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => Logged("Check link quality failed"), 20000));
             program.Run(() => Manager.Actions.CommonActions.ControllerApplicationCommandHandlerEvent(
                 new DeviceAppCommandHandlerEventArgs(2, new byte[] { 0x73, 0x06, 3, 0x01, 0x00, 0x0A })));
             Assert.True(Logged("Check link quality finished successfully"));
