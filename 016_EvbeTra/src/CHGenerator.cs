@@ -94,7 +94,7 @@ namespace EvbeTra
 
 		private void WriteDefine(string name, int value)
 		{
-			sw.WriteLine("#define {0} 0x{1:X2}", MakeDefineName(name).PadRight(DefineColumn - 8), value);
+			sw.WriteLine("#define {0} 0x{1:X2}", ZWClass.DefineName(name).PadRight(DefineColumn - 8), value);
 		}
 
 		/// <summary>
@@ -130,7 +130,7 @@ namespace EvbeTra
 		/// </summary>
 		private void WriteFrameStruct(Command cmd, string version)
 		{
-			string frame = "ZW_" + MakeDefineName(cmd.name) + version + "_FRAME";
+			string frame = "ZW_" + ZWClass.DefineName(cmd.name) + version + "_FRAME";
 			sw.WriteLine();
 			sw.WriteLine("/* {0} */", cmd.help);
 			sw.WriteLine("typedef struct _{0}_", frame);

@@ -90,29 +90,5 @@ namespace Pridevex.ZWave.Xml.Application
 				sb.Insert(0, UpperUnderscoreToMixedUpperLower(cmdName, "").ToLower());
 			return sb.ToString();
 		}
-
-		/// <summary>
-		/// Text as a C define name: upper case, every other run of characters one underscore.
-		/// </summary>
-		protected string MakeDefineName(string text)
-		{
-			StringBuilder sb = new StringBuilder();
-			bool sep = false;
-			foreach (char c in text ?? "")
-			{
-				if (char.IsLetterOrDigit(c))
-				{
-					if (sep && sb.Length > 0)
-						sb.Append('_');
-					sb.Append(char.ToUpper(c));
-					sep = false;
-				}
-				else
-				{
-					sep = true;
-				}
-			}
-			return sb.ToString();
-		}
 	}
 }

@@ -88,9 +88,17 @@ namespace EvbeTra
 		/// </summary>
 		public string NameFromHelp(string help)
 		{
+			return DefineName(help);
+		}
+
+		/// <summary>
+		/// Text as a C define name, as NameFromHelp makes it (the generators name their defines so).
+		/// </summary>
+		public static string DefineName(string text)
+		{
 			StringBuilder sb = new StringBuilder();
 			bool sep = false;
-			foreach (char c in (help ?? "").Trim())
+			foreach (char c in text ?? "")
 			{
 				if (char.IsLetterOrDigit(c))
 				{
