@@ -84,7 +84,7 @@ namespace Intel.UPNP
 		public object InvokeSync(string MethodName, UPnPArgument[] Args)
 		{
 			UPnPAction action = GetAction(MethodName);
-			if (action == null) throw new UPnPInvokeException(MethodName, Args, 401, "Invalid Action");
+			if (action == null) throw new UPnPInvokeException(MethodName, 401, "Invalid Action");
 
 			StringBuilder body = new StringBuilder();
 			body.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\" s:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\"><s:Body>");
@@ -115,10 +115,10 @@ namespace Intel.UPNP
 				XmlDocument fault = null;
 				try { if (e.Response != null) fault = UPnPDevice.ReadXml(e.Response); } catch (XmlException) { }
 				XmlNode error = fault == null ? null : fault.GetElementsByTagName("UPnPError", "urn:schemas-upnp-org:control-1-0")[0];
-				if (error == null) throw new UPnPInvokeException(MethodName, Args, 0, e.Message);
+				if (error == null) throw new UPnPInvokeException(MethodName, 0, e.Message);
 				int code;
 				int.TryParse(UPnPDevice.Text(error, "errorCode"), out code);
-				throw new UPnPInvokeException(MethodName, Args, code, UPnPDevice.Text(error, "errorDescription"));
+				throw new UPnPInvokeException(MethodName, code, UPnPDevice.Text(error, "errorDescription"));
 			}
 
 			XmlNode result = UPnPDevice.Child(UPnPDevice.Child(response.DocumentElement, "Body"), MethodName + "Response");

@@ -110,15 +110,11 @@ namespace Intel.UPNP
 	/// <summary>A failed invoke: a SOAP fault (UPnP error code and description) or no answer (code 0).</summary>
 	public class UPnPInvokeException : Exception
 	{
-		public readonly string MethodName;
-		public readonly UPnPArgument[] Arguments;
 		public readonly int ErrorCode;
 
-		public UPnPInvokeException(string methodName, UPnPArgument[] args, int errorCode, string description)
+		public UPnPInvokeException(string methodName, int errorCode, string description)
 			: base(methodName + " failed: " + errorCode + " " + description)
 		{
-			MethodName = methodName;
-			Arguments = args;
 			ErrorCode = errorCode;
 		}
 	}

@@ -72,19 +72,6 @@ namespace UPnPDeviceStandIn
 			return null;
 		}
 
-		/// <summary>Sets a state variable (of every service that has it) and events it to the subscribers.</summary>
-		public void SetValue(string variable, string value)
-		{
-			lock (services)
-				foreach (UPnPService s in services)
-				{
-					UPnPStateVariable v = s.GetStateVariableObject(variable);
-					if (v == null) continue;
-					v.Value = UPnPService.CreateObjectInstance(v.GetNetType(), value);
-					if (v.SendEvent) Event(s, new UPnPStateVariable[] { v }, null);
-				}
-		}
-
 		public void Dispose()
 		{
 			listener.Close();

@@ -14,7 +14,6 @@ namespace WMPLib
 		wmppsScanForward = 4,
 		wmppsScanReverse = 5,
 		wmppsBuffering = 6,
-		wmppsMediaEnded = 8,
 		wmppsTransitioning = 9,
 	}
 

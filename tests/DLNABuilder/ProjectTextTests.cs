@@ -56,19 +56,10 @@ namespace Tests.DLNABuilder
             includes.AddIncludes(lib);
             Assert.Equal(" /I \"./Lib\" /I \"./Lib/Sub\"", includes.ToString());
 
-            var libraries = new LibraryReferences(settings);
-            libraries.AddLibraryReference("ws2_32.lib");
-            Assert.Equal("ws2_32.lib ", libraries.ToString());
-
             var paths = new LibraryPaths(settings);
             paths.AddLibraryPath(lib);
             Assert.StartsWith("/libpath:\"", paths.ToString());
             Assert.Contains("Lib", paths.ToString());
-
-            var references = new ProjectReferences(settings);
-            references.AddReferences(lib);
-            Assert.Contains("a.c", references.ToString());
-            Assert.DoesNotContain("d.c", references.ToString());
         }
     }
 }

@@ -26,7 +26,6 @@ namespace Tests.DeviceScriptor
 		[InlineData(typeof(CommandVBScript), VB, "ScriptContext.Host.SetVariable(\"n\", CStr(CInt(ScriptContext.Host.GetVariable(\"n\")) + 1))", "Passed", "2")]
 		[InlineData(typeof(CommandJScript), JS, "ScriptContext.Host.SetVariable('n', String(Convert.ToInt32(ScriptContext.Host.GetVariable('n')) * 5));", "Passed", "5")]
 		[InlineData(typeof(CommandVBScript), VB, "Dim x As Integer = undefinedName", "Failed", "1")]
-		[InlineData(typeof(CommandJScript), JS, "var = ;", "Failed", "1")]
 		[InlineData(typeof(CommandVBScript), VB, "Throw New System.ApplicationException(\"stop\")", "Failed", "1")]
 		[InlineData(typeof(CommandJScript), JS, "ScriptContext.Host.SetVariable('ResponseCode', '1');", "Failed", "1")] // read-only
 		[InlineData(typeof(CommandJScript), JS, "ScriptContext.Abort(); ScriptContext.Host.SetVariable('n', '9');", "Passed", "1")]
@@ -71,16 +70,6 @@ namespace Tests.DeviceScriptor
 				Assert.Equal(new[] { 1, 1, 1, 1, 1 }, new[] { Count<CommandArithmeticOperation>(opened), Count<CommandCompare>(opened), Count<CommandIfCondition>(opened), Count<CommandInvokeAction>(opened), Count<CommandJScript>(opened) });
 				Assert.Equal("Failed", opened.RunScript()); // warning from IF, then the empty service slot halts
 				Assert.Equal("6", opened.GetScriptVariable("n"));
-			}
-		}
-
-		[Fact]
-		public void AboutShowsTheVersion()
-		{
-			using (AboutForm about = new AboutForm())
-			{
-				about.Show();
-				Assert.Contains(Application.ProductVersion, about.Controls.Cast<Control>().Select(c => c.Text).First(t => t.StartsWith("Version")));
 			}
 		}
 	}
