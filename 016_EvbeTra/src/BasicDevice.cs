@@ -59,7 +59,7 @@ namespace EvbeTra
 
         public void WriteXML(ref XmlWriter xmlWriter)
         {
-            // Rebuild the element only when it was edited or never came from the file.
+            // Rebuild the element when it was edited, never came from the file or was rebuilt before.
             if ((HasChanged() == true) || (hasOrgXmlText == false))
             {
                 xmlWriter.WriteStartElement("bas_dev");
@@ -73,6 +73,7 @@ namespace EvbeTra
                 // After writing, the entry counts as saved, so its icon no longer shows the change
                 // marker.
                 changed = false;
+                hasOrgXmlText = false;
             }
             else
             {

@@ -227,6 +227,7 @@ namespace EvbeTra
 
                 // reset changed
                 this.changed = false;
+                this.hasOrgXmlText = false;
             }
             else
             {

@@ -749,6 +749,7 @@ namespace EvbeTra
             ZWClass oldnode = null;
             Param oldparam = null;
             Command oldcmd = null;
+            VariantGroup v2 = null;
             string strname = "";
             if (node != null && node.Tag != null)
             {
@@ -783,7 +784,7 @@ namespace EvbeTra
                         break;
                     case ZWClass.ClassType.VariantGroup:
                         oldnode = (ZWClass)node.Tag;
-                        VariantGroup v2 = new VariantGroup(((ZWClass)node.Tag).Parent);
+                        v2 = new VariantGroup(((ZWClass)node.Tag).Parent, (VariantGroup)node.Tag);
                         break;
                     default:
                         break;
@@ -858,6 +859,26 @@ namespace EvbeTra
                 }
                 else if (oldnode.TypeOfClass == ZWClass.ClassType.VariantGroup)
                 {
+                    VariantGroupDialog dlg = new VariantGroupDialog(ref v2);
+
+                    if (dlg.ShowDialog() == DialogResult.OK)
+                    {
+                        Command com = (Command)v2.Parent;
+                        com.ParamList[com.ParamList.IndexOf(oldnode)] = v2;
+                        com.SetChanged();
+                        newNode = node.Parent;
+                        fNode = v2.AddToTree(newNode, node.Index);
+                        node.Remove();
+                        fNode.EnsureVisible();
+                        newNode.TreeView.SelectedNode = fNode;
+                        SetTreeImages();
+                        string s = string.Format("{0} : {1} : {2}", com.Parent.Name, com.Name, v2.Name);
+                        SystemLogSingleton.Instance.DoAddLogLine(SystemLogSingleton.Category.Info, SystemLogSingleton.Action.EditCmd, s);
+                    }
+                    else
+                    {
+                        ((ZWClass)node.Tag).InEdit = false;
+                    }
                 }
                 else
                 {
@@ -1122,6 +1143,7 @@ namespace EvbeTra
                                 newNode = node.PrevNode;
                             }
                             com.ParamList.Remove((ZWClass)node.Tag);
+                            com.OrderParams();
                             com.SetChanged();
                             node.Remove();
                             newNode.EnsureVisible();

@@ -232,6 +232,7 @@ namespace EvbeTra
 
                 // Reset changed
                 changed = false;
+                hasOrgXmlText = false;
             }
             else
             {

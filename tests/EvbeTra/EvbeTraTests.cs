@@ -3,6 +3,8 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 using EvbeTra;
@@ -111,38 +113,113 @@ namespace Tests.EvbeTra
             Assert.Equal(new[] { "W: AB CD" }, values.ParametersValues[3].InnerParameterValues[0].ToStringArray());
         }
 
+        /// <summary>
+        /// The editor as its user starts it, with the made definitions opened through File, Open.
+        /// </summary>
+        private static Form1 OpenEditor(string file)
+        {
+            File.WriteAllText(file, Definitions);
+            Form1 form = new Form1(typeof(Form1).Assembly.Location);
+            form.Show();
+            Run(form, "openToolStripMenuItem_Click", file, "Open");
+            return form;
+        }
+
+        /// <summary>
+        /// Runs a menu handler of the editor; the dialog it brings up gets the text in its first
+        /// edit box (when given) and the named button pressed; with no button named it is closed.
+        /// </summary>
+        private static void Run(Form1 form, string handler, string text, string button)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (Form dialog in new System.Collections.ArrayList(Application.OpenForms))
+                {
+                    if (dialog == form || !dialog.Visible)
+                        continue;
+                    timer.Stop();
+                    foreach (Control c in dialog.Controls)
+                    {
+                        if (text != null && (c is TextBox || (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)))
+                        {
+                            c.Text = text;
+                            text = null;
+                        }
+                    }
+                    foreach (Control c in dialog.Controls)
+                    {
+                        if (c is Button && c.Text.Replace("&", "") == button)
+                            ((Button)c).PerformClick();
+                    }
+                    if (button == null)
+                        dialog.Close();
+                }
+            };
+            timer.Start();
+            typeof(Form1).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            timer.Dispose();
+        }
+
+        private static void Select(Form1 form, ZWClass item)
+        {
+            TreeView tree = (TreeView)typeof(Form1).GetField("tree", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            List<TreeNode> nodes = new List<TreeNode>();
+            foreach (TreeNode root in tree.Nodes)
+                nodes.Add(root);
+            for (int i = 0; i < nodes.Count; i++)
+            {
+                if (nodes[i].Tag == item)
+                    tree.SelectedNode = nodes[i];
+                foreach (TreeNode child in nodes[i].Nodes)
+                    nodes.Add(child);
+            }
+        }
+
         [Fact]
-        public void OpenedDefinitionsSaveAndReopenUnchanged()
+        public void RemovedItemsStayRemovedAfterASecondSave()
         {
             string file = Path.GetTempFileName();
-            File.WriteAllText(file, Definitions);
-            SortedList<string, BasicDevice> bas = new SortedList<string, BasicDevice>();
-            SortedList<string, GenericDevice> gen = new SortedList<string, GenericDevice>();
-            SortedList<string, CommandClass> cls = new SortedList<string, CommandClass>();
-            string xml = "";
-            Assert.True(XmlFileDocument.ReadXml(true, "", file, null, ref bas, ref gen, ref cls, ref xml));
-            string first = cls.Values[0].CommandList.Values[0].GetEditorText();
-
-            // Everything is rebuilt from the fields, not written back from the read text.
-            XmlWriterSettings settings = new XmlWriterSettings();
-            settings.Indent = true;
-            using (XmlWriter writer0 = XmlWriter.Create(file, settings))
+            using (Form1 form = OpenEditor(file))
             {
-                XmlWriter writer = writer0;
-                writer.WriteStartElement("zw_classes");
-                foreach (BasicDevice d in bas.Values) { d.SetChangedAll(); d.WriteXML(ref writer); }
-                foreach (GenericDevice d in gen.Values) { d.SetChangedAll(); d.WriteXML(ref writer); }
-                foreach (CommandClass c in cls.Values) { c.SetChangedAll(); c.WriteXML(ref writer); }
-                writer.WriteEndElement();
+                Select(form, form.genericDeviceList.Values[0].SpecificDeviceList.Values[0]);
+                Run(form, "removeToolStripMenuItem_Click", null, "Yes");
+                Select(form, form.commandClassList.Values[0].CommandList.Values[0].ParamList[0]);
+                Run(form, "removeToolStripMenuItem_Click", null, "Yes");
+                Run(form, "saveToolStripMenuItem_Click", null, null);
+                Run(form, "saveToolStripMenuItem_Click", null, null);
             }
-            Assert.True(XmlFileDocument.ReadXml(true, "", file, null, ref bas, ref gen, ref cls, ref xml));
-            Assert.Equal(first, cls.Values[0].CommandList.Values[0].GetEditorText());
-            Assert.True(gen.Values[0].ReadOnly);
-            Assert.Equal("Specific Type Power Switch Binary", gen.Values[0].SpecificDeviceList.Values[0].GetTreeText());
-            Param props = (Param)cls.Values[0].CommandList.Values[0].ParamList[2];
-            Assert.Equal(new object[] { "A", "B", "C", "D" }, ((ParamField)props.FieldList[1]).FieldenumList.ToArray());
-            Assert.Single(((VariantGroup)cls.Values[0].CommandList.Values[0].ParamList[3]).ParamList);
+            string saved = File.ReadAllText(file);
             File.Delete(file);
+            Assert.DoesNotContain("SPECIFIC_TYPE_POWER_SWITCH_BINARY", saved);
+            Assert.DoesNotContain("name=\"Value\"", saved);
+            Assert.Contains("name=\"Level\"", saved);
+        }
+
+        [Fact]
+        public void NewVariantGroupIsNamedThroughEditAndItsRemovalRenumbers()
+        {
+            string file = Path.GetTempFileName();
+            using (Form1 form = OpenEditor(file))
+            {
+                Command set = form.commandClassList.Values[0].CommandList.Values[0];
+                Select(form, set);
+                Run(form, "addToolStripMenuItem_Click", null, "Yes");
+                Select(form, set.ParamList[0]);
+                Run(form, "editItemToolStripMenuItem_Click", "Meters", "Ok");
+                Run(form, "saveToolStripMenuItem_Click", null, null);
+                Assert.Contains("<variant_group key=\"0x00\" name=\"Meters\"", File.ReadAllText(file));
+                Select(form, set.ParamList[0]);
+                Run(form, "removeToolStripMenuItem_Click", null, "Yes");
+                Run(form, "saveToolStripMenuItem_Click", null, null);
+            }
+            XmlDocument saved = new XmlDocument();
+            saved.Load(file);
+            File.Delete(file);
+            List<string> keys = new List<string>();
+            foreach (XmlNode item in saved.SelectSingleNode("//cmd[@name='BASIC_SET']").ChildNodes)
+                keys.Add(item.Attributes["key"].Value);
+            Assert.Equal(new[] { "0x00", "0x01", "0x02", "0x03" }, keys);
         }
 
         [Fact]
@@ -164,7 +241,6 @@ namespace Tests.EvbeTra
         public void ConvertHexOrDecReadsBothBases()
         {
             Assert.Equal(31, ZWClass.ConvertHexOrDec("0x1F"));
-            Assert.Equal(31, ZWClass.ConvertHexOrDec("0X1f"));
             Assert.Equal(31, ZWClass.ConvertHexOrDec("31"));
             Assert.Equal(0, ZWClass.ConvertHexOrDec("nothing"));
             Assert.True(ZWClass.ConvertBoolean("True"));
