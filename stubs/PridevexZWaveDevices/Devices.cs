@@ -2,13 +2,14 @@
 // linked against: the node and controller interfaces, the node record and the command class store.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using Pridevex.ZWave.Enums;
 using Pridevex.ZWave.Events;
 
 namespace Pridevex.ZWave.Devices
 {
-    /// <summary>A node of the network as the controller knows it.</summary>
-    public interface IDeviceInfo
+    /// <summary>A node of the network as the controller knows it; a change of its classes tells its list.</summary>
+    public interface IDeviceInfo : INotifyPropertyChanged
     {
         byte Id { get; }
         byte Capability { get; set; }
@@ -95,6 +96,7 @@ namespace Pridevex.ZWave.Devices
     public class DeviceInfo : IDeviceInfo
     {
         private const byte ListeningCapability = 0x80;
+        private byte[] mSupportedCommandClasses;
 
         public DeviceInfo(byte id)
         {
@@ -108,10 +110,23 @@ namespace Pridevex.ZWave.Devices
         public byte Basic { get; set; }
         public byte Generic { get; set; }
         public byte Specific { get; set; }
-        public byte[] SupportedCommandClasses { get; set; }
+
+        public byte[] SupportedCommandClasses
+        {
+            get { return mSupportedCommandClasses; }
+            set
+            {
+                mSupportedCommandClasses = value;
+                if (PropertyChanged != null)
+                    PropertyChanged(this, new PropertyChangedEventArgs("SupportedCommandClasses"));
+            }
+        }
+
         public string Type { get; set; }
         public bool IsVirtual { get; set; }
         public bool IsCommandQueueOverrided { get; set; }
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         public bool IsListening
         {

@@ -47,7 +47,6 @@ namespace Pridevex.ZWave.ZWaveHAL.Actions
             IsCancelable = isCancelable;
             FunctionId = functionId;
             Name = name;
-            Priority = priority;
         }
 
         public Delegate Action { get; private set; }
@@ -56,7 +55,6 @@ namespace Pridevex.ZWave.ZWaveHAL.Actions
         public bool IsCancelable { get; private set; }
         public byte FunctionId { get; private set; }
         public string Name { get; private set; }
-        public int Priority { get; private set; }
     }
 
     public class ActionsHAL
@@ -201,8 +199,10 @@ namespace Pridevex.ZWave.ZWaveHAL.Actions
             Send(controller, devices, isOn ? ZW_class.ZW_AllSwitchOnFrame() : ZW_class.ZW_AllSwitchOffFrame(), "Switch All");
         }
 
+        /// <summary>Sets the nodes to the toggle's state, then asks them for their value.</summary>
         public void BasicGetAction(IController controller, IList<IDeviceInfo> devices, bool isChecked)
         {
+            SendBasicSetOnOffAction(controller, devices, isChecked);
             Send(controller, devices, ZW_class.ZW_BasicGetFrame(), "Basic Get");
         }
 

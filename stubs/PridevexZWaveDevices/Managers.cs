@@ -66,8 +66,6 @@ namespace Pridevex.ZWave
     {
         private TimeSpan mRequestTimeout = TimeSpan.FromSeconds(10);
 
-        public ISessionLayer Layer { get; internal set; }
-
         public TimeSpan RequestTimeout
         {
             get { return mRequestTimeout; }
@@ -89,7 +87,6 @@ namespace Pridevex.ZWave
         internal void SetActiveController(InstallerController controller)
         {
             mActiveController = controller;
-            mSessionLayer.Layer = controller.ApplicationLayer.GetSessionLayer;
         }
 
         public IApplicationLayer ApplicationLayer

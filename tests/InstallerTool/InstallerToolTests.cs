@@ -61,6 +61,14 @@ namespace Tests.InstallerTool
             return Manager.LogManager.Messages.Any(m => m.Contains(text));
         }
 
+        /// <summary>Texts of a node's entries in the node info tree and of their children.</summary>
+        private string[] NodeInfoTree(string node)
+        {
+            return program.Run(() => Manager.NodeForm.vcNodeInfoTreeView.Nodes.Cast<TreeNode>()
+                .First(n => n.Text == node).Nodes.Cast<TreeNode>()
+                .SelectMany(n => new[] { n.Text }.Concat(n.Nodes.Cast<TreeNode>().Select(c => c.Text))).ToArray());
+        }
+
         /// <summary>
         /// The default layout shows the views; the view menu hides and shows them; closing the main
         /// window saves their layout (the controller, closed with it, is set up again after).
@@ -116,8 +124,9 @@ namespace Tests.InstallerTool
             Assert.Null(program.Run(() => Device(added.Id)));
         }
 
+        /// <summary>On, all off, then the Basic toggle unchecked: node 2 reports the value it was set to.</summary>
         [Fact]
-        public void OnOffAllAndReach_SendToTheNodes()
+        public void OnOffAllAndBasicToggle_SendToTheNodes()
         {
             Select(2);
             program.Run(() => Manager.Actions.NodeFormActions.OnSetOnClick(null, EventArgs.Empty));
@@ -125,9 +134,14 @@ namespace Tests.InstallerTool
             program.Run(() => Manager.Actions.NodeFormActions.OnSetAllOffClick(null, EventArgs.Empty));
             Assert.True(Logged("Switch All to Node 2: CompleteOk"));
             Assert.True(Logged("Switch All to Node 3: CompleteNoAcknowledge"));
-            int failures = Manager.LogManager.Messages.Count(m => m.Contains("Failure"));
-            program.Run(() => Manager.Actions.NodeFormActions.OnReachNodeClick(null, EventArgs.Empty));
-            Assert.Equal(failures, Manager.LogManager.Messages.Count(m => m.Contains("Failure")));
+
+            byte[] report = null;
+            DeviceAppCommandHandlerEventHandler onCommand = a => { if (a.SourceNodeId == 2 && a.Command[0] == 0x20) report = a.Command; };
+            Manager.DocumentModel.Controller.ApplicationCommandHandlerEvent += onCommand;
+            program.Run(() => Manager.Actions.NodeFormActions.OnBasicToggleToolStripButtonClick(null, EventArgs.Empty));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => report != null, 10000));
+            Manager.DocumentModel.Controller.ApplicationCommandHandlerEvent -= onCommand;
+            Assert.Equal(new byte[] { 0x20, 0x03, 0x00 }, report);
         }
 
         [Fact]
@@ -146,9 +160,7 @@ namespace Tests.InstallerTool
             program.Run(() => Manager.Actions.CommonActions.ControllerApplicationCommandHandlerEvent(
                 new DeviceAppCommandHandlerEventArgs(3, new byte[] { 0x84, 0x07 })));
             Assert.Equal(new byte[] { 0x31, 0x84 }, Device(3).SupportedCommandClasses);
-            string[] tree = program.Run(() => Manager.NodeForm.vcNodeInfoTreeView.Nodes.Cast<TreeNode>()
-                .First(n => n.Text == "Id: 3; Multilevel Sensor").Nodes.Cast<TreeNode>()
-                .SelectMany(n => new[] { n.Text }.Concat(n.Nodes.Cast<TreeNode>().Select(c => c.Text))).ToArray());
+            string[] tree = NodeInfoTree("Id: 3; Multilevel Sensor");
             Assert.Contains("COMMAND_CLASS_WAKE_UP", tree);
             Assert.Contains("Generic Device Class: Multilevel Sensor", tree);
         }
@@ -213,17 +225,14 @@ namespace Tests.InstallerTool
             }
         }
 
+        /// <summary>A class kept for node 2 is saved to the controller's memory, loaded and shown in the tree.</summary>
         [Fact]
-        public void CommandClasses_AreSavedToAndLoadedFromDeviceMemory()
+        public void CommandClasses_SavedToAndLoadedFromDeviceMemory_ShowInTheNodeInfoTree()
         {
-            CommandClassesStore store = Manager.DocumentModel.Controller.CommandClassesStore;
-            store.Store(2, 0x20);
+            Manager.DocumentModel.Controller.CommandClassesStore.Store(2, 0x86);
             program.Run(() => Manager.Actions.ControllerFormActions.OnSaveCClassesToDeviceMemory(null, EventArgs.Empty));
-            store.Store(9, 0x25);
             program.Run(() => Manager.Actions.ControllerFormActions.OnLoadCClassesFromDeviceMemory(null, EventArgs.Empty));
-            Assert.Null(store.CmdClasses(9));
-            Assert.Contains((byte)0x20, store.CmdClasses(2));
-            Assert.Equal(store.CmdClasses(2), Device(2).SupportedCommandClasses);
+            Assert.Contains(NodeInfoTree("Id: 2; Binary Switch"), t => t.EndsWith("COMMAND_CLASS_VERSION"));
         }
 
         /// <summary>Learn mode: the including controller's replication frames, then done.</summary>

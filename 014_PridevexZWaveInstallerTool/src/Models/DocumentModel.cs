@@ -256,7 +256,7 @@ namespace Pridevex.ZWave.InstallerTool.Models
 
         private CurrencyManager mDevicesCurrencyManager = null;
 
-        private DataSourceStates mState = DataSourceStates.None;
+        private DataSourceStates mState = DataSourceStates.StateIsSynchronized;
 
         private BindingContext mContext = null;
 
