@@ -62,16 +62,19 @@ namespace PowerManagement
         /// <param name="devices">List of active devices for this build</param>
         public override void PreBuild(UPnPDevice[] devices)
         {
-            // Every active device gets the embedded device from PowerManagement.upnpsg. The
-            // configuration folder sits next to Components. The [0] indexing throws if the folder
-            // or the file is absent.
-            foreach (UPnPDevice d in devices)
+            // With the device box ticked, every active device gets the embedded device from
+            // PowerManagement.upnpsg. The configuration folder sits next to Components. The [0]
+            // indexing throws if the folder or the file is absent.
+            if (Property.isDevice)
             {
-                //
-                // Add the Power Management EmbeddedDevice
-                //
-                d.AddEmbeddedDeviceFromConfigurationFile = this.Components.Parent.GetDirectories("ConfigurationFiles")[0].GetFiles("PowerManagement.upnpsg")[0];
-                d.DependsOn = true;
+                foreach (UPnPDevice d in devices)
+                {
+                    //
+                    // Add the Power Management EmbeddedDevice
+                    //
+                    d.AddEmbeddedDeviceFromConfigurationFile = this.Components.Parent.GetDirectories("ConfigurationFiles")[0].GetFiles("PowerManagement.upnpsg")[0];
+                    d.DependsOn = true;
+                }
             }
             return;
         }
@@ -120,7 +123,9 @@ namespace PowerManagement
         /// <param name="SavePath">Directory that contains the generated files</param>
         public override void PostBuild(UPnPDevice[] devices, DirectoryInfo SavePath)
         {
-            // Perform any modifications to the generated files
+            // Perform any modifications to the generated files. They are the device side's: the
+            // PowerManagement folder and the main.c markers exist only when isDevice is set.
+            if (!Property.isDevice) return;
             foreach (UPnPDevice d in devices)
             {
                 // Each insert goes directly after the marker, so with several devices the later
@@ -435,11 +440,14 @@ void {{{PREFIX}}}PM_Sample_Application_Setup(PM instance);
         }
         public override string[] Main_Shutdown()
         {
-            string[] retVal = new string[1];
-            // This marker is filled per device in PostBuild with the calls that free the pattern
-            // buffers.
-            retVal[0] = "//{{{shutdownDevices}}}";
-            return retVal;
+            ArrayList retVal = new ArrayList();
+            if (Property.isDevice)
+            {
+                // This marker is filled per device in PostBuild with the calls that free the
+                // pattern buffers.
+                retVal.Add("//{{{shutdownDevices}}}");
+            }
+            return ((string[])retVal.ToArray(typeof(string)));
         }
 
     }

@@ -98,6 +98,7 @@ namespace DLNAHost
 			ProjectReferences references = new ProjectReferences(settings);
 			LibraryReferences libraries = new LibraryReferences(settings);
 			LibraryPaths libraryPaths = new LibraryPaths(settings);
+			ArrayList defines = new ArrayList();
 			includes.AddIncludes(null);
 			foreach (DLNABuilderPlugin p in plugins)
 			{
@@ -105,9 +106,11 @@ namespace DLNAHost
 				foreach (DirectoryInfo d in p.ProjectReferences()) references.AddReferences(d);
 				foreach (string l in p.AdditionalLibraryDependencies()) libraries.AddLibraryReference(l);
 				foreach (DirectoryInfo d in p.AdditionalLibrarySearchPath()) libraryPaths.AddLibraryPath(d);
+				defines.AddRange(p.PrecompilerDefines());
 			}
 			File.WriteAllText(Path.Combine(savePath, "Project.txt"), "INCLUDES=" + includes + "\nSOURCES=" + references
-				+ "\nLIBRARIES=" + libraries + "\nLIBPATHS=" + libraryPaths + "\n");
+				+ "\nLIBRARIES=" + libraries + "\nLIBPATHS=" + libraryPaths
+				+ "\nDEFINES=" + string.Join(" ", (string[])defines.ToArray(typeof(string))) + "\n");
 
 			StringBuilder main = new StringBuilder("/* main.c for: " + string.Join(", ", (string[])names.ToArray(typeof(string))) + " */\n");
 			foreach (DLNABuilderPlugin p in plugins) foreach (string s in p.ApplicationIncludes()) main.Append("#include \"" + s + "\"\n");
