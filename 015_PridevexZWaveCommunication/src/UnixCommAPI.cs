@@ -47,7 +47,8 @@ namespace Pridevex.ZWave.Communication {
 				return false;
 			}
 			hPort = reader.SafeFileHandle.DangerousGetHandle();
-			return true;
+			// A pty keeps what came while nobody had it open; a serial port opened anew has nothing.
+			return PurgeComm(PurgeFlags.PURGE_RXCLEAR);
 		}
 
 		internal override bool ReadFile(byte[] buffer, int cbToRead, ref int cbRead, IntPtr lpOverlapped) {

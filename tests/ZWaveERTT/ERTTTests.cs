@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Pridevex.ZWave.Communication;
 using Tests.ZWaveStack;
 using Xunit;
 using ZWaveERTT;
@@ -27,6 +28,13 @@ namespace Tests.ZWaveERTT
             Environment.CurrentDirectory = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
             File.Delete("log.txt");
             typeof(Form1).GetField("portName", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, standIn.Port);
+            // Node 2's Basic Report waits on the port before the program opens it, as a sleeping
+            // node's wake-up does when no program has the port open.
+            byte[] basicGet = new DataFrame(DataFrame.FrameType.Request, DataFrame.CommandType.CmdZWaveSendData,
+                new byte[] { 2, 2, 0x20, 0x02, 0x25, 0 }).GetFrameBuffer();
+            using (var port = new FileStream(standIn.Port, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
+                port.Write(basicGet, 0, basicGet.Length);
+            Thread.Sleep(500);
             form = new Form1();
             form.Show();
         }
@@ -116,7 +124,9 @@ namespace Tests.ZWaveERTT
             Assert.Contains("ACH - TRANSFER_GROUP_NAME (singlecast) Group 1 'Group 1'", shown);
             Assert.Contains("ACH - TRANSFER_SCENE (singlecast) Scene 1 Node 2 Level 0", shown);
             Assert.Contains("ACH - TRANSFER_SCENE_NAME (singlecast) Scene 1 'Scene 1'", shown);
-            Assert.True(Get<Button>("buttonAddNode").Enabled);
+            // Now a secondary controller of the including network, which adds no nodes.
+            Assert.Equal("Secondary - NodeId 11", Get<Label>("labelControllerField").Text);
+            Assert.False(Get<Button>("buttonAddNode").Enabled);
         }
     }
 }
