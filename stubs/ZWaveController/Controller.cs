@@ -4,7 +4,8 @@
 // Nodes added or removed change the table; "pressing the button" of a new node happens by itself
 // shortly after add or remove mode starts. Sleeping nodes wake up once a minute; a listening node
 // answers Basic Get and the power level test. In learn mode a primary controller (node 0x0A)
-// includes this one and replicates its groups and scenes, made from the slaves of the table.
+// includes this one and replicates its groups and scenes, made from the slaves of the table; this one
+// is then a secondary controller of that network, with its home id and a node id it gives.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -48,15 +49,11 @@ namespace ZWaveController
             }
         }
 
-        private static readonly byte[] Supported =
-        {
-            0x02, 0x03, 0x05, 0x07, 0x12, 0x13, 0x15, 0x20, 0x21, 0x22, 0x23, 0x24, 0x41, 0x42, 0x44, 0x48,
-            0x4A, 0x4B, 0x4C, 0x4D, 0x50, 0x52, 0x53, 0x54, 0x56, 0x60, 0x61, 0x62, 0x80, 0x95
-        };
-
         private readonly Action<byte[]> send;
         private readonly SortedDictionary<byte, NodeInfo> nodes = new SortedDictionary<byte, NodeInfo>();
-        private readonly byte[] homeId = { 0xC0, 0xFF, 0xEE, 0x01 };
+        private static readonly byte[] OwnHomeId = { 0xC0, 0xFF, 0xEE, 0x01 }, PrimaryHomeId = { 0xC0, 0xFF, 0xEE, 0x0A };
+        private byte[] homeId;
+        private byte ownId; // CONTROLLER_ID, or the id the including controller gave in learn mode
         private readonly byte[] memory = new byte[0x10000];
         private volatile bool testRunning;
         private readonly Queue<byte[]> replication = new Queue<byte[]>();
@@ -93,7 +90,7 @@ namespace ZWaveController
                 {
                     foreach (KeyValuePair<byte, NodeInfo> entry in nodes)
                     {
-                        if (entry.Key != CONTROLLER_ID && (entry.Value.Capability & 0x80) == 0)
+                        if (entry.Key != ownId && (entry.Value.Capability & 0x80) == 0)
                         {
                             sleeping.Add(entry.Key);
                         }
@@ -111,7 +108,9 @@ namespace ZWaveController
             lock (nodes)
             {
                 nodes.Clear();
-                nodes[CONTROLLER_ID] = new NodeInfo(0x80, 0x02, 0x02, 0x01);
+                ownId = CONTROLLER_ID;
+                homeId = OwnHomeId;
+                nodes[ownId] = new NodeInfo(0x80, 0x02, 0x02, 0x01);
                 suc = 0;
                 primary = true;
             }
@@ -263,7 +262,7 @@ namespace ZWaveController
                     break;
                 case 0x02: // GetInitData: version, capabilities, node mask, chip type and revision
                     {
-                        List<byte> init = new List<byte> { 0x05, (byte)(suc == CONTROLLER_ID ? 0x08 : 0x00), 29 };
+                        List<byte> init = new List<byte> { 0x05, (byte)((primary ? 0x00 : 0x04) | (suc == ownId ? 0x08 : 0x00)), 29 };
                         init.AddRange(NodeMask(0));
                         init.Add(0x03);
                         init.Add(0x01);
@@ -271,7 +270,7 @@ namespace ZWaveController
                     }
                     break;
                 case 0x20: // MemoryGetId: home id, own node id
-                    Respond(cmd, homeId[0], homeId[1], homeId[2], homeId[3], CONTROLLER_ID);
+                    Respond(cmd, homeId[0], homeId[1], homeId[2], homeId[3], ownId);
                     break;
                 case 0x41: // GetNodeProtocolInfo: zeros for an absent node
                     {
@@ -279,19 +278,8 @@ namespace ZWaveController
                         Respond(cmd, node != null ? node.ProtocolInfo() : new byte[6]);
                     }
                     break;
-                case 0x05: // GetControllerCapabilities: real primary or secondary, SUC when it is its own SUC
-                    Respond(cmd, (byte)((primary ? 0x08 : 0x01) | (suc == CONTROLLER_ID ? 0x10 : 0x00)));
-                    break;
-                case 0x07: // SerialApiGetCapabilities: versions, ids, then the supported-command mask
-                    {
-                        byte[] caps = new byte[8 + 32];
-                        caps[0] = 1;
-                        foreach (byte id in Supported)
-                        {
-                            caps[8 + ((id - 1) >> 3)] |= (byte)(1 << ((id - 1) & 7));
-                        }
-                        Respond(cmd, caps);
-                    }
+                case 0x05: // GetControllerCapabilities: real primary or secondary, included elsewhere, own SUC
+                    Respond(cmd, (byte)((primary ? 0x08 : 0x01) | (homeId != OwnHomeId ? 0x02 : 0x00) | (suc == ownId ? 0x10 : 0x00)));
                     break;
                 case 0x56: // GetSucNodeId: 0 when there is none
                     Respond(cmd, suc);
@@ -308,7 +296,7 @@ namespace ZWaveController
                             suc = p[1] != 0 ? p[0] : (byte)0;
                         }
                         Respond(cmd, 0x01);
-                        if (p[0] != CONTROLLER_ID)
+                        if (p[0] != ownId)
                         {
                             Callback(cmd, Last(p, 5), present ? (byte)0x05 : (byte)0x06);
                         }
@@ -323,20 +311,10 @@ namespace ZWaveController
                 case 0x4A: // AddNodeToNetwork
                     AddNode(cmd, p.Length > 0 ? (byte)(p[0] & 0x0F) : (byte)0, Last(p, 2));
                     break;
-                case 0x61: // RemoveFailedNodeId: no node has failed, so none is removed
-                    {
-                        bool present = p.Length > 0 && Find(p[0]) != null;
-                        Respond(cmd, present ? (byte)0x00 : (byte)0x08);
-                        if (present)
-                        {
-                            Callback(cmd, Last(p, 2), 0x00);
-                        }
-                    }
-                    break;
                 case 0x03: // ApplNodeInformation: listening, generic, specific, length, classes
                     if (p.Length >= 4)
                     {
-                        NodeInfo self = Find(CONTROLLER_ID);
+                        NodeInfo self = Find(ownId);
                         self.Capability = (byte)(((p[0] & 0x01) != 0) ? 0x80 : 0x00);
                         self.Generic = p[1];
                         self.Specific = p[2];
@@ -362,9 +340,6 @@ namespace ZWaveController
                     {
                         SendData(p[0], SubArray(p, 2, p[1]), p.Length >= p[1] + 4 ? p[p[1] + 3] : (byte)0);
                     }
-                    break;
-                case 0x12: // SendNodeInformation: destination, options, callback id
-                    Callback(cmd, Last(p, 3), 0x00);
                     break;
                 case 0x48: // RequestNodeNeighborUpdate: started, then done or failed
                     {
@@ -392,22 +367,6 @@ namespace ZWaveController
                                 SendFrame(REQUEST, 0x49, update.ToArray());
                             });
                         }
-                    }
-                    break;
-                case 0x62: // IsFailedNode: no node has failed
-                    Respond(cmd, 0x00);
-                    break;
-                case 0x21: // MemoryGetByte: offset high, low
-                    if (p.Length >= 2)
-                    {
-                        Respond(cmd, memory[(p[0] << 8) | p[1]]);
-                    }
-                    break;
-                case 0x22: // MemoryPutByte: offset high, low, value
-                    if (p.Length >= 3)
-                    {
-                        memory[(p[0] << 8) | p[1]] = p[2];
-                        Respond(cmd, 0x01);
                     }
                     break;
                 case 0x23: // MemoryGetBuffer: offset high, low, length
@@ -502,7 +461,7 @@ namespace ZWaveController
                 {
                     foreach (KeyValuePair<byte, NodeInfo> entry in nodes)
                     {
-                        if (entry.Key != CONTROLLER_ID)
+                        if (entry.Key != ownId)
                         {
                             id = entry.Key;
                             node = entry.Value;
@@ -547,7 +506,7 @@ namespace ZWaveController
                 {
                     slaves.AddRange(nodes.Keys);
                 }
-                slaves.Remove(CONTROLLER_ID);
+                slaves.Remove(ownId);
                 foreach (byte id in slaves)
                 {
                     replication.Enqueue(new byte[] { 0x21, 0x31, seq++, 1, id });
@@ -589,7 +548,31 @@ namespace ZWaveController
             }
             else
             {
-                SendFrame(REQUEST, 0x50, 0x00, 0x06, CONTROLLER_ID, 0x00);
+                Included();
+                SendFrame(REQUEST, 0x50, 0x00, 0x06, ownId, 0x00);
+            }
+        }
+
+        /// <summary>
+        /// The including controller's network holds it and the slaves of the table; it gives this
+        /// controller its home id and its next free node id, and keeps the primary role.
+        /// </summary>
+        private void Included()
+        {
+            lock (nodes)
+            {
+                NodeInfo self = nodes[ownId];
+                nodes.Remove(ownId);
+                nodes[PRIMARY_ID] = new NodeInfo(0x80, 0x02, 0x02, 0x01);
+                ownId = PRIMARY_ID;
+                while (nodes.ContainsKey(ownId))
+                {
+                    ownId++;
+                }
+                nodes[ownId] = self;
+                homeId = PrimaryHomeId;
+                suc = 0;
+                primary = false;
             }
         }
 
@@ -608,7 +591,7 @@ namespace ZWaveController
         private void SendData(byte nodeId, byte[] data, byte funcId)
         {
             NodeInfo node = Find(nodeId);
-            bool reached = node != null && nodeId != CONTROLLER_ID && (node.Capability & 0x80) != 0;
+            bool reached = node != null && nodeId != ownId && (node.Capability & 0x80) != 0;
             Respond(0x13, 0x01);
             Callback(0x13, funcId, reached ? (byte)0x00 : (byte)0x01);
             if (reached && data.Length >= 3 && data[0] == 0x20 && data[1] == 0x01)

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Pridevex.Framework;
 using Pridevex.ZWave.Devices;
+using Pridevex.ZWave.Enums;
 using Pridevex.ZWave.Events;
 using Pridevex.ZWave.InstallerTool.Controllers;
 using Pridevex.ZWave.InstallerTool.Models;
@@ -226,23 +227,14 @@ namespace Tests.InstallerTool
             Assert.Equal(store.CmdClasses(2), Device(2).SupportedCommandClasses);
         }
 
-        /// <summary>Learn mode: the including controller's replication frames, then done.</summary>
-        [Fact]
-        public void LearnMode_TakesTheReplicationAndEnds()
-        {
-            var started = DateTime.Now;
-            program.Run(() => Manager.Actions.ControllerFormActions.OnStartLearnModeClick(null, EventArgs.Empty));
-            Assert.False(Logged("Learn mode not received"));
-            Assert.True(DateTime.Now - started < TimeSpan.FromSeconds(30));
-        }
-
         /// <summary>
         /// On a second controller, chosen as the interface to use: SUC role enabled and assigned,
-        /// network update through it, a new primary and a controller shift (each adds a controller),
-        /// reset to default.
+        /// network update through it, a new primary (adds a controller), learn mode (the including
+        /// controller's replication frames; this one is then its secondary, node 0x0B), a controller
+        /// shift from its button (adds a controller), reset to a lone primary.
         /// </summary>
         [Fact]
-        public void ControllerRoleNetworkUpdateNewPrimaryShiftAndReset_OnAnotherInterface()
+        public void ControllerRoleNetworkUpdateNewPrimaryLearnModeShiftAndReset_OnAnotherInterface()
         {
             using (var other = new Tests.ZWaveStack.ControllerStandIn("installer"))
             {
@@ -263,11 +255,17 @@ namespace Tests.InstallerTool
                     Assert.True(Logged("Request network update: CompleteOk"));
                     program.Run(() => Manager.Actions.ControllerFormActions.OnCreateNewPrimaryClick(null, EventArgs.Empty));
                     Assert.True(Logged("Create new primary: Done"));
-                    program.Run(() => Manager.Actions.ControllerFormActions.OnShiftControllerClick(null, EventArgs.Empty));
+                    var started = DateTime.Now;
+                    program.Run(() => Manager.Actions.ControllerFormActions.OnStartLearnModeClick(null, EventArgs.Empty));
+                    Assert.False(Logged("Learn mode not received"));
+                    Assert.True(DateTime.Now - started < TimeSpan.FromSeconds(30));
+                    Assert.True(program.Run(() => Manager.ControllerForm.vcShiftToolStripButton.Enabled));
+                    program.Run(() => Manager.ControllerForm.vcShiftToolStripButton.PerformClick());
                     Assert.True(Logged("Shift controller: Done"));
-                    Assert.Equal(2, program.Run(() => Manager.DocumentModel.Devices.Count(d => d.Id > 3)));
+                    Assert.Equal(new byte[] { 2, 3, 4, 5, 0x0A, 0x0B }, program.Run(() => Manager.DocumentModel.Devices.Select(d => d.Id).OrderBy(id => id).ToArray()));
                     program.Run(() => Manager.Actions.ControllerFormActions.OnResetControllerClick(null, EventArgs.Empty));
                     Assert.Equal(1, program.Run(() => Manager.DocumentModel.Devices.Count));
+                    Assert.Equal(ControllerRoles.IsPrimary | ControllerRoles.IsRealPrimary, Manager.DocumentModel.Controller.NetworkRole);
                 }
                 finally
                 {
