@@ -167,32 +167,21 @@ namespace Pridevex.ZWave.Communication
         }
     }
 
+    /// <summary>
+    /// The slave learn mode's state; the old and new node ids it is given are not kept.
+    /// </summary>
     public class SlaveEventArgs : EventArgs
     {
         private byte state;
-        private byte oldId;
-        private byte newId;
 
         public SlaveEventArgs(byte state, byte oldId, byte newId)
         {
             this.state = state;
-            this.oldId = oldId;
-            this.newId = newId;
         }
 
         public byte State
         {
             get { return state; }
-        }
-
-        public byte OldId
-        {
-            get { return oldId; }
-        }
-
-        public byte NewId
-        {
-            get { return newId; }
         }
     }
 

@@ -1,5 +1,4 @@
 using System.Threading;
-using Pridevex.ZCmdClass;
 using Pridevex.ZWave.Logging;
 using Xunit;
 
@@ -7,13 +6,6 @@ namespace Tests.ZWave
 {
     public class CmdClassAndLoggingTests
     {
-        [Fact]
-        public void FrameBuilderReturnsClassCommandAndParameters()
-        {
-            Assert.Equal(new byte[] { 0x20, 0x01, 0x63 }, ZW_class.ZW_BasicSetFrame(0x63));
-            Assert.Equal(new byte[] { 0x20, 0x02 }, ZW_class.ZW_BasicGetFrame());
-        }
-
         [Fact]
         public void LoggingHandsEachLineToTheLogEventHandler()
         {

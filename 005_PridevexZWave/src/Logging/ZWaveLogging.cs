@@ -264,7 +264,7 @@ namespace Pridevex.ZWave.Logging
 				{
 					LogEventHandler lh = (LogEventHandler)d;										
 					w.handler = lh;
-					// writeCompleted and writeQueue are also changed by LogFileWrite on a pool
+					// writeCompleted and writeQueue are also changed by RunWrite on a pool
 					// thread without mutexLog, so ordering between lines relies on this handoff.
 					if (writeCompleted)
 					{
