@@ -7,11 +7,50 @@ using EvbeTra.Properties;
 namespace EvbeTra
 {
 	/// <summary>
+	/// The frame of the item dialogs: captioned rows of fields, then Ok (its click is the dialog's)
+	/// and Cancel at the bottom right.
+	/// </summary>
+	public class ItemDialog : Form
+	{
+		protected Button buttonOK = new Button();
+		protected Button buttonCancel = new Button();
+
+		protected void AddRow(string caption, Control control, int top)
+		{
+			Label label = new Label();
+			label.Text = caption;
+			label.SetBounds(12, top + 3, 120, 16);
+			control.SetBounds(138, top, 454, 20);
+			Controls.Add(label);
+			Controls.Add(control);
+		}
+
+		protected void AddButtons(int top, EventHandler ok)
+		{
+			DialogResult = DialogResult.Cancel;
+			buttonOK.Text = "Ok";
+			buttonOK.SetBounds(374, top, 106, 23);
+			buttonOK.Click += ok;
+			buttonCancel.Text = "Cancel";
+			buttonCancel.DialogResult = DialogResult.Cancel;
+			buttonCancel.SetBounds(486, top, 106, 23);
+			Controls.AddRange(new Control[] { buttonOK, buttonCancel });
+			AcceptButton = buttonOK;
+			CancelButton = buttonCancel;
+			ClientSize = new Size(604, top + 35);
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			MaximizeBox = MinimizeBox = false;
+			ShowInTaskbar = false;
+			StartPosition = FormStartPosition.CenterParent;
+		}
+	}
+
+	/// <summary>
 	/// Adds or edits a basic, generic or specific device or a command class: help text (the name is
 	/// made from it), key, comment and, for a command class, its version. OK is refused while the
 	/// tree text (the key of the list) is taken by another entry of the same list.
 	/// </summary>
-	public class ClassDialog : Form
+	public class ClassDialog : ItemDialog
 	{
 		private ZWClass zw;
 		private bool edit;
@@ -23,8 +62,6 @@ namespace EvbeTra
 		private NumericUpDown numericVersion = new NumericUpDown();
 		private TextBox textBoxComment = new TextBox();
 		private Label labelError = new Label();
-		private Button buttonOK = new Button();
-		private Button buttonCancel = new Button();
 
 		public ClassDialog(ref ZWClass zw, SortedList<string, BasicDevice> basicDeviceList, SortedList<string, GenericDevice> genericDeviceList, SortedList<string, CommandClass> commandClassList)
 		{
@@ -56,7 +93,6 @@ namespace EvbeTra
 					break;
 			}
 			InitializeComponent(zw.TypeOfClass == ZWClass.ClassType.CommandClass);
-			DialogResult = DialogResult.Cancel;
 			string help = edit ? zw.Help : zw.HelpFromName(prefix) + " ";
 			numericKey.Value = Math.Min(zw.Key, 255);
 			if (zw is CommandClass)
@@ -87,33 +123,11 @@ namespace EvbeTra
 			AddRow("Comment", textBoxComment, 114);
 			labelError.ForeColor = Color.Red;
 			labelError.SetBounds(138, 140, 300, 16);
-			buttonOK.Text = "Ok";
-			buttonOK.SetBounds(374, 160, 106, 23);
-			buttonOK.Click += new EventHandler(buttonOK_Click);
-			buttonCancel.Text = "Cancel";
-			buttonCancel.DialogResult = DialogResult.Cancel;
-			buttonCancel.SetBounds(486, 160, 106, 23);
-			Controls.AddRange(new Control[] { labelError, buttonOK, buttonCancel });
+			Controls.Add(labelError);
 			textBoxHelp.TextChanged += new EventHandler(Check);
 			textBoxHelp.Leave += delegate { textBoxHelp.Text = zw.Help; };
 			numericVersion.ValueChanged += new EventHandler(Check);
-			AcceptButton = buttonOK;
-			CancelButton = buttonCancel;
-			ClientSize = new Size(604, 195);
-			FormBorderStyle = FormBorderStyle.FixedDialog;
-			MaximizeBox = MinimizeBox = false;
-			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
-		}
-
-		private void AddRow(string caption, Control control, int top)
-		{
-			Label label = new Label();
-			label.Text = caption;
-			label.SetBounds(12, top + 3, 120, 16);
-			control.SetBounds(138, top, 454, 20);
-			Controls.Add(label);
-			Controls.Add(control);
+			AddButtons(160, new EventHandler(buttonOK_Click));
 		}
 
 		/// <summary>
