@@ -47,14 +47,18 @@ namespace EvbeTra
 
 	/// <summary>
 	/// Adds or edits a basic, generic or specific device or a command class: help text (the name is
-	/// made from it), key, comment and, for a command class, its version. OK is refused while the
-	/// tree text (the key of the list) is taken by another entry of the same list.
+	/// made from it behind its type's prefix), key, comment and, for a command class, its version.
+	/// OK is refused while the tree text (the key of the list) is taken by another entry of the
+	/// same list.
 	/// </summary>
 	public class ClassDialog : ItemDialog
 	{
 		private ZWClass zw;
 		private bool edit;
 		private string orgTreeText;
+		private string orgName;
+		private string orgHelp;
+		private string prefix = "";
 		private List<ZWClass> siblings = new List<ZWClass>();
 		private TextBox textBoxHelp = new TextBox();
 		private TextBox textBoxName = new TextBox();
@@ -68,7 +72,8 @@ namespace EvbeTra
 			this.zw = zw;
 			edit = !string.IsNullOrEmpty(zw.Name);
 			orgTreeText = zw.GetTreeText();
-			string prefix = "";
+			orgName = zw.Name;
+			orgHelp = zw.Help;
 			switch (zw.TypeOfClass)
 			{
 				case ZWClass.ClassType.BasicDevice:
@@ -131,13 +136,16 @@ namespace EvbeTra
 		}
 
 		/// <summary>
-		/// Takes the name from the help text, then the help back from the name, and checks both
-		/// against the other entries.
+		/// Takes the name from the help text (with the type's prefix in front where it lacks it),
+		/// then the help back from it, and checks both against the other entries; an edit that
+		/// leaves the help text as it was keeps the name and help it had.
 		/// </summary>
 		private void Check(object sender, EventArgs e)
 		{
-			textBoxName.Text = zw.Name = zw.NameFromHelp(textBoxHelp.Text);
-			zw.Help = zw.HelpFromName(zw.Name);
+			bool same = edit && textBoxHelp.Text == orgHelp;
+			string name = zw.NameFromHelp(textBoxHelp.Text);
+			textBoxName.Text = zw.Name = same ? orgName : name.Length == 0 || (name + "_").StartsWith(prefix) ? name : prefix + name;
+			zw.Help = same ? orgHelp : zw.HelpFromName(name);
 			if (zw is CommandClass)
 				((CommandClass)zw).Version = (int)numericVersion.Value;
 			string error = "";

@@ -21,10 +21,10 @@ namespace Tests.EvbeTra
         private const string Definitions = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <zw_classes>
   <bas_dev key=""0x02"" name=""BASIC_TYPE_STATIC_CONTROLLER"" help=""Basic Type Static Controller"" read_only=""False"" comment="""" />
-  <gen_dev key=""0x10"" name=""GENERIC_TYPE_SWITCH_BINARY"" help=""Generic Type Switch Binary"" read_only=""true"" comment="""">
+  <gen_dev key=""0x10"" name=""GENERIC_TYPE_SWITCH_BINARY"" help=""Binary Switch"" read_only=""true"" comment="""">
     <spec_dev key=""0x01"" name=""SPECIFIC_TYPE_POWER_SWITCH_BINARY"" help=""Specific Type Power Switch Binary"" comment="""" />
   </gen_dev>
-  <cmd_class key=""0x20"" version=""1"" name=""COMMAND_CLASS_BASIC"" help=""Command Class Basic"" read_only=""False"" comment="""">
+  <cmd_class key=""0x20"" version=""1"" name=""COMMAND_CLASS_BASIC"" help=""Basic"" read_only=""False"" comment="""">
     <cmd key=""0x01"" name=""BASIC_SET"" help=""Basic Set"" comment="""">
       <param key=""0x00"" name=""Value"" type=""BYTE"" typehashcode=""0x01"" comment="""">
         <valueattrib key=""0x00"" hasdefines=""True"" showhex=""False"" />
@@ -186,6 +186,11 @@ namespace Tests.EvbeTra
                 Run(form, "removeToolStripMenuItem_Click", null, "Yes");
                 Select(form, form.commandClassList.Values[0].CommandList.Values[0].ParamList[0]);
                 Run(form, "removeToolStripMenuItem_Click", null, "Yes");
+                // An edit that keeps the help keeps the name; a new help keeps the type's prefix.
+                Select(form, form.commandClassList.Values[0]);
+                Run(form, "editItemToolStripMenuItem_Click", null, "Ok");
+                Select(form, form.genericDeviceList.Values[0]);
+                Run(form, "editItemToolStripMenuItem_Click", "Switch Two", "Ok");
                 Run(form, "saveToolStripMenuItem_Click", null, null);
                 Run(form, "saveToolStripMenuItem_Click", null, null);
             }
@@ -194,6 +199,8 @@ namespace Tests.EvbeTra
             Assert.DoesNotContain("SPECIFIC_TYPE_POWER_SWITCH_BINARY", saved);
             Assert.DoesNotContain("name=\"Value\"", saved);
             Assert.Contains("name=\"Level\"", saved);
+            Assert.Contains("name=\"COMMAND_CLASS_BASIC\" help=\"Basic\"", saved);
+            Assert.Contains("name=\"GENERIC_TYPE_SWITCH_TWO\" help=\"Switch Two\"", saved);
         }
 
         [Fact]
