@@ -23,7 +23,7 @@ namespace DLNABuilder {
 		/// <returns>Relative path</returns>
 		public static string GetRelativePath(DirectoryInfo Source, DirectoryInfo Target) {
 			// The result always ends in a backslash, or is empty when both paths are the same
-			// directory or Target lies outside Source's tree with a shared root.
+			// directory.
 			StringBuilder result = new StringBuilder();
 			DirectoryInfo	saveTarget = Target;
 
@@ -83,6 +83,14 @@ namespace DLNABuilder {
 					sourceParent = (DirectoryInfo)targetParents.Pop(); 
 					result.Append(sourceParent.Name + @"\"); 
 				} while (targetParents.Count > 0);
+			}
+
+			// Reached when Target is an ancestor of Source, so one ".." is appended per remaining source level.
+			if ((commonAncestorFound == false) && (targetParents.Count == 0) && (sourceParents.Count > 0)) {
+				while (sourceParents.Count > 0) {
+					sourceParents.Pop();
+					result.Append(@"..\");
+				}
 			}
 
 			return result.ToString();
