@@ -153,7 +153,7 @@ namespace DLNABuilder {
 						if (f.Extension == ".c") {
 							string baseName = f.Name.Substring(0, (f.Name.Length - f.Extension.Length));
 							string dependency = "DEP_CPP_" + baseName + "=\\\r\n" +
-								"\t\"." + parent + @"\" + sourceDir.Name + @"\" + baseName + "\"\\\r\n";
+								"\t\"." + parent + @"\" + sourceDir.Name + @"\" + baseName + ".h\"\\\r\n";
 
 							result.Append("# Begin Source File\r\n\r\n");
 							result.Append("SOURCE=." + parent + @"\" + sourceDir.Name + @"\" + f.Name + "\r\n");
