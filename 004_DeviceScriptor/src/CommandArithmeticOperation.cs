@@ -161,7 +161,7 @@ namespace DeviceScriptor
 		}
 		#endregion
 		/// <summary>
-		/// Only FormatException is caught here; "12a" returns false with Value left at 0.
+		/// FormatException and OverflowException are caught here; "12a" returns false with Value left at 0.
 		/// </summary>
 		private bool ConverToInteger(string Variable, out int Value)
 		{
@@ -172,6 +172,10 @@ namespace DeviceScriptor
 				return true;
 			}
 			catch (FormatException)
+			{
+				return false;
+			}
+			catch (OverflowException)
 			{
 				return false;
 			}
