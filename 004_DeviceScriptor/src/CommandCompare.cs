@@ -159,7 +159,8 @@ namespace DeviceScriptor
 		}
 		#endregion
 		/// <summary>
-		/// Catches only FormatException, so non-numeric text yields false with Value set to 0.
+		/// Catches FormatException and OverflowException, so non-numeric or out-of-range text yields
+		/// false with Value set to 0.
 		/// </summary>
 		private bool ConverToInteger(string Variable, out int Value)
 		{
@@ -170,6 +171,10 @@ namespace DeviceScriptor
 				return true;
 			}
 			catch (FormatException)
+			{
+				return false;
+			}
+			catch (OverflowException)
 			{
 				return false;
 			}
