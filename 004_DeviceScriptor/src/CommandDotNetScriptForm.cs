@@ -684,6 +684,9 @@ namespace DeviceScriptor
 				System.IO.StreamReader Filereader = System.IO.File.OpenText(ImportCVTScriptFileDialog.FileName);
 				ScriptFile = Filereader.ReadToEnd();
 				DHtest =  testcasereader.LoadXml(ScriptFile);
+				splitter2.Visible=false;
+				variableListView.Visible=false;
+				saveMenuItem.Enabled=false;
 				if(DHtest!=null)
 				{
 					// The file's script type must equal the engine type's name. On a mismatch the
