@@ -346,7 +346,7 @@ namespace DeviceScriptor
 		private bool ConverToInteger(string Variable, out int Value)
 		{
 			// The out value must be assigned before the parse so the false path returns 0. Only
-			// FormatException is caught here.
+			// FormatException and OverflowException are caught here.
 			Value = 0;
 			try
 			{
@@ -354,6 +354,10 @@ namespace DeviceScriptor
 				return true;
 			}
 			catch(FormatException)
+			{
+				return false;
+			}
+			catch(OverflowException)
 			{
 				return false;
 			}
