@@ -63,9 +63,9 @@ namespace DeviceScriptor
 			Hashtable info = new Hashtable();
 			info["ServiceIdentifier"] = ServiceIdentifier;
 			info["ErrorAction"] = ErrorAction;
-			if (ActionName != null && ActionName.Length > 0)
+			if (cmd.ActionName != null && cmd.ActionName.Length > 0)
 			{
-				info["ActionName"] = ActionName; 
+				info["ActionName"] = cmd.ActionName; 
 				Hashtable ArgInfo = new Hashtable();
 				if (cmd.InArgList != null)
 				{
