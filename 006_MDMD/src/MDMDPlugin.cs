@@ -435,13 +435,18 @@ namespace MDMD
 
             MethodBuilder.Append("}\r\n");
             // Keeps the first results set seen for a server on its device Tag, reached through the
-            // tail object of the list. Later sets for the same device are destroyed at once, and
+            // tail object of the list. Empty sets and later sets for the same device are destroyed at once, and
             // the stored set is freed when the server is removed.
             MethodBuilder.Append("void MDMD_OnFB_Results (void *fbObj, struct FB_ResultsInfo* results)\r\n");
             MethodBuilder.Append("{\r\n");
             MethodBuilder.Append("\tstruct FB_ResultsInfo* resultsInfo = FB_GetResults(fbObj);\r\n");
             MethodBuilder.Append("\tvoid *node = ILibLinkedList_GetNode_Tail(resultsInfo->LinkedList);\r\n");
-            MethodBuilder.Append("\tstruct CdsObject* cdsObj = (struct CdsObject*)ILibLinkedList_GetDataFromNode(node);\r\n");
+            MethodBuilder.Append("\tstruct CdsObject* cdsObj = (node==NULL) ? NULL : (struct CdsObject*)ILibLinkedList_GetDataFromNode(node);\r\n");
+            MethodBuilder.Append("\tif(node==NULL)\r\n");
+            MethodBuilder.Append("\t{\r\n");
+            MethodBuilder.Append("\t\tFB_DestroyResults(resultsInfo);\r\n");
+            MethodBuilder.Append("\t\treturn;\r\n");
+            MethodBuilder.Append("\t}\r\n");
             MethodBuilder.Append("\tif(cdsObj->CpInfo.ServiceObject->Parent->Tag==NULL)\r\n");
             MethodBuilder.Append("\t{\r\n");
             MethodBuilder.Append("\t\tcdsObj->CpInfo.ServiceObject->Parent->Tag = resultsInfo; // Save this for later\r\n");
