@@ -282,7 +282,7 @@ void {{{PREFIX}}}PM_Sample_Application_Setup(PM instance);
         public override string[] GetDeviceBuilderConfigurationFileName()
         {
             ArrayList retVal = new ArrayList();
-            if (Property.isDevice)
+            if (Property.isDevice || Property.isCP)
             {
                 if (Property.isCP)
                 {

@@ -129,7 +129,7 @@ namespace Tests.UPnP
                 {
                     // Its settings dialog: device box cleared, control point box ticked.
                     AnswerDialog(display, "Advanced", before, "space", "Tab", "space");
-                    p.StandardOutput.ReadToEnd();
+                    Assert.Contains("Configuration files: PowerManagementCP.upnpsg", p.StandardOutput.ReadToEnd());
                     Assert.True(p.WaitForExit(60000));
                     Assert.Equal(0, p.ExitCode);
                 }
