@@ -169,8 +169,8 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary.Model
                     }
 
                     // If the group's length is 0, Value is not set here, and the inner parse
-                    // receives whatever Value holds.
-                    pValue.InnerParameterValues = ParsePayload(innerParameters, pValue.Value);
+                    // receives an empty payload when Value is unset.
+                    pValue.InnerParameterValues = ParsePayload(innerParameters, pValue.Value ?? new byte[0]);
                 }
                 itemList.Add(pValue);
                 // Advances by the length just found even when the value could not be read, so
