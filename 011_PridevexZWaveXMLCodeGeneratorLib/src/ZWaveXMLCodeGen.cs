@@ -210,8 +210,9 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary
             method.Statements.Add(iterator);
 
             CodeStatement initIterator = new CodeAssignStatement(new CodeVariableReferenceExpression("i"), new CodePrimitiveExpression(0));
-            CodeExpression testExpression = new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"), CodeBinaryOperatorType.LessThan,
-                new CodeTypeReferenceExpression("SpecificDevices.Count"));
+            CodeExpression testExpression = new CodeBinaryOperatorExpression(new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("SpecificDevices"), CodeBinaryOperatorType.IdentityInequality, new CodePrimitiveExpression(null)), CodeBinaryOperatorType.BooleanAnd,
+                new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"), CodeBinaryOperatorType.LessThan,
+                new CodeTypeReferenceExpression("SpecificDevices.Count")));
             CodeStatement iterateExpression = new CodeAssignStatement(new CodeVariableReferenceExpression("i"), new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"),
                 CodeBinaryOperatorType.Add, new CodePrimitiveExpression(1)));
             // Returns the first list entry whose name matches. When there is none, or the list has
@@ -238,8 +239,9 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary
             method.Statements.Add(iterator);
 
             CodeStatement initIterator = new CodeAssignStatement(new CodeVariableReferenceExpression("i"), new CodePrimitiveExpression(0));
-            CodeExpression testExpression = new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"), CodeBinaryOperatorType.LessThan,
-                new CodeTypeReferenceExpression("SpecificDevices.Count"));
+            CodeExpression testExpression = new CodeBinaryOperatorExpression(new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("SpecificDevices"), CodeBinaryOperatorType.IdentityInequality, new CodePrimitiveExpression(null)), CodeBinaryOperatorType.BooleanAnd,
+                new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"), CodeBinaryOperatorType.LessThan,
+                new CodeTypeReferenceExpression("SpecificDevices.Count")));
             CodeStatement iterateExpression = new CodeAssignStatement(new CodeVariableReferenceExpression("i"), new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"),
                 CodeBinaryOperatorType.Add, new CodePrimitiveExpression(1)));
             CodeIterationStatement whileLoop = new CodeIterationStatement(initIterator, testExpression, iterateExpression,
@@ -714,8 +716,9 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary
             method.Statements.Add(iterator);
 
             CodeStatement initIterator = new CodeAssignStatement(new CodeVariableReferenceExpression("i"), new CodePrimitiveExpression(0));
-            CodeExpression testExpression = new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"), CodeBinaryOperatorType.LessThan,
-                new CodeTypeReferenceExpression("Commands.Count"));
+            CodeExpression testExpression = new CodeBinaryOperatorExpression(new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("Commands"), CodeBinaryOperatorType.IdentityInequality, new CodePrimitiveExpression(null)), CodeBinaryOperatorType.BooleanAnd,
+                new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"), CodeBinaryOperatorType.LessThan,
+                new CodeTypeReferenceExpression("Commands.Count")));
             CodeStatement iterateExpression = new CodeAssignStatement(new CodeVariableReferenceExpression("i"), new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"),
                 CodeBinaryOperatorType.Add, new CodePrimitiveExpression(1)));
             CodeIterationStatement whileLoop = new CodeIterationStatement(initIterator, testExpression, iterateExpression,
@@ -742,8 +745,9 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary
             method.Statements.Add(iterator);
 
             CodeStatement initIterator = new CodeAssignStatement(new CodeVariableReferenceExpression("i"), new CodePrimitiveExpression(0));
-            CodeExpression testExpression = new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"), CodeBinaryOperatorType.LessThan,
-                new CodeTypeReferenceExpression("Commands.Count"));
+            CodeExpression testExpression = new CodeBinaryOperatorExpression(new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("Commands"), CodeBinaryOperatorType.IdentityInequality, new CodePrimitiveExpression(null)), CodeBinaryOperatorType.BooleanAnd,
+                new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"), CodeBinaryOperatorType.LessThan,
+                new CodeTypeReferenceExpression("Commands.Count")));
             CodeStatement iterateExpression = new CodeAssignStatement(new CodeVariableReferenceExpression("i"), new CodeBinaryOperatorExpression(new CodeVariableReferenceExpression("i"),
                 CodeBinaryOperatorType.Add, new CodePrimitiveExpression(1)));
             CodeIterationStatement whileLoop = new CodeIterationStatement(initIterator, testExpression, iterateExpression,
@@ -1630,7 +1634,7 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary
                     CodeMemberProperty prop = (node as CodeMemberProperty);
                     // Each parameter name is the property name with its first character lowered,
                     // so "Key" becomes "key" and is assigned to the field "mKey".
-                    constructor.Parameters.Add(new CodeParameterDeclarationExpression(prop.Type.BaseType, FirstCharToLower(prop.Name)));
+                    constructor.Parameters.Add(new CodeParameterDeclarationExpression(prop.Type, FirstCharToLower(prop.Name)));
                     CodeAssignStatement fieldSet = new CodeAssignStatement(new CodeVariableReferenceExpression("m" + prop.Name), new CodeVariableReferenceExpression(FirstCharToLower(prop.Name)));
                     constructor.Statements.Add(fieldSet);
                 }
