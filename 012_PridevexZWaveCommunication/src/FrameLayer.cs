@@ -189,7 +189,14 @@ namespace Pridevex.ZWave.Communication
         {
             log.Write(resourceManager.GetString("Retransmission"));
 
-            CheckRetransmission(true);
+            try
+            {
+                CheckRetransmission(true);
+            }
+            catch (Exception)
+            {
+                // Already logged by CheckRetransmission; there is no caller on this thread.
+            }
         }
 
         private void TransmitACK()
@@ -273,8 +280,8 @@ namespace Pridevex.ZWave.Communication
             catch (Exception)
             {
                 
-                // The exception is logged and rethrown. On the timer thread this has no caller to
-                // receive it.
+                // The exception is logged and rethrown. On the timer thread the callback handler
+                // catches it.
                 log.Write(resourceManager.GetString("CheckRetransmissionException"));
                 throw;
             }
@@ -475,6 +482,10 @@ namespace Pridevex.ZWave.Communication
         {
             if (!this.disposed)
             {
+                if (active)
+                {
+                    Close();
+                }
                 // Any later call to Open would wait on this closed handle.
                 threadStarted.Close();
                 if (null != retransmissionTimeoutTimer)
