@@ -94,12 +94,11 @@ namespace Pridevex.ZCmdClass
             return FillCmd(new byte[] { 0x20, 0x03, val });
         }
         /// <summary>
-        /// The data1 argument is not put into the frame; the result is always the two bytes 0x88
-        /// 0x01.
+        /// The data1 argument follows the two bytes 0x88 0x01.
         /// </summary>
         public static byte[] ZW_PropietarySetFrame(byte data1)
         {
-            return FillCmd(new byte[] { 0x88, 0x01 });
+            return FillCmd(new byte[] { 0x88, 0x01, data1 });
         }
         public static byte[] ZW_PropietaryGetFrame()
         {
@@ -196,12 +195,12 @@ namespace Pridevex.ZCmdClass
             return FillCmd(new byte[] { 0x86, 0x11 });
         }
         /// <summary>
-        /// The report command byte here is 0x14, the same byte used by
-        /// ZW_VersionCommandClassReportFrame.
+        /// The report command byte here is 0x12, the one that follows the version get command
+        /// 0x11.
         /// </summary>
         public static byte[] ZW_VersionReportFrame(byte lib, byte pver, byte psver, byte appver, byte appsubver )
         {
-            return FillCmd(new byte[] { 0x86, 0x14, lib, pver, psver, appver, appsubver });
+            return FillCmd(new byte[] { 0x86, 0x12, lib, pver, psver, appver, appsubver });
         }
 
         public static byte[] ZW_VersionCommandClassGetFrame()
