@@ -113,6 +113,16 @@ namespace Tests.ZWaveERTT
         }
 
         [Fact]
+        public void RunWithOnlyTheControllerSelectedEndsAtOnce()
+        {
+            Get<CheckBox>("cBoxRetransmission").Checked = true;
+            Get<ListView>("listViewNodes").Items[0].Selected = true;
+            Get<Button>("buttonStart100").PerformClick();
+            WaitFor(() => Status == "Test has finished", "the end of the run");
+            Assert.Equal("0", Get<Label>("labelPSend").Text);
+        }
+
+        [Fact]
         public void LearnModeShowsTheReplicationFramesUntilDone()
         {
             var shown = new System.Collections.Generic.List<string>();

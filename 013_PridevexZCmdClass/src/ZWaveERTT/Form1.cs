@@ -1999,9 +1999,9 @@ namespace ZWaveERTT
                 debugLog.Write(st.ToString());
 
             WriteLogFile();
-            // debugLog is used here even when logging is off. It works only if an earlier run had
-            // logging on.
-            debugLog.Write("Continued Page " + page.ToString(System.Globalization.CultureInfo.CurrentCulture));
+            // The page marker is written only when logging is on.
+            if (cBoxLogToFile.Checked)
+                debugLog.Write("Continued Page " + page.ToString(System.Globalization.CultureInfo.CurrentCulture));
             page++;
             FillHeader();
 
@@ -2091,7 +2091,7 @@ namespace ZWaveERTT
 
         public void Run()
         {
-            while (!Stop)
+            while (!Stop && nodeList.Count > 0)
             {
                 byte[] bCmdFrame = null; //the Frame to send to the node
                 //Select command
