@@ -479,13 +479,21 @@ namespace Pridevex.ZWave.InstallerTool.Actions
 
         private delegate void UpdateControllerDataDelegate(IDeviceInfo node, ApplicationControllerUpdateStatuses changedStatus);
         /// <summary>
-        /// EndInvoke pairs with BeginInvoke to release the async call and rethrow any exception
-        /// raised in UpdateControllerData.
+        /// EndInvoke pairs with BeginInvoke to release the async call; any exception raised in
+        /// UpdateControllerData goes to the exception manager instead of escaping the thread-pool
+        /// callback.
         /// </summary>
         private void UpdateControllerDataCallback(IAsyncResult asyncResult)
         {
             UpdateControllerDataDelegate updateControllerDataDelegate = (UpdateControllerDataDelegate)asyncResult.AsyncState;
-            updateControllerDataDelegate.EndInvoke(asyncResult);
+            try
+            {
+                updateControllerDataDelegate.EndInvoke(asyncResult);
+            }
+            catch (Exception ex)
+            {
+                this.ControllerManager.ExceptionManager.HandleException(ex);
+            }
         }
         
     }
