@@ -54,6 +54,7 @@ namespace Pridevex.ZWave.InstallerTool.Actions {
         // BeginUpdate and EndUpdate bracket the clear and all adds, so the rebuild is one batched
         // change.
         ControllerManager.DocumentModel.TopologyMapItemCollection.BeginUpdate();
+        try {
         ControllerManager.DocumentModel.TopologyMapItemCollection.Clear();
         // Refreshes IncludedNodes before it is iterated.
         ControllerManager.DocumentModel.Controller.GetNodes();
@@ -62,7 +63,10 @@ namespace Pridevex.ZWave.InstallerTool.Actions {
           ControllerManager.DocumentModel.TopologyMapItemCollection.Add(
             new TopologyMapItem(di, rTable, ControllerManager.XmlDataManager));
         }
+        }
+        finally {
         ControllerManager.DocumentModel.TopologyMapItemCollection.EndUpdate();
+        }
       }
     }
 
