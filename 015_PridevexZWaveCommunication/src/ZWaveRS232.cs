@@ -42,6 +42,9 @@ namespace Pridevex.ZWave.Communication {
         protected virtual void Dispose(bool disposing) {
             // Check to see if Dispose has already been called.
             if(!this.disposed) {
+                if(disposing && this.isOpen) {
+                    Close();
+                }
                 this.unmanagedResource = IntPtr.Zero;
                 this.disposed = true;
             }
@@ -112,7 +115,7 @@ namespace Pridevex.ZWave.Communication {
 
             DCB dcb = new DCB();
             if(comm.GetCommState(dcb) == false) {
-                throw new ITransportLayerException("GetCommState failed: err: " + Marshal.GetLastWin32Error());
+                throw CloseOnOpenError("GetCommState failed: err: " + Marshal.GetLastWin32Error());
             }
 
 
@@ -135,7 +138,7 @@ namespace Pridevex.ZWave.Communication {
             dcb.StopBits = 0;  //ONESTOPBIT,     0
 
             if(comm.SetCommState(dcb) == false) {
-                throw new ITransportLayerException("SetCommState failed: err: " + Marshal.GetLastWin32Error());
+                throw CloseOnOpenError("SetCommState failed: err: " + Marshal.GetLastWin32Error());
             }
 
             CommAPI.CommTimeouts timeouts = new CommAPI.CommTimeouts();
@@ -147,11 +150,11 @@ namespace Pridevex.ZWave.Communication {
             timeouts.WriteTotalTimeoutConstant = 0;
 
             if(comm.SetCommTimeouts(timeouts) == false) {
-                throw new ITransportLayerException("SetCommTimeouts failed: err: " + Marshal.GetLastWin32Error());
+                throw CloseOnOpenError("SetCommTimeouts failed: err: " + Marshal.GetLastWin32Error());
             }
 
             if(comm.SetCommMask(CommAPI.CommEventFlags.RXCHAR) == false) {
-                throw new ITransportLayerException("SetCommMask failed: err: " + Marshal.GetLastWin32Error());
+                throw CloseOnOpenError("SetCommMask failed: err: " + Marshal.GetLastWin32Error());
             }
 
             stats = new TransportStatistics();
@@ -194,6 +197,11 @@ namespace Pridevex.ZWave.Communication {
                 rxOverlapped = IntPtr.Zero;
             }
 
+        }
+
+        private ITransportLayerException CloseOnOpenError(string message) {
+            Close();
+            return new ITransportLayerException(message);
         }
 
         public void Purge() {
