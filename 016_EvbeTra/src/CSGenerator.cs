@@ -446,16 +446,14 @@ namespace EvbeTra
 				sw.Write ("{0}public byte[] ZW_{1}Frame(", tabs, UpperUnderscoreToMixedUpperLower (cmd.Name + version, ""));
 	
 /*	{0}return_type MethodName (param1Type paramName1, param2Type paramName2, etc)	*/
+				string sep = "";
 				for (int i = 0; i < cmd.paramList.Count; i++)  
 				{
 					if (cmd.paramList[i] is Param)
 					{
 						Param param = (cmd.paramList[i] as Param);
-						sw.Write ("byte {0}", MakeLegalMixCaseIdentifier (param.name, cmd.name));
-						if (i < cmd.paramList.Count - 1) 
-						{
-							sw.Write(",");
-						}
+						sw.Write ("{0}byte {1}", sep, MakeLegalMixCaseIdentifier (param.name, cmd.name));
+						sep = ",";
 					}
 				}
 				sw.WriteLine (")");
@@ -470,19 +468,14 @@ namespace EvbeTra
 				// suffix) and the command constant on the generated class (with its V suffix).
 				// Both are cast to byte.
 				sw.Write("{0}{1}return FillCmd((byte)cmdClass.{2},(byte){3}.{4}", tabs, MakeTabs(1), cmdClass.name+version, ccValue+constagVersion, cmd.name );
-				// Here the comma is written whenever paramList has any entries, even if none of
-				// them is a Param.
-				if (cmd.paramList.Count > 0) sw.Write(",");
+				// A comma is written before each Param argument, so none is written when there
+				// are no Params.
 				for (int i = 0; i < cmd.paramList.Count; i++)  
 				{
 					if (cmd.paramList[i] is Param)
 					{
 						Param param = (cmd.paramList[i] as Param);						
-						sw.Write(MakeLegalMixCaseIdentifier(param.name, cmd.name));
-						if (i < cmd.paramList.Count - 1) 
-						{
-							sw.Write(",");
-						}	
+						sw.Write("," + MakeLegalMixCaseIdentifier(param.name, cmd.name));
 					}
 				}
 				sw.WriteLine (");");
