@@ -160,7 +160,7 @@ namespace EvbeTra
 
         private void numericUpDown1_ValueChanged(object sender, EventArgs e)
         {
-            button1.Enabled = true;
+            button1.Enabled = !FindName(textBox2.Text);
             zw.Key = (int)numericUpDown1.Value;
         }
 
