@@ -237,7 +237,7 @@ namespace EvbeTra
                 if (dr == DialogResult.Yes)
                 {
                     saveToolStripMenuItem_Click(null, null);
-                    return true;
+                    return !ClassesChanged(out chgbas, out chggen, out chgcmd);
                 }
                 return false;
             }
@@ -428,6 +428,13 @@ namespace EvbeTra
                 // lists. Schema validation messages reach the log through ValidationCallBack.
                 result = XmlFileDocument.ReadXml(result, options.XMLSchemaFile, xmlFileName, ValidationCallBack,
                     ref basicDeviceList, ref genericDeviceList, ref commandClassList, ref message);
+                if (!result)
+                {
+                    SystemLogSingleton.Instance.DoAddLogLine(SystemLogSingleton.Category.Error, SystemLogSingleton.Action.FileOpen, xmlFileName);
+                    newXml = true;
+                    xmlFileName = "";
+                    this.Text = string.Format(Properties.Resources.WindowCaption, "", "");
+                }
                 FillTree();
                 // The directory of the file, so C:\data\zw.xml gives C:\data.
                 options.FileInitialDirectory = Path.GetDirectoryName(openFileDialog1.FileName);

@@ -204,6 +204,22 @@ namespace Tests.EvbeTra
         }
 
         [Fact]
+        public void SaveAfterAFailedOpenLeavesTheFileAlone()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<zw_classes><bas_dev");
+            using (Form1 form = new Form1(typeof(Form1).Assembly.Location))
+            {
+                form.Show();
+                Run(form, "openToolStripMenuItem_Click", file, "Open");
+                Run(form, "saveToolStripMenuItem_Click", null, null);
+            }
+            string saved = File.ReadAllText(file);
+            File.Delete(file);
+            Assert.Equal("<zw_classes><bas_dev", saved);
+        }
+
+        [Fact]
         public void NewVariantGroupIsNamedThroughEditAndItsRemovalRenumbers()
         {
             string file = Path.GetTempFileName();
