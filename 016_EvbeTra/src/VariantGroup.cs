@@ -158,7 +158,7 @@ namespace EvbeTra
 		
 		/// <summary>
 		/// Sums the byte sizes of all parameters, returning -1 if any size is unknown. A later
-		/// known size is still added to -1 once unknown, so [1, unknown, 2] gives 1, not -1.
+		/// known size does not change that, so [1, unknown, 2] gives -1.
 		/// </summary>
 		internal int GetNumberOfBytes()
 		{
@@ -174,7 +174,7 @@ namespace EvbeTra
 				}
 				else
 				{
-					numberOfBytes = -1;
+					return -1;
 				}
 			}
 			
