@@ -179,8 +179,10 @@ namespace EvbeTra
 			{
 				foreach (XmlNode xmlNodeNr3 in xmlNode.ChildNodes)
 				{
-					// Every child node becomes an element, including comment or whitespace nodes;
+					// Every child element becomes an element; comment or whitespace nodes are skipped;
 					// attributes not listed below leave the struct fields at 0 or null.
+					if (xmlNodeNr3.NodeType != XmlNodeType.Element)
+						continue;
 					MultiArrayElement multiArrayElement = new MultiArrayElement();;
 					multiArrayElement.fieldName = xmlNodeNr3.Name.ToLower();
 					foreach (XmlAttribute xmlAttribute in xmlNodeNr3.Attributes)
