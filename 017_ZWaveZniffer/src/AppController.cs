@@ -640,7 +640,7 @@ namespace ZWaveZniffer
             // callback decrements this count once, so the count is the port count times two. A
             // port that fails to connect has no callbacks, so it decrements twice itself to keep
             // the total balanced.
-            Interlocked.Exchange(ref this.taskCount, this.ZWaveManager.TransportLayer.GetDeviceNames().Count);
+            Interlocked.Exchange(ref this.taskCount, this.ZWaveManager.TransportLayer.GetDeviceNames().Count * 2);
 
             foreach (string portName in this.ZWaveManager.TransportLayer.GetDeviceNames())
             {
@@ -656,7 +656,10 @@ namespace ZWaveZniffer
                 else
                 {
                     Interlocked.Decrement(ref this.taskCount);
-                    Interlocked.Decrement(ref this.taskCount);
+                    if (Interlocked.Decrement(ref this.taskCount) == 0)
+                    {
+                        this.waitHandlePorts.Set();
+                    }
                     port.Text = string.Format("{0} - busy", port.Text);
                 }
 
@@ -667,9 +670,9 @@ namespace ZWaveZniffer
             // not answer keep their plain text.
             this.waitHandlePorts.WaitOne(10000, true);
 
-            // The second pass repeats the probe at 230400 baud. The count is reset to the port
-            // count, but each connected port still triggers two callbacks.
-            Interlocked.Exchange(ref this.taskCount, this.ports.Count);
+            // The second pass repeats the probe at 230400 baud. The count is reset to twice the
+            // port count, since each connected port triggers two callbacks.
+            Interlocked.Exchange(ref this.taskCount, this.ports.Count * 2);
             foreach (var port in this.ports)
             {
                 var status = this.ZWaveManager.TransportLayer.Connect(this.clients[port.Name].SessionId, new SerialPortDataSource() { SourceName = port.Name, BaudRate = BaudRates.Baud_230400 });
@@ -681,7 +684,10 @@ namespace ZWaveZniffer
                 else
                 {
                     Interlocked.Decrement(ref this.taskCount);
-                    Interlocked.Decrement(ref this.taskCount);
+                    if (Interlocked.Decrement(ref this.taskCount) == 0)
+                    {
+                        this.waitHandlePorts.Set();
+                    }
                 }
             }
 
