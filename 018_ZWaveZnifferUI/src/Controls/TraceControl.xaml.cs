@@ -297,7 +297,15 @@ namespace ZWaveZnifferUI.Controls
             Brush itemBrush = null;
             if (brushes.ContainsKey(itemFrameColor.Color) == false)
             {
-                object colorObj = ColorConverter.ConvertFromString(itemFrameColor.Color);
+                object colorObj = null;
+                try
+                {
+                    colorObj = ColorConverter.ConvertFromString(itemFrameColor.Color);
+                }
+                catch (FormatException)
+                {
+                    colorObj = null;
+                }
                 if (colorObj is Color)
                 {
                     itemBrush = new SolidColorBrush((Color)colorObj);
