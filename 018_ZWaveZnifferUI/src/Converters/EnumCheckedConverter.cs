@@ -20,7 +20,7 @@ namespace ZWaveZnifferUI.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            int retVal = 0;
+            object retVal = Binding.DoNothing;
 
             if (value != null && value is bool && parameter != null && parameter is string && (bool)value)
                 retVal = Int32.Parse((string)parameter);
