@@ -146,11 +146,11 @@ namespace DeviceScriptor
 				// Type holds the full class name next to the settings, so the saved table records
 				// which command class it belongs to.
 				newData["Type"]			    = typeof(CommandIfCondition).FullName;
-				newData["Variable"]			= (string)Variable;
-				newData["Value"]			= (string)Value;
-				newData["Operation"]		= (string)Operation;
-				newData["ScriptState"]		= (string)ScriptState;
-				newData["LogMessage"]		= (string)LogMessage;
+				newData["Variable"]			= Variable;
+				newData["Value"]			= Value;
+				newData["Operation"]		= Operation;
+				newData["ScriptState"]		= ScriptState;
+				newData["LogMessage"]		= LogMessage;
 
 				return newData;
 			}

@@ -303,7 +303,7 @@ namespace DeviceScriptor
 				// action name before Args, because argument controls exist only once an action is
 				// selected. Missing keys fall back to service 0, the warning policy and the first
 				// action. Values must be a boxed int or a string, or the casts throw.
-				Hashtable Info = (Hashtable)value;
+				Hashtable Info = value;
 				//1. set services list. then , onError list
 				if(Info.ContainsKey("ServiceIdentifier")) ServiceIdentifier = (int)Info["ServiceIdentifier"]; else ServiceIdentifier = 0;
 				// False leaves the list unselected, so the stored ActionName decides the action

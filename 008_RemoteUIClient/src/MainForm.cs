@@ -1279,7 +1279,7 @@ namespace RemoteUIClient
 
 			// Every key is also forwarded to the remote side, including the function keys handled
 			// above.
-			remotedSurface.SendKeyDown((int)e.KeyValue);
+			remotedSurface.SendKeyDown(e.KeyValue);
 
             // Marking the key handled keeps the focused button from also acting on it.
             e.Handled = true;
@@ -1299,7 +1299,7 @@ namespace RemoteUIClient
 
 		public void MainForm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			remotedSurface.SendKeyUp((int)e.KeyValue);
+			remotedSurface.SendKeyUp(e.KeyValue);
 			e.Handled = true;
 		}
 

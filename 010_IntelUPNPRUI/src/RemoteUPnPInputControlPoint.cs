@@ -138,7 +138,7 @@ namespace Intel.UPNP.RUI
 		public void Sync_InputKeyPress(int key)
 		{
 			UPnPArgument[] args = new UPnPArgument[1];
-			args[0] = new UPnPArgument("key",(int)key);
+			args[0] = new UPnPArgument("key",key);
 			_S.InvokeSync("InputKeyPress",args);
 			key = (int)args[0].DataValue;
 		}
@@ -153,7 +153,7 @@ namespace Intel.UPNP.RUI
 		public void InputKeyPress(int key, Object _Tag, Delegate_OnResult_InputKeyPress _Callback)
 		{
 			UPnPArgument[] args = new UPnPArgument[1];
-			args[0] = new UPnPArgument("key",(int)key);
+			args[0] = new UPnPArgument("key",key);
 			_S.InvokeAsync("InputKeyPress",args,new Object[]{_Tag,_Callback},new UPnPService.UPnPServiceInvokeHandler(Sink_InputKeyPress),new UPnPService.UPnPServiceInvokeErrorHandler(Error_Sink_InputKeyPress));
 		}
 		private void Sink_InputKeyPress(UPnPService sender, string MethodName, UPnPArgument[] Args, object RetVal, object _Tag)
@@ -174,8 +174,8 @@ namespace Intel.UPNP.RUI
 		{
 			UPnPArgument[] args = new UPnPArgument[2];
 			// Argument order X, Y must match the Args[0] and Args[1] positions read in the sinks.
-			args[0] = new UPnPArgument("X",(int)X);
-			args[1] = new UPnPArgument("Y",(int)Y);
+			args[0] = new UPnPArgument("X",X);
+			args[1] = new UPnPArgument("Y",Y);
 			_S.InvokeSync("InputMouseMove",args);
 			X = (int)args[0].DataValue;
 			Y = (int)args[1].DataValue;
@@ -187,8 +187,8 @@ namespace Intel.UPNP.RUI
 		public void InputMouseMove(int X, int Y, Object _Tag, Delegate_OnResult_InputMouseMove _Callback)
 		{
 			UPnPArgument[] args = new UPnPArgument[2];
-			args[0] = new UPnPArgument("X",(int)X);
-			args[1] = new UPnPArgument("Y",(int)Y);
+			args[0] = new UPnPArgument("X",X);
+			args[1] = new UPnPArgument("Y",Y);
 			_S.InvokeAsync("InputMouseMove",args,new Object[]{_Tag,_Callback},new UPnPService.UPnPServiceInvokeHandler(Sink_InputMouseMove),new UPnPService.UPnPServiceInvokeErrorHandler(Error_Sink_InputMouseMove));
 		}
 		private void Sink_InputMouseMove(UPnPService sender, string MethodName, UPnPArgument[] Args, object RetVal, object _Tag)
@@ -244,9 +244,9 @@ namespace Intel.UPNP.RUI
 			// Argument order X, Y, Button must match the Args[0..2] positions read in
 			// Sink_InputMouseUp and Error_Sink_InputMouseUp.
 			UPnPArgument[] args = new UPnPArgument[3];
-			args[0] = new UPnPArgument("X",(int)X);
-			args[1] = new UPnPArgument("Y",(int)Y);
-			args[2] = new UPnPArgument("Button",(int)Button);
+			args[0] = new UPnPArgument("X",X);
+			args[1] = new UPnPArgument("Y",Y);
+			args[2] = new UPnPArgument("Button",Button);
 			_S.InvokeSync("InputMouseUp",args);
 			X = (int)args[0].DataValue;
 			Y = (int)args[1].DataValue;
@@ -259,9 +259,9 @@ namespace Intel.UPNP.RUI
 		public void InputMouseUp(int X, int Y, int Button, Object _Tag, Delegate_OnResult_InputMouseUp _Callback)
 		{
 			UPnPArgument[] args = new UPnPArgument[3];
-			args[0] = new UPnPArgument("X",(int)X);
-			args[1] = new UPnPArgument("Y",(int)Y);
-			args[2] = new UPnPArgument("Button",(int)Button);
+			args[0] = new UPnPArgument("X",X);
+			args[1] = new UPnPArgument("Y",Y);
+			args[2] = new UPnPArgument("Button",Button);
 			_S.InvokeAsync("InputMouseUp",args,new Object[]{_Tag,_Callback},new UPnPService.UPnPServiceInvokeHandler(Sink_InputMouseUp),new UPnPService.UPnPServiceInvokeErrorHandler(Error_Sink_InputMouseUp));
 		}
 		private void Sink_InputMouseUp(UPnPService sender, string MethodName, UPnPArgument[] Args, object RetVal, object _Tag)
@@ -279,7 +279,7 @@ namespace Intel.UPNP.RUI
 		public void Sync_InputKeyUp(int key)
 		{
 			UPnPArgument[] args = new UPnPArgument[1];
-			args[0] = new UPnPArgument("key",(int)key);
+			args[0] = new UPnPArgument("key",key);
 			_S.InvokeSync("InputKeyUp",args);
 			key = (int)args[0].DataValue;
 		}
@@ -290,7 +290,7 @@ namespace Intel.UPNP.RUI
 		public void InputKeyUp(int key, Object _Tag, Delegate_OnResult_InputKeyUp _Callback)
 		{
 			UPnPArgument[] args = new UPnPArgument[1];
-			args[0] = new UPnPArgument("key",(int)key);
+			args[0] = new UPnPArgument("key",key);
 			_S.InvokeAsync("InputKeyUp",args,new Object[]{_Tag,_Callback},new UPnPService.UPnPServiceInvokeHandler(Sink_InputKeyUp),new UPnPService.UPnPServiceInvokeErrorHandler(Error_Sink_InputKeyUp));
 		}
 		private void Sink_InputKeyUp(UPnPService sender, string MethodName, UPnPArgument[] Args, object RetVal, object _Tag)
@@ -308,7 +308,7 @@ namespace Intel.UPNP.RUI
 		public void Sync_InputKeyDown(int key)
 		{
 			UPnPArgument[] args = new UPnPArgument[1];
-			args[0] = new UPnPArgument("key",(int)key);
+			args[0] = new UPnPArgument("key",key);
 			_S.InvokeSync("InputKeyDown",args);
 			key = (int)args[0].DataValue;
 		}
@@ -319,7 +319,7 @@ namespace Intel.UPNP.RUI
 		public void InputKeyDown(int key, Object _Tag, Delegate_OnResult_InputKeyDown _Callback)
 		{
 			UPnPArgument[] args = new UPnPArgument[1];
-			args[0] = new UPnPArgument("key",(int)key);
+			args[0] = new UPnPArgument("key",key);
 			_S.InvokeAsync("InputKeyDown",args,new Object[]{_Tag,_Callback},new UPnPService.UPnPServiceInvokeHandler(Sink_InputKeyDown),new UPnPService.UPnPServiceInvokeErrorHandler(Error_Sink_InputKeyDown));
 		}
 		private void Sink_InputKeyDown(UPnPService sender, string MethodName, UPnPArgument[] Args, object RetVal, object _Tag)
@@ -339,9 +339,9 @@ namespace Intel.UPNP.RUI
 			// Argument order X, Y, Button must match the Args[0..2] positions read in
 			// Sink_InputMouseDown and Error_Sink_InputMouseDown.
 			UPnPArgument[] args = new UPnPArgument[3];
-			args[0] = new UPnPArgument("X",(int)X);
-			args[1] = new UPnPArgument("Y",(int)Y);
-			args[2] = new UPnPArgument("Button",(int)Button);
+			args[0] = new UPnPArgument("X",X);
+			args[1] = new UPnPArgument("Y",Y);
+			args[2] = new UPnPArgument("Button",Button);
 			_S.InvokeSync("InputMouseDown",args);
 			X = (int)args[0].DataValue;
 			Y = (int)args[1].DataValue;
@@ -354,9 +354,9 @@ namespace Intel.UPNP.RUI
 		public void InputMouseDown(int X, int Y, int Button, Object _Tag, Delegate_OnResult_InputMouseDown _Callback)
 		{
 			UPnPArgument[] args = new UPnPArgument[3];
-			args[0] = new UPnPArgument("X",(int)X);
-			args[1] = new UPnPArgument("Y",(int)Y);
-			args[2] = new UPnPArgument("Button",(int)Button);
+			args[0] = new UPnPArgument("X",X);
+			args[1] = new UPnPArgument("Y",Y);
+			args[2] = new UPnPArgument("Button",Button);
 			_S.InvokeAsync("InputMouseDown",args,new Object[]{_Tag,_Callback},new UPnPService.UPnPServiceInvokeHandler(Sink_InputMouseDown),new UPnPService.UPnPServiceInvokeErrorHandler(Error_Sink_InputMouseDown));
 		}
 		private void Sink_InputMouseDown(UPnPService sender, string MethodName, UPnPArgument[] Args, object RetVal, object _Tag)

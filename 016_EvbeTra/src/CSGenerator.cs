@@ -139,7 +139,7 @@ namespace EvbeTra
 				// the same set. Key 0 is kept.
 				if (0 == entry.Value.Key || 31 < entry.Value.Key)
 				{
-					Generate_EnumNameKeyInternal (entry.Value as ZWClass, tabs, HandleVersion);
+					Generate_EnumNameKeyInternal (entry.Value, tabs, HandleVersion);
 					
 					// The comma test compares against the full list count, not the count of
 					// emitted entries. If the last entries are filtered out, the last emitted
@@ -164,7 +164,7 @@ namespace EvbeTra
 			foreach (KeyValuePair<string, BasicDevice> entry in basicDeviceList)
 			{
 				i++;
-				Generate_EnumNameKeyInternal (entry.Value as ZWClass, tabs, HandleVersion);
+				Generate_EnumNameKeyInternal (entry.Value, tabs, HandleVersion);
 				
 				if (i != basicDeviceList.Count)
 				{
@@ -185,7 +185,7 @@ namespace EvbeTra
 			foreach (KeyValuePair<string, GenericDevice> entry in genericDeviceList)
 			{
 				i++;
-				Generate_EnumNameKeyInternal (entry.Value as ZWClass, tabs, HandleVersion);
+				Generate_EnumNameKeyInternal (entry.Value, tabs, HandleVersion);
 				
 				if (i != genericDeviceList.Count)
 				{
@@ -206,7 +206,7 @@ namespace EvbeTra
 			foreach (KeyValuePair<string, SpecificDevice> entry in specificDeviceList)
 			{
 				i++;
-				Generate_EnumNameKeyInternal (entry.Value as ZWClass, tabs, HandleVersion);
+				Generate_EnumNameKeyInternal (entry.Value, tabs, HandleVersion);
 				
 				if (i != specificDeviceList.Count)
 				{
@@ -227,7 +227,7 @@ namespace EvbeTra
 			foreach (KeyValuePair<string, Command> entry in commandList)
 			{
 				i++;
-				Generate_EnumNameKeyInternal (entry.Value as ZWClass, tabs, HandleVersion);
+				Generate_EnumNameKeyInternal (entry.Value, tabs, HandleVersion);
 				
 				if (i != commandList.Count)
 				{

@@ -35,7 +35,7 @@ namespace EvbeTra
             this.classType = ZWClass.ClassType.CommandClass;
             // A clone of the source node is kept so an unchanged class can be written back exactly
             // as read, preserving its formatting.
-            this.orgXmlText = (XmlNode)xmlNode.Clone();
+            this.orgXmlText = xmlNode.Clone();
             this.hasOrgXmlText = true;
             this.commandList = new SortedList<string, Command>();
             this.version = 1;
@@ -81,7 +81,7 @@ namespace EvbeTra
                 {
                     if (xn.Name.ToLower() == "cmd")
                     {
-                        Command command = new Command((ZWClass) this, xn);
+                        Command command = new Command(this, xn);
                         // Commands are keyed by their tree text, so two cmd children with the same
                         // tree text collide; the later one is logged as an error and dropped, the
                         // first is kept.
@@ -135,7 +135,7 @@ namespace EvbeTra
             {
                 // Each command is rebuilt with this class as its parent rather than sharing the
                 // source's command objects.
-                Command command = new Command((ZWClass) this, command2.Value);
+                Command command = new Command(this, command2.Value);
                 this.commandList.Add(command.GetTreeText(), command);
             }
         }
@@ -246,7 +246,7 @@ namespace EvbeTra
             // A negative index appends the node at the end instead of inserting it.
             TreeNode treeNode = index >= 0 ? tnode.Nodes.Insert(index, this.GetTreeText()) : tnode.Nodes.Add(this.GetTreeText());
 
-            treeNode.Tag = (object)this;
+            treeNode.Tag = this;
             treeNode.SelectedImageIndex = treeNode.ImageIndex = this.GetImageIndex();
 
             foreach (KeyValuePair<string, Command> command in this.commandList)

@@ -1165,7 +1165,7 @@ namespace EvbeTra
                             SystemLogSingleton.Instance.DoAddLogLine(SystemLogSingleton.Category.Info, SystemLogSingleton.Action.RemoveParm, strmsg);
                             newNode = node.Parent;
                             ParameterGroup cmd = ((ParameterGroup)((ZWClass)node.Tag).Parent);
-                            cmd.ParamList.Remove((ZWClass)((Param)node.Tag));
+                            cmd.ParamList.Remove((Param)node.Tag);
                             // OrderParams runs after the removal and before the tree is rebuilt,
                             // so the rebuilt nodes follow the reordered list.
                             cmd.OrderParams();
