@@ -343,9 +343,7 @@ namespace DLNABuilder
 			// Inserts in front of the first occurrence only. If the tag is absent, IndexOf returns
 			// -1 and Insert throws.
 			int x = WS.IndexOf(Tag);
-			string RetVal;
-			RetVal = WS.Insert(x,TextToInsert);
-			return(RetVal);
+			return(WS.Insert(x,TextToInsert));
 		}
 
 		/// <summary>

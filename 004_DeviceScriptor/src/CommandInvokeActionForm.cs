@@ -374,8 +374,7 @@ namespace DeviceScriptor
 			}
 			foreach (Intel.UPNP.UPnPAction a in s.Actions)
 			{
-				string ActStr = a.ToString();
-				actionsComboBox.Items.Add(ActStr);
+				actionsComboBox.Items.Add(a.ToString());
 			}
 			// Selecting an entry after Clear changes the index from -1, which fires
 			// actionsComboBox_SelectedIndexChanged and rebuilds the argument panel.

@@ -102,8 +102,7 @@ namespace Intel.UPNP.RUI
 			// If this thread never set a value for this enum type, the result is an empty string,
 			// not null.
 			if (!UnspecifiedTable.ContainsKey(Key)) {return("");}
-			string ret = (string)UnspecifiedTable[Key];
-			return ret;
+			return (string)UnspecifiedTable[Key];
 		}
 		/// <summary>
 		/// The unboxing cast needs the service's value for this variable to be a boxed int. The

@@ -829,8 +829,7 @@ namespace Pridevex.ZWave.Communication
             if (stat != TXStatus.CompleteOk)
                 throw new ApplicationLayerException("CMD_SERIAL_API_SET_TIMEOUTS");
 
-            byte[] payload = recData.GetPayload();
-            return payload;
+            return recData.GetPayload();
         }
 
         /// <summary>
@@ -1494,8 +1493,7 @@ namespace Pridevex.ZWave.Communication
             TXStatus stat = sessionLayer.RequestWithResponse(DataFrame.CommandType.CmdZWaveControllerChange, d, out recData, true);
             if (stat != TXStatus.CompleteOk)
                 throw new ApplicationLayerException("CMD_ZWaveCONTROLLER_CHANGE");
-            NodeStatus status = (NodeStatus)recData.GetPayload()[0];
-            return status;
+            return (NodeStatus)recData.GetPayload()[0];
         }
 
         /// <summary>
@@ -1509,8 +1507,7 @@ namespace Pridevex.ZWave.Communication
             TXStatus stat = sessionLayer.RequestWithResponse(DataFrame.CommandType.CmdZWaveCreateNewPrimary, d, out recData, true);
             if (stat != TXStatus.CompleteOk)
                 throw new ApplicationLayerException("CMD_ZWaveCREATE_NEW_PRIMARY");
-            NodeStatus status = (NodeStatus)recData.GetPayload()[0];
-            return status;
+            return (NodeStatus)recData.GetPayload()[0];
         }
 
         /// <summary>
@@ -2492,8 +2489,7 @@ namespace Pridevex.ZWave.Communication
                 {
                     if (type.GetInterfaces()[j].Name.Equals(interfaceName))
                     {
-                        Object instance = assembly.CreateInstance(type.FullName);
-						return instance;
+                        return assembly.CreateInstance(type.FullName);
                     }
                 }
             }

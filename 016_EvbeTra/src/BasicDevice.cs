@@ -53,8 +53,7 @@ namespace EvbeTra
 
         override public String GetEditorText()
         {
-            String strText = String.Format(Properties.Resources.EditorBasDev, '\t', name, key);
-            return strText;
+            return String.Format(Properties.Resources.EditorBasDev, '\t', name, key);
         }
 
         public void WriteXML(ref XmlWriter xmlWriter)

@@ -152,10 +152,7 @@ namespace EvbeTra
 
 		string CreateName(ZWClass par)	
 		{
-			string	str;
-
-			str = zw.Parent.Name.Replace("COMMAND_CLASS_", "") + "_";
-			return( str);
+			return(zw.Parent.Name.Replace("COMMAND_CLASS_", "") + "_");
 		}
 
         private void numericUpDown1_ValueChanged(object sender, EventArgs e)

@@ -122,8 +122,7 @@ namespace EvbeTra
             }
             if (nodeIdx < foundNodes.Count)
             {
-                TreeNode tn = foundNodes[nodeIdx] as TreeNode;
-                TreeNode ptn = tn;
+                TreeNode ptn = foundNodes[nodeIdx] as TreeNode;
                 treeView.SelectedNode = ptn;
                 ptn.Expand();
                 // Ancestors are expanded so the selected node is visible.

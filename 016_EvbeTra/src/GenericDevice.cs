@@ -198,9 +198,7 @@ namespace EvbeTra
 
         public override string GetEditorText()
         {
-            string editorText = String.Format(Resources.EditorGenDev, '\t', name, key);
-
-            return editorText;
+            return String.Format(Resources.EditorGenDev, '\t', name, key);
         }
 
         /// <summary>

@@ -262,8 +262,7 @@ namespace Pridevex.ZWave.Logging
 				// most one write run on the thread pool, and the rest wait in the queue.
 				foreach (Delegate d in LogEvent.GetInvocationList())
 				{
-					LogEventHandler lh = (LogEventHandler)d;										
-					w.handler = lh;
+					w.handler = (LogEventHandler)d;
 					// writeCompleted and writeQueue are also changed by RunWrite on a pool
 					// thread without mutexLog, so ordering between lines relies on this handoff.
 					if (writeCompleted)

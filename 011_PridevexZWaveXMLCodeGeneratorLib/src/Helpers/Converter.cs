@@ -13,8 +13,7 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary.Helpers
         /// </summary>
         public static string getHex(byte key)
         {
-            string strKey = string.Format("0x{0:X2}", key);
-            return strKey;
+            return string.Format("0x{0:X2}", key);
         }
         /// <summary>
         /// A "0x" or "0X" prefix selects base 16; any other text is parsed as decimal, so "0x1F"
