@@ -1208,7 +1208,7 @@ namespace Pridevex.ZWave.Communication
             TXStatus stat = sessionLayer.RequestWithResponse(DataFrame.CommandType.CmdZWaveSetSucNodeId, d, out recData);
             if (stat == TXStatus.CompleteOk)
             {
-                if (nodeId == _controllerNodeId || (recData.Length >= 1 && recData.GetPayload()[0] == 5))
+                if (nodeId == _controllerNodeId || (recData.Length >= 1 && recData.GetPayload()[0] == (byte)SetSucReturnValue.SucSetSucceeded))
                     return true;
             }
             return false;
@@ -1223,7 +1223,7 @@ namespace Pridevex.ZWave.Communication
             DataPacket[] rData = new DataPacket[2];
             DataPacket d = AddPayloadToSUCNodeId(nodeId, sucState, txOptions, capabilities);
             TXStatus stat = sessionLayer.RequestWithMultipleResponses(DataFrame.CommandType.CmdZWaveSetSucNodeId, d, ref rData, true);
-            if (stat == TXStatus.CompleteOk && rData[1].Length >= 1 && rData[1].GetPayload()[0] == 5)
+            if (stat == TXStatus.CompleteOk && rData[1].Length >= 1 && rData[1].GetPayload()[0] == (byte)SetSucReturnValue.SucSetSucceeded)
                 return true;
             return false;
         }
@@ -1476,7 +1476,7 @@ namespace Pridevex.ZWave.Communication
             DataPacket d = new DataPacket();
             // Mode 5 on the add-node command is used here to end learn mode, and no response is
             // awaited.
-            d.AddPayload((byte)5);
+            d.AddPayload((byte)Mode.NodeStop);
             bool rsp = sessionLayer.RequestWithNoResponse(DataFrame.CommandType.CmdZWaveAddNodeToNetwork, d);
             if (rsp == false)
                 throw new ApplicationLayerException("CMD_ZWaveADD_NODE_TO_NETWORK");
@@ -1626,7 +1626,7 @@ namespace Pridevex.ZWave.Communication
 				{
 					// A callback byte of 1 removes the node from the table. When no callback
 					// arrived, data[1] is null and the responses are returned as they are.
-					if (data[1].GetPayload()[0] == 1)
+					if (data[1].GetPayload()[0] == (byte)NodeFailedStatus.NodeRemoved)
 						if (nodeTable.contains(nodeId))
 							nodeTable.remove(nodeId);
 				}

@@ -2042,7 +2042,7 @@ namespace ZWaveERTT
                         l.SubItems[2].Text = ((byte)res).ToString(System.Globalization.CultureInfo.CurrentCulture);
                         // Any result other than 0x00 (CompleteOk) counts as an error, both in the
                         // row's Errors column and in the pass total logged to file.
-                        if (res != (TXStatus)0x00)
+                        if (res != TXStatus.CompleteOk)
                         {
                             int errors = int.Parse(l.SubItems[3].Text, System.Globalization.CultureInfo.CurrentCulture);
                             errors++;

@@ -270,13 +270,13 @@ namespace Pridevex.ZWave.InstallerTool.Controls.Drawing
 			{
 				// The control only grows, to 51 pixels per device plus margins. For example, 10
 				// devices with default margins need 510+90=600.
-				if (this.Width < DataSource.Count * 51 + MarginLeft + MarginRignt)
+				if (this.Width < DataSource.Count * ELEMENT_WIDTH + MarginLeft + MarginRignt)
 				{
-					Width = DataSource.Count * 51 + MarginLeft + MarginRignt;
+					Width = DataSource.Count * ELEMENT_WIDTH + MarginLeft + MarginRignt;
 				}
-				if (this.Height < DataSource.Count * 51 + MarginTop + MarginBottom)
+				if (this.Height < DataSource.Count * ELEMENT_HEIGHT + MarginTop + MarginBottom)
 				{
-					Height = DataSource.Count * 51 + MarginTop + MarginBottom;
+					Height = DataSource.Count * ELEMENT_HEIGHT + MarginTop + MarginBottom;
 				}
 
 				foreach (TopologyMapItem item in DataSource)

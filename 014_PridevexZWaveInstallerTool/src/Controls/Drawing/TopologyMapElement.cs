@@ -71,12 +71,12 @@ namespace Pridevex.ZWave.InstallerTool.Controls.Drawing
                 else
                 {
                     // Calculate element location
-                    Location = new Point(Site.MarginLeft + (ColumnIndex * 51),
-                                         Site.MarginTop + (RowIndex * 51));
+                    Location = new Point(Site.MarginLeft + (ColumnIndex * TopologyMapCanvas.ELEMENT_WIDTH),
+                                         Site.MarginTop + (RowIndex * TopologyMapCanvas.ELEMENT_HEIGHT));
                     // Cells are 51 px squares laid out every 51 px, so neighbours share a border
                     // line. For example, column 2 with MarginLeft 10 starts at x = 112. Bounds is
                     // set only in this branch, so HitTest follows the last plain draw.
-                    Bounds = new Rectangle(Location.X, Location.Y, 51, 51);
+                    Bounds = new Rectangle(Location.X, Location.Y, TopologyMapCanvas.ELEMENT_WIDTH, TopologyMapCanvas.ELEMENT_HEIGHT);
                     graphics.FillRectangle(new SolidBrush(BackColor), Bounds);
                     graphics.DrawRectangle(DefaultPen, Bounds);
                 }                
@@ -85,8 +85,8 @@ namespace Pridevex.ZWave.InstallerTool.Controls.Drawing
 
         private void DrawSelected(Graphics graphics)
         {
-            Location = new Point(Site.MarginLeft + (ColumnIndex * 51),
-                                 Site.MarginTop + (RowIndex * 51));
+            Location = new Point(Site.MarginLeft + (ColumnIndex * TopologyMapCanvas.ELEMENT_WIDTH),
+                                 Site.MarginTop + (RowIndex * TopologyMapCanvas.ELEMENT_HEIGHT));
 
             // The 57 px box reaches 3 px past each side of the 51 px cell, and the 63 px white
             // band reaches 3 px further, covering the borders of neighbouring cells.

@@ -46,14 +46,14 @@ namespace Pridevex.ZWave.InstallerTool.Controls.Drawing
                 // x=45+13+102=160, y=45-(25+5)=15.
                 if (Type == NodeTypes.Horizontal)
                 {
-                    Location = new Point(Site.MarginLeft + 13 + Index * 51, Site.MarginTop - (25 + Site.PaddingTop));
+                    Location = new Point(Site.MarginLeft + 13 + Index * TopologyMapCanvas.ELEMENT_WIDTH, Site.MarginTop - (TopologyMapCanvas.NODE_HEIGHT + Site.PaddingTop));
                 }
                 else if (Type == NodeTypes.Vertical)
                 {
-                    Location = new Point(Site.MarginLeft- (25 + Site.PaddingLeft), Site.MarginTop + 13 + Index * 51);
+                    Location = new Point(Site.MarginLeft- (TopologyMapCanvas.NODE_WIDTH + Site.PaddingLeft), Site.MarginTop + 13 + Index * TopologyMapCanvas.ELEMENT_HEIGHT);
                 }
 
-                Bounds = new Rectangle( Location.X, Location.Y, 25, 25 );
+                Bounds = new Rectangle( Location.X, Location.Y, TopologyMapCanvas.NODE_WIDTH, TopologyMapCanvas.NODE_HEIGHT );
 
                 GraphicsPath path = GetPath(0);
                 // The shadow is the same outline moved 4 pixels right and down and filled first,
