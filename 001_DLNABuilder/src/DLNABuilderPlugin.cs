@@ -90,11 +90,11 @@ namespace DLNABuilder
 			object[] O;
 			ArrayList L = new ArrayList();
 
-			PropertyInfo Ast=sv.GetType().GetProperty("ServiceURN",BindingFlags.Instance|BindingFlags.Public);
-			ServiceURN = (string)Ast.GetValue(sv,new object[]{});
+			PropertyInfo property=sv.GetType().GetProperty("ServiceURN",BindingFlags.Instance|BindingFlags.Public);
+			ServiceURN = (string)property.GetValue(sv,new object[]{});
 
-			MethodInfo Bst=sv.GetType().GetMethod("GetStateVariables",BindingFlags.Instance|BindingFlags.Public);
-			O = (object[])Bst.Invoke(sv,new object[]{});
+			MethodInfo method=sv.GetType().GetMethod("GetStateVariables",BindingFlags.Instance|BindingFlags.Public);
+			O = (object[])method.Invoke(sv,new object[]{});
 
 			L.Clear();
 			// State variables must be mirrored before actions. UPnPArgument resolves its related
@@ -107,8 +107,8 @@ namespace DLNABuilder
 			StateVariables = (UPnPStateVariable[]) L.ToArray(typeof(UPnPStateVariable));
 
 			L.Clear();
-			Ast = sv.GetType().GetProperty("Actions",BindingFlags.Instance|BindingFlags.Public);
-			IList Lt = (IList)Ast.GetValue(sv,new object[]{});
+			property = sv.GetType().GetProperty("Actions",BindingFlags.Instance|BindingFlags.Public);
+			IList Lt = (IList)property.GetValue(sv,new object[]{});
 			foreach(object o in Lt)
 			{
 				L.Add(new UPnPAction(o,this));
@@ -125,11 +125,11 @@ namespace DLNABuilder
 		public UPnPAction(object a, UPnPService p)
 		{
 			Parent = p;
-			FieldInfo Ast = a.GetType().GetField("Name",BindingFlags.Instance|BindingFlags.Public);
-			Name = (string)Ast.GetValue(a);
+			FieldInfo field = a.GetType().GetField("Name",BindingFlags.Instance|BindingFlags.Public);
+			Name = (string)field.GetValue(a);
 
-			PropertyInfo Bst = a.GetType().GetProperty("Arguments",BindingFlags.Instance|BindingFlags.Public);
-			IList ARGS = (IList)Bst.GetValue(a,new object[]{});
+			PropertyInfo property = a.GetType().GetProperty("Arguments",BindingFlags.Instance|BindingFlags.Public);
+			IList ARGS = (IList)property.GetValue(a,new object[]{});
 			ArrayList L = new ArrayList();
 
 			foreach(object Arg in ARGS)
@@ -155,27 +155,27 @@ namespace DLNABuilder
 
 		public UPnPArgument(object arg,UPnPAction pAction)
 		{
-			FieldInfo Ast = arg.GetType().GetField("Name",BindingFlags.Instance|BindingFlags.Public);
-			Name = (string)Ast.GetValue(arg);
+			FieldInfo field = arg.GetType().GetField("Name",BindingFlags.Instance|BindingFlags.Public);
+			Name = (string)field.GetValue(arg);
 
-			Ast = arg.GetType().GetField("Direction",BindingFlags.Instance|BindingFlags.Public);
+			field = arg.GetType().GetField("Direction",BindingFlags.Instance|BindingFlags.Public);
 			// Direction is compared twice. If it is neither "in" nor "out", ArgumentType keeps its
 			// default, which is IN as the first enum member.
-			if((string)Ast.GetValue(arg) == "in")
+			if((string)field.GetValue(arg) == "in")
 				ArgumentType = UPnPArgumentTypes.IN;
-			if((string)Ast.GetValue(arg) == "out")
+			if((string)field.GetValue(arg) == "out")
 				ArgumentType = UPnPArgumentTypes.OUT;
 
 			// A return value overrides the direction. An "out" argument flagged IsReturnValue ends
 			// up as RETURN.
-			Ast = arg.GetType().GetField("IsReturnValue",BindingFlags.Instance|BindingFlags.Public);
-			if((bool)Ast.GetValue(arg)) ArgumentType = UPnPArgumentTypes.RETURN;
+			field = arg.GetType().GetField("IsReturnValue",BindingFlags.Instance|BindingFlags.Public);
+			if((bool)field.GetValue(arg)) ArgumentType = UPnPArgumentTypes.RETURN;
 
 			// StateVarName is read as a non-public field. RelatedStateVariable stays null when no
 			// state variable of the parent service has that name. If names repeat, the first match
 			// wins.
-			Ast = arg.GetType().GetField("StateVarName",BindingFlags.Instance|BindingFlags.NonPublic);
-			string SVar = (string)Ast.GetValue(arg);
+			field = arg.GetType().GetField("StateVarName",BindingFlags.Instance|BindingFlags.NonPublic);
+			string SVar = (string)field.GetValue(arg);
 			foreach(UPnPStateVariable sv in pAction.Parent.StateVariables)
 			{
 				if(SVar == sv.Name)
@@ -195,11 +195,11 @@ namespace DLNABuilder
 		public UPnPStateVariable(object sv, UPnPService pService)
 		{
 			Parent = pService;
-			PropertyInfo Ast = sv.GetType().GetProperty("Name",BindingFlags.Instance | BindingFlags.Public);
-			Name = (string)Ast.GetValue(sv,new object[]{});
+			PropertyInfo property = sv.GetType().GetProperty("Name",BindingFlags.Instance | BindingFlags.Public);
+			Name = (string)property.GetValue(sv,new object[]{});
 
-			Ast = sv.GetType().GetProperty("ValueType",BindingFlags.Instance | BindingFlags.Public);
-			UPnPType = (string)Ast.GetValue(sv,new object[]{});
+			property = sv.GetType().GetProperty("ValueType",BindingFlags.Instance | BindingFlags.Public);
+			UPnPType = (string)property.GetValue(sv,new object[]{});
 		}
 	}
 

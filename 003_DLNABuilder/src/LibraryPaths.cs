@@ -80,8 +80,8 @@ namespace DLNABuilder {
 			// appended, with no leading "..".
 			if ((commonAncestorFound == false) && (sourceParents.Count == 0) && (targetParents.Count > 0)) {
 				do  {
-					sourceParent = (DirectoryInfo)targetParents.Pop(); 
-					result.Append(sourceParent.Name + @"\"); 
+					targetParent = (DirectoryInfo)targetParents.Pop(); 
+					result.Append(targetParent.Name + @"\"); 
 				} while (targetParents.Count > 0);
 			}
 

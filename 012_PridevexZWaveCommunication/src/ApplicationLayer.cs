@@ -690,9 +690,9 @@ namespace Pridevex.ZWave.Communication
 
 		                if ((bitmask & (1 << y)) > 0)
 		                {
-		                    Node x1 = ZWaveGetNodeProtocolInfo(nodeId, false);
-							x1.IsVirtual = virtualMask.Get(nodeId);
-		                    nodeTable.add(x1);
+		                    Node node = ZWaveGetNodeProtocolInfo(nodeId, false);
+							node.IsVirtual = virtualMask.Get(nodeId);
+		                    nodeTable.add(node);
 		                }
 		            }
 		        }

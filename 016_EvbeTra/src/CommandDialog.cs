@@ -164,18 +164,18 @@ namespace EvbeTra
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
         {
             bbOptionalMask.Enabled = checkBox1.Checked;
-            int bitStart;
-            int bitRange;
+            int firstBit;
+            int lastBit;
             if (!checkBox1.Checked)
             {
                 zw.CmdMask = 0;
             }
-            zw.GetMaskBits(out bitStart, out bitRange);
-            if ((bitRange > 0) && (bitStart <= 8))
+            zw.GetMaskBits(out firstBit, out lastBit);
+            if ((lastBit > 0) && (firstBit <= 8))
             {
                 // GetMaskBits counts from 1 and the bit box from 0, so both values are shifted
                 // down by one.
-                bbOptionalMask.SetBitRange(bitStart - 1, bitRange - 1);
+                bbOptionalMask.SetBitRange(firstBit - 1, lastBit - 1);
             }
             else
             {

@@ -756,7 +756,7 @@ namespace EvbeTra
             ZWClass oldnode = null;
             Param oldparam = null;
             Command oldcmd = null;
-            VariantGroup v2 = null;
+            VariantGroup oldgroup = null;
             string strname = "";
             if (node != null && node.Tag != null)
             {
@@ -791,7 +791,7 @@ namespace EvbeTra
                         break;
                     case ZWClass.ClassType.VariantGroup:
                         oldnode = (ZWClass)node.Tag;
-                        v2 = new VariantGroup(((ZWClass)node.Tag).Parent, (VariantGroup)node.Tag);
+                        oldgroup = new VariantGroup(((ZWClass)node.Tag).Parent, (VariantGroup)node.Tag);
                         break;
                     default:
                         break;
@@ -866,20 +866,20 @@ namespace EvbeTra
                 }
                 else if (oldnode.TypeOfClass == ZWClass.ClassType.VariantGroup)
                 {
-                    VariantGroupDialog dlg = new VariantGroupDialog(ref v2);
+                    VariantGroupDialog dlg = new VariantGroupDialog(ref oldgroup);
 
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        Command com = (Command)v2.Parent;
-                        com.ParamList[com.ParamList.IndexOf(oldnode)] = v2;
+                        Command com = (Command)oldgroup.Parent;
+                        com.ParamList[com.ParamList.IndexOf(oldnode)] = oldgroup;
                         com.SetChanged();
                         newNode = node.Parent;
-                        fNode = v2.AddToTree(newNode, node.Index);
+                        fNode = oldgroup.AddToTree(newNode, node.Index);
                         node.Remove();
                         fNode.EnsureVisible();
                         newNode.TreeView.SelectedNode = fNode;
                         SetTreeImages();
-                        string s = string.Format("{0} : {1} : {2}", com.Parent.Name, com.Name, v2.Name);
+                        string s = string.Format("{0} : {1} : {2}", com.Parent.Name, com.Name, oldgroup.Name);
                         SystemLogSingleton.Instance.DoAddLogLine(SystemLogSingleton.Category.Info, SystemLogSingleton.Action.EditCmd, s);
                     }
                     else
@@ -1164,14 +1164,14 @@ namespace EvbeTra
                             strmsg = string.Format("{0} : {1} : {2}", ((ZWClass)node.Tag).Parent.Parent.Name, ((ZWClass)node.Tag).Parent.Name, ((ZWClass)node.Tag).Name);
                             SystemLogSingleton.Instance.DoAddLogLine(SystemLogSingleton.Category.Info, SystemLogSingleton.Action.RemoveParm, strmsg);
                             newNode = node.Parent;
-                            ParameterGroup cmd = ((ParameterGroup)((ZWClass)node.Tag).Parent);
-                            cmd.ParamList.Remove((Param)node.Tag);
+                            ParameterGroup group = ((ParameterGroup)((ZWClass)node.Tag).Parent);
+                            group.ParamList.Remove((Param)node.Tag);
                             // OrderParams runs after the removal and before the tree is rebuilt,
                             // so the rebuilt nodes follow the reordered list.
-                            cmd.OrderParams();
-                            cmd.SetChanged();
+                            group.OrderParams();
+                            group.SetChanged();
                             newNode.Nodes.Clear();
-                            fNode = cmd.AddParamsToTree(newNode, k - 1);
+                            fNode = group.AddParamsToTree(newNode, k - 1);
                             if (fNode != null)
                             {
                                 newNode = fNode;

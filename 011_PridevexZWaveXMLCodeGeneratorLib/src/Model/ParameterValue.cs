@@ -214,9 +214,8 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary.Model
 					case ParamTypes.BITMASK:
 						returnValue.Add(string.Format("{0}: {1}", Text, HexValue));
 
-						// Despite its name, this becomes true after the first node is written and
-						// then adds the separator.
-						bool first = false;
+						// Becomes true once a node is written, so each later node gets a separator.
+						bool anyNodeWritten = false;
 						StringBuilder nodeList = new StringBuilder();
 						nodeList.Append("nodes: ");
 						for (int i = 0; i < Value.Length; i++)
@@ -233,9 +232,9 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary.Model
 								{
 									if ((testByte & currentByte) != 0)
 									{
-										if (first) nodeList.Append(", ");
+										if (anyNodeWritten) nodeList.Append(", ");
 										nodeList.Append(((byte)(i * 8 + j + counter)).ToString("000"));
-										first = true;
+										anyNodeWritten = true;
 									}
 									testByte <<= 1;
 								}
@@ -348,18 +347,18 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary.Model
 						byte lengthOfBitFlagArray = Payload[Converter.GetByte(paramDescLoc.paramstart)];
 						found = false;
 
-						List<ZwBitFlag> lengthOfBitFlagsArray = null;
+						List<ZwBitFlag> candidateFlags = null;
 						foreach (ZwMultiArray multiArray in param.MultiArrays)
 						{
-							lengthOfBitFlagsArray = multiArray.BitFlags.FindAllByKey((byte)(lengthOfBitFlagArray + 1));
-							if (lengthOfBitFlagsArray.Count > 0)
+							candidateFlags = multiArray.BitFlags.FindAllByKey((byte)(lengthOfBitFlagArray + 1));
+							if (candidateFlags.Count > 0)
 							{
 								break;
 							}
 						}
-						if (lengthOfBitFlagsArray != null)
+						if (candidateFlags != null)
 						{
-							foreach (ZwBitFlag bitFlag in lengthOfBitFlagsArray)
+							foreach (ZwBitFlag bitFlag in candidateFlags)
 							{
 								if (Converter.GetByte(bitFlag.flagmask) == Value[0])
 								{

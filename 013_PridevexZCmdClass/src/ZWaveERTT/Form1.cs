@@ -1441,9 +1441,9 @@ namespace ZWaveERTT
         public bool VerifyNodeInfo()
         {
             bool retVal = false;
-            TXStatus isNotOK = applicationLayer.ZWaveMemoryGetId(out homeId, out controllerNode);
+            TXStatus status = applicationLayer.ZWaveMemoryGetId(out homeId, out controllerNode);
 
-            if (isNotOK == TXStatus.CompleteOk)
+            if (status == TXStatus.CompleteOk)
             {
                 if (controllerNode != 0)
                 {
