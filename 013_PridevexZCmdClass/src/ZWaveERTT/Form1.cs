@@ -891,7 +891,7 @@ namespace ZWaveERTT
                         {
                             // The node info is written before ZWaveSetDefault and again after it
                             // (below), so the module has the same identity on both paths.
-                            applicationLayer.ZWaveSetNodeInformation(TRANSMIT_OPTION_ACK, 0x02, 0x01, new byte[] { 0x21 });
+                            applicationLayer.ZWaveSetNodeInformation(TRANSMIT_OPTION_ACK, (byte)GenericType.GENERIC_TYPE_STATIC_CONTROLLER, (byte)StaticController.SPECIFIC_TYPE_PC_CONTROLLER, new byte[] { (byte)cmdClass.COMMAND_CLASS_CONTROLLER_REPLICATION });
                             ThreadSafe_labelStatusFieldText = "Resetting device";
                             applicationLayer.ZWaveSetDefault();
                             this.SupportedClasses.ClearEEPROMData();
@@ -903,7 +903,7 @@ namespace ZWaveERTT
                         }
                     }
 
-                    applicationLayer.ZWaveSetNodeInformation(TRANSMIT_OPTION_ACK, (byte)0x02, (byte)0x01, new byte[] { 0x21 });
+                    applicationLayer.ZWaveSetNodeInformation(TRANSMIT_OPTION_ACK, (byte)GenericType.GENERIC_TYPE_STATIC_CONTROLLER, (byte)StaticController.SPECIFIC_TYPE_PC_CONTROLLER, new byte[] { (byte)cmdClass.COMMAND_CLASS_CONTROLLER_REPLICATION });
                     LoadData("Nodes copied from Z-Wave module");
                     // The title version is read from ZWaveERTT.exe in the working directory. If
                     // that file is missing, the catch below reports "No Z-Wave Module".
@@ -1212,7 +1212,7 @@ namespace ZWaveERTT
                     node.Reserved = tmpNode.Reserved;
                 }
 
-                if (node.Generic == 0x20 && node.IsNodeListening())
+                if (node.Generic == (byte)GenericType.GENERIC_TYPE_SENSOR_BINARY && node.IsNodeListening())
                     itemString[1] = dev.WriteGenericDeviceClass((GenericType)node.Generic) + " Listening";
                 ListViewItem item = new ListViewItem(itemString);
                 item.Tag = node.Id;
@@ -1414,7 +1414,7 @@ namespace ZWaveERTT
         {
             EnableButtons(false, true);
 
-            applicationLayer.ZWaveSetNodeInformation(TRANSMIT_OPTION_ACK, 0x02, 0x01, new byte[] { 0x21 });//enable reciv. node should be in function!);
+            applicationLayer.ZWaveSetNodeInformation(TRANSMIT_OPTION_ACK, (byte)GenericType.GENERIC_TYPE_STATIC_CONTROLLER, (byte)StaticController.SPECIFIC_TYPE_PC_CONTROLLER, new byte[] { (byte)cmdClass.COMMAND_CLASS_CONTROLLER_REPLICATION });//enable reciv. node should be in function!);
 
             ThreadSafe_labelStatusFieldText = "Replication receive started";
             bool status = applicationLayer.ZWaveSetLearnMode(true);
@@ -1450,8 +1450,8 @@ namespace ZWaveERTT
                     Node node = applicationLayer.GetNode(controllerNode);
                     if (node != null)
                     {
-                        if (node.Generic == 0x02
-                            && node.Specific <= 0x01)
+                        if (node.Generic == (byte)GenericType.GENERIC_TYPE_STATIC_CONTROLLER
+                            && node.Specific <= (byte)StaticController.SPECIFIC_TYPE_PC_CONTROLLER)
                             retVal = true;
                     }
                 }
@@ -1634,7 +1634,7 @@ namespace ZWaveERTT
         {
             EnableButtons(false, true);
 
-            applicationLayer.ZWaveSetNodeInformation(TRANSMIT_OPTION_ACK, 0x02, 0x01, new byte[] { 0x21 });//enable reciv. node should be in function!);
+            applicationLayer.ZWaveSetNodeInformation(TRANSMIT_OPTION_ACK, (byte)GenericType.GENERIC_TYPE_STATIC_CONTROLLER, (byte)StaticController.SPECIFIC_TYPE_PC_CONTROLLER, new byte[] { (byte)cmdClass.COMMAND_CLASS_CONTROLLER_REPLICATION });//enable reciv. node should be in function!);
             ThreadSafe_labelStatusFieldText = "Replication receive started";
             bool status = applicationLayer.ZWaveSetLearnMode(true);
 
