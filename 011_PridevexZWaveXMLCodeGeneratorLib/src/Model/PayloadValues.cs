@@ -334,7 +334,7 @@ namespace Pridevex.ZWave.XMLCodeGeneratorLibrary.Model
                 if (parameters[i] is ZwParam)
                 {
                     ZwParam param = (ZwParam)parameters[i];
-                    if (Converter.GetByte(param.typehashcode) == 0x0e)
+                    if ((ParamTypes)Converter.GetByte(param.typehashcode) == ParamTypes.MARKER)
                     {
                         byte nextMarkerFlag = Converter.GetByte(param.Consts[0].flagmask);
                         // The loop counter is a byte, so a payload of 256 or more bytes never ends
