@@ -655,11 +655,8 @@ namespace ZWaveZniffer
                 }
                 else
                 {
-                    Interlocked.Decrement(ref this.taskCount);
-                    if (Interlocked.Decrement(ref this.taskCount) == 0)
-                    {
-                        this.waitHandlePorts.Set();
-                    }
+                    CompleteTask();
+                    CompleteTask();
                     port.Text = string.Format("{0} - busy", port.Text);
                 }
 
@@ -683,11 +680,8 @@ namespace ZWaveZniffer
                 }
                 else
                 {
-                    Interlocked.Decrement(ref this.taskCount);
-                    if (Interlocked.Decrement(ref this.taskCount) == 0)
-                    {
-                        this.waitHandlePorts.Set();
-                    }
+                    CompleteTask();
+                    CompleteTask();
                 }
             }
 
@@ -745,7 +739,12 @@ namespace ZWaveZniffer
             }
             
 
-            // The last outstanding callback wakes the thread that is waiting in
+            CompleteTask();
+        }
+
+        private void CompleteTask()
+        {
+            // The last outstanding probe share, answered or failed, wakes the thread waiting in
             // DetectCommunicationPorts.
             if (Interlocked.Decrement(ref this.taskCount) == 0)
             {
