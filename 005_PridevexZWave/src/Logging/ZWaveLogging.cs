@@ -31,7 +31,7 @@ namespace Pridevex.ZWave.Logging
         /// </summary>
         private string current_path
         {
-            get { return ""; }
+            get { return "."; }
         }
 
         /// <summary>
@@ -40,9 +40,9 @@ namespace Pridevex.ZWave.Logging
         private System.Threading.Mutex mutexLog = new System.Threading.Mutex();
 
 		/// <summary>
-		/// The mutex object to synchronize writing access to the file
+		/// The mutex object to synchronize writing access to the file, which all loggers share
 		/// </summary>
-		private System.Threading.Mutex mutexFileLog = new System.Threading.Mutex();
+		private static System.Threading.Mutex mutexFileLog = new System.Threading.Mutex();
 
 		/// <summary>
 		/// A delegate type for callbacks
@@ -164,13 +164,11 @@ namespace Pridevex.ZWave.Logging
 			this.module = module;
 			this.enable = enable;
 
-			// FileCreated is static, so only the first logger backs up and deletes the old log and
-			// subscribes the file writer; later module loggers have no LogEvent handler and Write
-			// does nothing for them.
+			// FileCreated is static, so only the first logger backs up and deletes the old log; every
+			// module logger subscribes the file writer.
+			logFile = new FileInfo(logFilePath);
 			if(!FileCreated)
 			{
-				logFile = new FileInfo(logFilePath);
-
 				if(logFile.Exists)
 				{
 					// Backup the log file
@@ -181,17 +179,16 @@ namespace Pridevex.ZWave.Logging
 					String filename = String.Format(CultureInfo.InvariantCulture,
                         "{0:00}-{1:00}-{2:00}_{3:00}_{4:00}.txt", date.Day, date.Month,
 						date.Hour, date.Minute, date.Second);
-					// With an empty prefix the target becomes "\07-03-14_05_09.txt", which is
-					// relative to the root of the current drive.
+					// The "." prefix keeps the backup beside the log, for example .\07-03-14_05_09.txt.
 					logFile.CopyTo(current_path + "\\" + filename);
 
 					// Delete the old log file
 					logFile.Delete();
 				}
 
-				LogEvent += new LogEventHandler(LogFileWrite);
 				FileCreated = true;
 			}
+			LogEvent += new LogEventHandler(LogFileWrite);
 		}
 
 		/// <summary>
@@ -306,56 +303,66 @@ namespace Pridevex.ZWave.Logging
 			// from overlapping when more than one write runs at the same time.
 			String str			= (String) logStr;
 			mutexFileLog.WaitOne();
-			logFile.Refresh();
-
-			// Check if the log file has reached the maximum size
-			if(logFile.Exists && logFile.Length >= LogMaxSize)
+			try
 			{
-				try
+				logFile.Refresh();
+
+				// Check if the log file has reached the maximum size
+				if(logFile.Exists && logFile.Length >= LogMaxSize)
 				{
-					// With a dot past position 0 the backup keeps the extension, for example
-					// log.txt becomes log_.txt; otherwise the minute is appended, for example
-					// log_20240307-1405.
-					int dotIx = logFilePath.LastIndexOf('.');
-					string backupPath;
-
-					if (dotIx > 0)
+					try
 					{
-						int extensionLength  = logFilePath.Length - dotIx;
-						backupPath = logFilePath.Substring(0, dotIx) + "_"
-							+ logFilePath.Substring(dotIx, extensionLength);
-					}
-					else
-					{
-						DateTime now = DateTime.Now;
-						string dateTime = String.Format(CultureInfo.InvariantCulture,
-							"{0}{1:00}{2:00}-{3:00}{4:00}", now.Year, now.Month, now.Day,
-							now.Hour, now.Minute);
+						// With a dot past position 0 the backup keeps the extension, for example
+						// log.txt becomes log_.txt; otherwise the minute is appended, for example
+						// log_20240307-1405.
+						int dotIx = logFilePath.LastIndexOf('.');
+						string backupPath;
 
-						backupPath = logFilePath + "_" + dateTime;
-					}
+						if (dotIx > 0)
+						{
+							int extensionLength  = logFilePath.Length - dotIx;
+							backupPath = logFilePath.Substring(0, dotIx) + "_"
+								+ logFilePath.Substring(dotIx, extensionLength);
+						}
+						else
+						{
+							DateTime now = DateTime.Now;
+							string dateTime = String.Format(CultureInfo.InvariantCulture,
+								"{0}{1:00}{2:00}-{3:00}{4:00}", now.Year, now.Month, now.Day,
+								now.Hour, now.Minute);
+
+							backupPath = logFilePath + "_" + dateTime;
+						}
 					
-					// File.Move fails if the backup already exists, and the catch then deletes the
-					// current log, so the log that was just full is lost.
-					File.Move(logFilePath, backupPath);
+						// The previous backup gives way, so the log that was just full is kept.
+						File.Delete(backupPath);
+						File.Move(logFilePath, backupPath);
+					}
+					catch // If the move still fails we delete the full log
+					{
+						File.Delete(logFilePath);
+					}
 				}
-				catch // If a log file allready exists we delete the old
-				{
-					File.Delete(logFilePath);
-				}
+
+				// Open the log file and write it to the log
+				FileStream fileStream	= new System.IO.FileStream(logFilePath,
+											System.IO.FileMode.Append, System.IO.FileAccess.Write);
+				StreamWriter sr			= new System.IO.StreamWriter(fileStream);
+				sr.WriteLine(str);
+				sr.Flush();
+				sr.Close();
 			}
-
-			// Open the log file and write it to the log
-			FileStream fileStream	= new System.IO.FileStream(logFilePath,
-										System.IO.FileMode.Append, System.IO.FileAccess.Write);
-			StreamWriter sr			= new System.IO.StreamWriter(fileStream);
-			sr.WriteLine(str);
-			sr.Flush();
-			sr.Close();
-
-            // An exception in the rotation or the write leaves the mutex held and writeCompleted
-            // false, so later lines only queue and are never written.
-            mutexFileLog.ReleaseMutex();
+			catch (IOException)
+			{
+				// A locked or unwritable log file loses this line only; the next line tries again.
+			}
+			catch (UnauthorizedAccessException)
+			{
+			}
+			finally
+			{
+				mutexFileLog.ReleaseMutex();
+			}
 		}
 
 		/// <summary>

@@ -2328,51 +2328,63 @@ namespace ZWaveERTT
                 // Only one LogFileWrite at a time may check the size, roll and append. The mutex
                 // is held across all three steps.
                 mutexFileLog.WaitOne();
-                logFile.Refresh();
-                string currFileName;
-                // Rolls once the file reaches logMaxSize (1000000 bytes). For "log.txt" the rolled
-                // name is "log_.txt". If the move fails, for example because that name already
-                // exists, the current file is deleted instead, so the next line starts a fresh
-                // file.
-                if (logFile.Exists && (logFile.Length >= logMaxSize))
+                try
                 {
-
-                    //Append log file number
-                    try
+                    logFile.Refresh();
+                    string currFileName;
+                    // Rolls once the file reaches logMaxSize (1000000 bytes). For "log.txt" the rolled
+                    // name is "log_.txt", and an earlier rolled file gives way. If the move fails, the
+                    // current file is deleted instead, so the next line starts a fresh file.
+                    if (logFile.Exists && (logFile.Length >= logMaxSize))
                     {
-                        int dotPos = logFilePath.LastIndexOf('.');
-                        if (dotPos > 0)
-                        {
-                            int filenameExtLen = logFilePath.Length - dotPos;
-                            currFileName = logFilePath.Substring(0, dotPos) + "_" + logFilePath.Substring(dotPos, filenameExtLen);
-                        }
-                        else
-                        {
-                            StringBuilder sb = new StringBuilder();
-                            sb.Append(System.DateTime.Now.Year.ToString("0000", System.Globalization.CultureInfo.CurrentCulture));
-                            sb.Append(System.DateTime.Now.Month.ToString("00", System.Globalization.CultureInfo.CurrentCulture));
-                            sb.Append(System.DateTime.Now.Day.ToString("00", System.Globalization.CultureInfo.CurrentCulture));
-                            sb.Append("-");
-                            sb.Append(System.DateTime.Now.Hour.ToString("00", System.Globalization.CultureInfo.CurrentCulture));
-                            sb.Append(System.DateTime.Now.Minute.ToString("00", System.Globalization.CultureInfo.CurrentCulture));
 
-                            currFileName = logFilePath + "_" + sb.ToString();
-                        }
-                        System.IO.File.Move(logFilePath, currFileName);
-                    }
-                    catch
-                    {
-                        System.IO.File.Delete(logFilePath);
-                    }
+                        //Append log file number
+                        try
+                        {
+                            int dotPos = logFilePath.LastIndexOf('.');
+                            if (dotPos > 0)
+                            {
+                                int filenameExtLen = logFilePath.Length - dotPos;
+                                currFileName = logFilePath.Substring(0, dotPos) + "_" + logFilePath.Substring(dotPos, filenameExtLen);
+                            }
+                            else
+                            {
+                                StringBuilder sb = new StringBuilder();
+                                sb.Append(System.DateTime.Now.Year.ToString("0000", System.Globalization.CultureInfo.CurrentCulture));
+                                sb.Append(System.DateTime.Now.Month.ToString("00", System.Globalization.CultureInfo.CurrentCulture));
+                                sb.Append(System.DateTime.Now.Day.ToString("00", System.Globalization.CultureInfo.CurrentCulture));
+                                sb.Append("-");
+                                sb.Append(System.DateTime.Now.Hour.ToString("00", System.Globalization.CultureInfo.CurrentCulture));
+                                sb.Append(System.DateTime.Now.Minute.ToString("00", System.Globalization.CultureInfo.CurrentCulture));
 
+                                currFileName = logFilePath + "_" + sb.ToString();
+                            }
+                            System.IO.File.Delete(currFileName);
+                            System.IO.File.Move(logFilePath, currFileName);
+                        }
+                        catch
+                        {
+                            System.IO.File.Delete(logFilePath);
+                        }
+
+                    }
+                    System.IO.FileStream logStream = new System.IO.FileStream(logFilePath, System.IO.FileMode.Append, System.IO.FileAccess.Write);
+                    System.IO.StreamWriter logStreamWriter = new System.IO.StreamWriter(logStream);
+                    logStreamWriter.WriteLine(logStr);
+                    logStreamWriter.Flush();
+                    logStreamWriter.Close();
                 }
-                System.IO.FileStream logStream = new System.IO.FileStream(logFilePath, System.IO.FileMode.Append, System.IO.FileAccess.Write);
-                System.IO.StreamWriter logStreamWriter = new System.IO.StreamWriter(logStream);
-                logStreamWriter.WriteLine(logStr);
-                logStreamWriter.Flush();
-                logStreamWriter.Close();
-
-                mutexFileLog.ReleaseMutex();
+                catch (System.IO.IOException)
+                {
+                    // A locked or unwritable log file loses this line only; the next line tries again.
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
+                finally
+                {
+                    mutexFileLog.ReleaseMutex();
+                }
             }
 
             /// <summary>
