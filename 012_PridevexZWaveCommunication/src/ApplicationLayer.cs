@@ -595,12 +595,15 @@ namespace Pridevex.ZWave.Communication
 
 		/// <summary>
 		/// Overwrites generic and specific from payload[4] and payload[5]. Command classes start at
-		/// [6], and they are set to null when none follow. The pending flag is cleared before
+		/// [6], and they are set to null when none follow. A node not yet in the node table is
+		/// read from the controller first, as a new node is. The pending flag is cleared before
 		/// subscribers are notified.
 		/// </summary>
 		private void RequestNodeInfo(byte[] payload, byte nid)
 		{
 			Node pNode = nodeTable.get(nid);
+			if (pNode == null)
+				pNode = ZWaveGetNodeProtocolInfo(nid);
 
 			pNode.Generic = payload[4];
 			pNode.Specific = payload[5];
@@ -754,8 +757,7 @@ namespace Pridevex.ZWave.Communication
                 throw new ApplicationLayerException("CMD_ZWaveGET_CONTROLLER_CAPABILITIES");
 
             byte[] payload = recData.GetPayload();
-            // This overwrites the same buffer that ZWaveSerialApiGetCapabilities fills. The
-            // capability properties read byte 0 of whichever response came last.
+            // The capability properties read byte 0 of this response.
             ctrlCapabilities = payload;
             slaveController = ((payload[0] & (byte)CtrlCapabilities.IS_SECONDARY) != 0);
             return payload;
@@ -773,16 +775,15 @@ namespace Pridevex.ZWave.Communication
                 throw new ApplicationLayerException("CMD_SERIAL_API_GET_CAPABILITIES");
 
             byte[] payload = recData.GetPayload();
-            ctrlCapabilities = payload;
             // Bytes from index 8 on are the bitmask of supported serial commands. Command n is bit
             // (n-1), so command 2 is byte 0, bit 1.
-            if (ctrlCapabilities.Length > 8)
+            if (payload.Length > 8)
             {
                 serialCapabilityMask = new NodeBitmask();
-                byte[] mask = new byte[ctrlCapabilities.Length - 8];
+                byte[] mask = new byte[payload.Length - 8];
                 for (int i = 0; i < mask.Length; i++)
                 {
-                    mask[i] = ctrlCapabilities[i + 8];
+                    mask[i] = payload[i + 8];
                 }
                 serialCapabilityMask.Store(mask);
             }
@@ -2152,8 +2153,8 @@ namespace Pridevex.ZWave.Communication
         {
             get 
             {
-                // All capability properties read byte 0 of the last capability response, and they
-                // return false until one has been received.
+                // All capability properties read byte 0 of the controller capabilities response, and
+                // they return false until one has been received.
                 return (ctrlCapabilities != null && ((byte)CtrlCapabilities.NODEID_SERVER_PRESENT & ctrlCapabilities[0]) != 0);
             }
         }

@@ -49,5 +49,29 @@ namespace Tests.ZWaveStack
                 }
             }
         }
+
+        [Fact]
+        public void NodeInfoComesBackForANodeNotYetEnumerated()
+        {
+            using (var controller = new ControllerStandIn())
+            {
+                var app = new ApplicationLayer();
+                Node node = null;
+                app.RequestNodeInfoEvent += (s, e) => node = e.Node;
+                app.Open("ZWaveRS232", controller.ConnectionString);
+                try
+                {
+                    Assert.Equal(TXStatus.CompleteOk, app.ZWaveRequestNodeInfo(2));
+                    Assert.NotNull(WaitFor(() => node, n => true));
+                    Assert.Equal(new byte[] { 2, 0x10, 0x01 }, new[] { node.Id, node.Generic, node.Specific });
+                    Assert.True(node.IsNodeListening());
+                    Assert.Equal(new byte[] { 0x20, 0x25 }, node.SupportedCmdClasses);
+                }
+                finally
+                {
+                    app.Close();
+                }
+            }
+        }
     }
 }
