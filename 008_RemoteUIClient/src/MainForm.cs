@@ -1038,8 +1038,9 @@ namespace RemoteUIClient
 				this.channelSelector.Visible = false;
 			}
 
-			// This runs in both the connected and the disconnected branch.
-			this.connectionStackForm.UpdateConnectionList(this.remotedSurface.GetConnectionUpdateId(),this.remotedSurface.GetConnectionsList());
+			// This runs in both the connected and the disconnected branch, while there is a service.
+			if (this.remotedSurface != null)
+				this.connectionStackForm.UpdateConnectionList(this.remotedSurface.GetConnectionUpdateId(),this.remotedSurface.GetConnectionsList());
 		}
 
 		private void CustomCommandSink(RemoteUIService sender, ushort command, byte[] data ,int length)
@@ -1092,7 +1093,7 @@ namespace RemoteUIClient
 			if (mediafilter.CompareTo("radio") == 0)
 				mediatype = 3;
 			remotedSurface.SendMediaPlay(mediatype,(int)this.axWindowsMediaPlayer.playState,this.axWindowsMediaPlayer.URL);
-			remotedSurface.SendMediaVolume(this.axWindowsMediaPlayer.settings.mute,this.axWindowsMediaPlayer.settings.volume);
+			remotedSurface.SendMediaVolume(this.axWindowsMediaPlayer.settings.mute,this.axWindowsMediaPlayer.settings.volume*655);
 			// Positions are reported in milliseconds, for example 2.5 s is sent as 2500.
 			remotedSurface.SendMediaPosition((int)(this.axWindowsMediaPlayer.Ctlcontrols.currentPosition*1000));
 		}

@@ -104,6 +104,10 @@ namespace Tests.RemoteUI
                 Assert.True(WaitFor(() => Received(server, "MediaVolume mute True, volume 32750")));
                 server.PlayRate(1001);
                 Assert.True(WaitFor(() => Received(server, "MediaPlay type 1, state 1, " + song)));
+                // A repaint reports the volume in the same scale as the volume command's report.
+                server.Received.Clear();
+                server.RequestRepaint();
+                Assert.True(WaitFor(() => Received(server, "MediaVolume mute True, volume 32750")));
                 // A file that is not there is a media error, reported as state -2.
                 string missing = Path.Combine(Path.GetTempPath(), "rui-test-missing.mp3");
                 server.Play(1, missing);
