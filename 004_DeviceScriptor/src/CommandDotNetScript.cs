@@ -277,6 +277,8 @@ namespace DeviceScriptor
                     ComplianceTest.DHTestCaseReader r = new ComplianceTest.DHTestCaseReader();
                     DHtest = r.LoadXml(DHScriptFile);
                 }
+                else
+                    DHtest = null;
 
                 UpdateDisplay();
             }

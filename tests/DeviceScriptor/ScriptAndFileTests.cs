@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DeviceScriptor;
 using Xunit;
@@ -17,9 +18,11 @@ namespace Tests.DeviceScriptor
 
 		public void Dispose() { host.Dispose(); }
 
-		private void Script(Type type, string template, string body, string testCase = null)
+		private CommandInterface Script(Type type, string template, string body, string testCase = null)
 		{
-			host.AddCommand(type).Serialize = new Hashtable { { "ScriptCode", string.Format(template, body) }, { "DHScriptFile", testCase } };
+			CommandInterface command = host.AddCommand(type);
+			command.Serialize = new Hashtable { { "ScriptCode", string.Format(template, body) }, { "DHScriptFile", testCase } };
+			return command;
 		}
 
 		[Theory]
@@ -45,6 +48,52 @@ namespace Tests.DeviceScriptor
 			Script(typeof(CommandVBScript), VB, "ScriptContext.Host.SetVariable(\"n\", CStr(ScriptContext.Env.GetVariable(\"greeting\")))", testCase);
 			Assert.Equal("Passed", host.RunScript());
 			Assert.Equal("hello", host.GetScriptVariable("n"));
+		}
+
+		private static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		[Fact]
+		public void ATestCaseClearedInTheDialogIsGoneFromTheScript()
+		{
+			string testCase = "<DHTestCase ScriptType=\"VBScript\"><Name>t</Name></DHTestCase>";
+			string notATestCase = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".cttc");
+			File.WriteAllText(notATestCase, "no test case");
+			host.SetScriptVariable("n", "");
+			CommandInterface command = Script(typeof(CommandVBScript), VB, "ScriptContext.Host.SetVariable(\"n\", CStr(ScriptContext.Env Is Nothing))", testCase);
+			// In the Set dialog: File, Open of a file that holds no test case, then OK.
+			int step = 0;
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += delegate
+			{
+				Form[] open = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != host).ToArray();
+				Form dialog = open.FirstOrDefault(f => f is CommandDotNetScriptForm);
+				Form files = open.FirstOrDefault(f => !(f is CommandDotNetScriptForm));
+				if (step == 0 && dialog != null)
+				{
+					step = 1;
+					dialog.BeginInvoke(new MethodInvoker(((MenuItem)Field(dialog, "openMenuItem")).PerformClick));
+				}
+				else if (step == 1 && files != null)
+				{
+					step = 2;
+					files.Controls.OfType<Control>().First(c => c is TextBox || (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)).Text = notATestCase;
+					files.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+				}
+				else if (step == 2 && dialog != null && files == null)
+				{
+					timer.Stop();
+					((Button)Field(dialog, "okButton")).PerformClick();
+				}
+			};
+			timer.Start();
+			typeof(CommandDotNetScript).GetMethod("SetButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(command, new object[] { null, EventArgs.Empty });
+			timer.Dispose();
+			File.Delete(notATestCase);
+			Assert.Equal("Passed", host.RunScript());
+			Assert.Equal("True", host.GetScriptVariable("n"));
 		}
 
 		private static int Count<T>(Control parent)
